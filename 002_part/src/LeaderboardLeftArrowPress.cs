@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LeaderboardLeftArrowPress: MonoBehaviour 
+{
+    void OnClick()
+    {
+      MonoSingleton<FacebookMenuHandler>.Instance.LeaderboardLeftBtnPress();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LeaderboardRightArrowPress : MonoBehaviour {
+
+    void OnClick()
+    {
+      MonoSingleton<FacebookMenuHandler>.Instance.LeaderboardRightBtnPress();
+    }
+}

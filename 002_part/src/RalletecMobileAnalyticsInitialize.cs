@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class RalletecMobileAnalyticsInitialize : MonoBehaviour
+{
+	public string m_GooglePlayGameId;
+	public string m_AmazonGameId;
+	public string m_iOSGameId;
+
+	/// <summary>
+	/// Only the Google Play id is used. If it is empty, no analytics start.
+	/// </summary>
+	void Start() 
+	{
+		if (!string.IsNullOrEmpty(m_GooglePlayGameId))
+		{
+			string bundleVersion = PlatformInformation.GetBundleVersion();
+			string currentAndroidId = DeviceUtility.DeviceUtilityManager.GetDeviceAndroidId();
+			string gameId = string.Empty;
+
+			gameId = m_GooglePlayGameId;
+
+			RalletecMobileAnalyticsManager.Initialize(bundleVersion, gameId, currentAndroidId);
+
+			// The flag is not changed here.
+			if (!SaveGameManager.Instance.PlayerSlot.IsUserNotFirstTime)
+			{
+				RalletecMobileAnalyticsManager.getInstance().SendEvent ("firstLaunch", "firstLaunch", null , null, null);
+			}else{
+				RalletecMobileAnalyticsManager.getInstance().SendEvent ("Game_Launch", "Game_Launch", null , null, null );
+			}
+				
+		}
+	}
+	
+	void Update () 
+	{
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+public class SRC_GoToWebsiteLink : MonoBehaviour 
+{
+    /// <summary>
+    /// The web page opened on click
+    /// </summary>
+	public string url;
+	
+	public SRC_GoToWebsiteLink ()
+	{
+	}
+	void OnClick(){
+		Application.OpenURL(url);
+	}
+}
