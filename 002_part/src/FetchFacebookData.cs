@@ -78,22 +78,22 @@ public class FetchFacebookData : MonoSingleton<FetchFacebookData>
             mySelf.id = dict["id"].ToString();
             mySelf.first_name = dict["first_name"].ToString();
             mySelf.last_name = dict["last_name"].ToString();
-            mySelf.picURL = ((dict["picture"] as Hashtable)["data"] as Hashtable)["url"].ToString();
+            mySelf.picURL = ((dict["picture"] as Dictionary<string, object>)["data"] as Dictionary<string, object>)["url"].ToString();
             mySelf.email = dict["email"].ToString();
             lstFacebookFriend.Add(mySelf.id, mySelf);
             facebookId = mySelf.id;
             facebookPicURL = mySelf.picURL;
 
             CreateUserProfile();
-            var friends = (dict["friends"] as Hashtable)["data"] as ArrayList;
+            var friends = (dict["friends"] as Dictionary<string, object>)["data"] as List<object>;
             for (int i = 0; i < friends.Count; i++)
             {
-                var friendDict = friends[i] as Hashtable;
+                var friendDict = friends[i] as Dictionary<string, object>;
                 FriendInfo objFI = new FriendInfo();
                 objFI.id = friendDict["id"].ToString();
                 objFI.first_name = friendDict["first_name"].ToString();
                 objFI.last_name = friendDict["last_name"].ToString();
-                objFI.picURL = ((friendDict["picture"] as Hashtable)["data"] as Hashtable)["url"].ToString();
+                objFI.picURL = ((friendDict["picture"] as Dictionary<string, object>)["data"] as Dictionary<string, object>)["url"].ToString();
                 Debug.Log("objFI.id :" + objFI.id + "  objFI.first_name : " + objFI.first_name + " objFI.last_name : " + objFI.last_name);
                 lstFacebookFriend.Add(objFI.id, objFI);
             }

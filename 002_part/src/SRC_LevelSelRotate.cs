@@ -515,7 +515,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
         {
             // Chapters 2 to 5 also need a minimum rank. Without it the player sees the unlock
             // message in white and no mission can be played.
-            if(profile.Rank >= PlayerProfile.ERank.AGENT)
+            if(profile.Rank >= ERangerRanks.eCadet)
             {
                 // When the rank is high enough, the unlock text is greyed out and hidden once the
                 // chapter's first level is reached.
@@ -556,7 +556,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
 
         if(chapter == "Chapter3")
         {
-            if(profile.Rank >= PlayerProfile.ERank.SPECIALAGENT)
+            if(profile.Rank >= ERangerRanks.eRanger1)
             {
                 unlockLevel.gameObject.GetComponent<UILabel>().color = new Color(0.38f, 0.38f, 0.38f);
                 if((int)lastLevel >= (int)ELevels.eChapter3Level1)
@@ -588,7 +588,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
 
         if(chapter == "Chapter4")
         {
-            if(profile.Rank >= PlayerProfile.ERank.AGENT007)
+            if(profile.Rank >= ERangerRanks.eSergeant)
             {
                 unlockLevel.gameObject.GetComponent<UILabel>().color = new Color(0.38f, 0.38f, 0.38f);
                 if((int)lastLevel >= (int)ELevels.eChapter4Level1)
@@ -620,7 +620,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
 
         if(chapter == "Chapter5")
         {
-            if(profile.Rank >= PlayerProfile.ERank.DOUBLEAGENT)
+            if(profile.Rank >= ERangerRanks.eLieutenant)
             {
                 unlockLevel.gameObject.GetComponent<UILabel>().color = new Color(0.38f, 0.38f, 0.38f);
                 if((int)lastLevel >= (int)ELevels.eChapter5Level1)

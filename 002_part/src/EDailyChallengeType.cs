@@ -1,0 +1,6 @@
+public enum EDailyChallengeType
+{
+	KillNumberOfEnemy,
+	RunNumberofMeters,
+	RunDistanceWithoutCollectingCredits,
+}

@@ -1,0 +1,10 @@
+public enum ELaneGroup
+{
+	ELaneGroupRoot,
+	ELaneGroupSecond,
+	ELaneGroupThird,
+	ELaneGroupTurnRight,
+	ELaneGroupTurnLeft,
+	ELaneGroupSplitRight,
+	ELaneGroupSplitLeft,
+};

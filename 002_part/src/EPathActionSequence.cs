@@ -1,0 +1,5 @@
+public enum EPathActionSequence
+{
+	ActionSequenceStraight = 101,
+	ActionSequenceJump = 102,
+};

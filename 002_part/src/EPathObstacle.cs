@@ -1,0 +1,5 @@
+public enum EPathObstacle
+{
+	ObstacleJump = 30,
+	ObstacleSlide = 31,
+};

@@ -1,0 +1,5 @@
+public enum EPathObstacleKill
+{
+	ObstacleKillGap = 40,
+	ObstacleKillWall = 41,
+};

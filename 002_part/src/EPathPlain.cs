@@ -1,0 +1,5 @@
+public enum EPathPlain
+{
+	Straight = 10,
+	Straight_short = 11,
+};

@@ -1,0 +1,5 @@
+public enum EPathPlainRamp
+{
+	RampUp = 20,
+	RampDown = 21,
+};

@@ -1,0 +1,5 @@
+public enum EPathSideView
+{
+	SideViewStraight = 71,
+	SideViewJump = 72,
+};

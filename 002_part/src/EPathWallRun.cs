@@ -1,0 +1,5 @@
+public enum EPathWallRun
+{
+	WallRunLeft = 120,
+	WallRunRight = 121,
+};

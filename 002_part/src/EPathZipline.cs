@@ -1,0 +1,5 @@
+public enum EPathZipline
+{
+	Zip_Straight = 111,
+	Zip_Down = 112,
+};

@@ -1,0 +1,6 @@
+public enum ERangerSex
+{
+	eNone,
+	eMale,
+	eFemale,
+}

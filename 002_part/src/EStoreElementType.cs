@@ -1,0 +1,8 @@
+public enum EStoreElementType
+{
+	Consumable,
+	Upgrade,
+	Unlock,
+	Premium,
+	GemsPack,
+};

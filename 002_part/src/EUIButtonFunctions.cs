@@ -1,0 +1,16 @@
+public enum EUIButtonFunctions
+{
+	LoadLevel,
+	LoadLevelWithoutLoading,
+	Resume,
+	Pause,
+	Quit,
+	PlayHaven,
+	Close,
+	UseSecondChance,
+	CancelSecondChance,
+	SaveFlush,
+	StorePopUpPurchaseOk,
+	CancelFTUEStore,
+	AcceptFTUEStore,
+}

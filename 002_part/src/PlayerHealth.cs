@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// The player's health points, from full at the start of the run down to 0.
+/// </summary>
+public class PlayerHealth : MonoSingleton<PlayerHealth>
+{
+	public int m_iMaxHealth = 3;
+
+	private int m_iHealth = 0;
+
+	void Start()
+	{
+		m_iHealth = m_iMaxHealth;
+	}
+
+	public int Health
+	{
+		set
+		{
+			m_iHealth = System.Math.Clamp(value, 0, m_iMaxHealth);
+		}
+
+		get
+		{
+			return m_iHealth;
+		}
+	}
+}

@@ -1,0 +1,28 @@
+// Stands in for the FingerGestures plug-in: gesture events, raised here by the host (swipes) instead of touches.
+using System;
+using UnityEngine;
+
+public static class FingerGestures
+{
+	public enum SwipeDirection
+	{
+		Right,
+		Left,
+		Up,
+		Down
+	}
+
+	public static event Action<Gesture> OnGestureEvent;
+
+	/// <summary>Raises a swipe in that direction that starts on startObject.</summary>
+	public static void RaiseSwipe(GameObject startObject, SwipeDirection direction)
+	{
+		SwipeGesture gesture = new SwipeGesture();
+		gesture.Direction = direction;
+		gesture.Selection = startObject;
+		if (OnGestureEvent != null)
+		{
+			OnGestureEvent(gesture);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+// Stands in for NGUI's AnimationOrTween namespace: the direction an animation or tween plays in.
+namespace AnimationOrTween
+{
+	public enum Direction
+	{
+		Reverse = -1,
+		Toggle = 0,
+		Forward = 1,
+	}
+}

@@ -1,0 +1,40 @@
+// Stands in for NGUI's UIButton: a button whose target widget shows its normal or its disabled colour.
+using UnityEngine;
+
+public class UIButton : MonoBehaviour
+{
+	public GameObject tweenTarget;
+	public Color disabledColor = Color.grey;
+
+	Color mColor = Color.white;
+	bool mStarted;
+
+	/// <summary>The target widget's colour when the button first started.</summary>
+	public Color defaultColor { get { Init(); return mColor; } set { Init(); mColor = value; } }
+
+	void Start()
+	{
+		Init();
+	}
+
+	void Init()
+	{
+		if (mStarted)
+			return;
+		mStarted = true;
+		if (tweenTarget == null)
+			tweenTarget = gameObject;
+		UIWidget widget = tweenTarget.GetComponentInChildren<UIWidget>();
+		if (widget != null)
+			mColor = widget.color;
+	}
+
+	/// <summary>Colours the target widget; the tween NGUI runs when not immediate ends on the same colour.</summary>
+	public void UpdateColor(bool shouldBeEnabled, bool immediate)
+	{
+		Init();
+		UIWidget widget = tweenTarget.GetComponentInChildren<UIWidget>();
+		if (widget != null)
+			widget.color = shouldBeEnabled ? mColor : disabledColor;
+	}
+}

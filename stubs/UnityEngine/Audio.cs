@@ -1,0 +1,71 @@
+// Stands in for Unity's AudioListener, AudioSource and AudioClip: no sound, but play state and time are kept.
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+		public float length = 1f;
+	}
+
+	public class AudioListener : Behaviour
+	{
+		internal static float s_fVolume = 1f;
+		internal static bool s_bPause;
+		public static float volume { get { return s_fVolume; } set { s_fVolume = value; } }
+		public static bool pause { get { return s_bPause; } set { s_bPause = value; } }
+	}
+
+	public class AudioSource : Behaviour
+	{
+		bool m_bPlaying;
+		float m_fTime;
+		float m_fClock;
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool loop;
+		public bool mute;
+
+		/// <summary>Runs on in real time while playing; a clip that does not loop ends after its length.</summary>
+		void Advance()
+		{
+			float now = Time.realtimeSinceStartup, dt = now - m_fClock;
+			m_fClock = now;
+			if (!m_bPlaying || dt <= 0f || AudioListener.pause || !enabled || !gameObject.activeInHierarchy)
+				return;
+			m_fTime += dt * pitch;
+			float len = clip != null ? clip.length : 0f;
+			if (m_fTime >= len)
+			{
+				if (loop && len > 0f)
+					m_fTime %= len;
+				else
+				{
+					m_bPlaying = false;
+					m_fTime = 0f;
+				}
+			}
+		}
+
+		public bool isPlaying { get { Advance(); return m_bPlaying; } }
+		public float time { get { Advance(); return m_fTime; } set { Advance(); m_fTime = value; } }
+
+		public void Play()
+		{
+			Advance();
+			m_bPlaying = clip != null;
+		}
+
+		public void Pause()
+		{
+			Advance();
+			m_bPlaying = false;
+		}
+
+		public void Stop()
+		{
+			Advance();
+			m_bPlaying = false;
+			m_fTime = 0f;
+		}
+	}
+}

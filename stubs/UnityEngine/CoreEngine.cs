@@ -1,0 +1,495 @@
+// Part of the plain stand-in for the Unity engine: Engine, the control class the host and tests drive (frames, life cycle, messages, scenes).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public static partial class Engine
+	{
+		public static float FrameTime = 1f / 30f;
+		public static Action<string> SceneMissing = DefaultSceneMissing;
+
+		internal static List<GameObject> s_objects = new List<GameObject>();
+		internal static List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
+		internal static List<Coroutine> s_coroutines = new List<Coroutine>();
+		internal static List<Invocation> s_invokes = new List<Invocation>();
+		internal static List<AsyncOperation> s_pendingOps = new List<AsyncOperation>();
+		internal static string s_level = "", s_pendingLevel;
+		static List<KeyValuePair<Object, double>> s_destroyQueue = new List<KeyValuePair<Object, double>>();
+		static Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
+		static Dictionary<string, MethodInfo[]> s_methods = new Dictionary<string, MethodInfo[]>();
+		static int s_building;
+		const double Epsilon = 1e-6;
+
+		static partial void ResetPeripherals();
+
+		static void DefaultSceneMissing(string name) { Debug.LogWarning("No scene named '" + name + "' is built here; the scene is empty."); }
+
+		/// <summary>Fresh state: every object gone (no messages), no scenes, Time at zero; then the peripherals' reset.</summary>
+		public static void Reset()
+		{
+			foreach (GameObject go in s_objects)
+			{
+				go.m_destroyed = true;
+				foreach (Component c in go.m_components)
+					c.m_destroyed = true;
+			}
+			s_objects.Clear();
+			s_behaviours.Clear();
+			s_coroutines.Clear();
+			s_invokes.Clear();
+			s_pendingOps.Clear();
+			s_destroyQueue.Clear();
+			s_scenes.Clear();
+			s_level = "";
+			s_pendingLevel = null;
+			s_building = 0;
+			FrameTime = 1f / 30f;
+			SceneMissing = DefaultSceneMissing;
+			Time.Reset();
+			ResetPeripherals();
+		}
+
+		public static void RegisterScene(string name, Action build) { s_scenes[name] = build; }
+
+		/// <summary>The root objects of the scene (active or not), prefabs and destroyed objects left out.</summary>
+		public static GameObject[] Roots
+		{
+			get { return s_objects.FindAll(g => !g.m_destroyed && g.m_transform.m_parent == null && !g.m_asset).ToArray(); }
+		}
+
+		/// <summary>A prefab root: kept out of the scene like Unity's assets; objects parented under it are part of it.</summary>
+		public static GameObject NewPrefab(string name)
+		{
+			GameObject go = new GameObject(name);
+			go.m_asset = true;
+			return go;
+		}
+
+		/// <summary>Takes a scene object out of the scene as an asset (for Resources).</summary>
+		public static void MakeAsset(GameObject go)
+		{
+			go.transform.parent = null;
+			go.m_asset = true;
+			RefreshTree(go);
+		}
+
+		/// <summary>Runs build with Awake/OnEnable held back, then wakes the scene, as Unity does after loading a scene's objects and their values.</summary>
+		public static void Build(Action build)
+		{
+			s_building++;
+			try
+			{
+				build();
+			}
+			finally
+			{
+				s_building--;
+			}
+			if (s_building == 0)
+				foreach (GameObject go in Roots)
+					RefreshTree(go);
+		}
+
+		public static bool RunUntil(Func<bool> condition, int maxFrames)
+		{
+			for (int i = 0; i < maxFrames; i++)
+			{
+				if (condition())
+					return true;
+				Step();
+			}
+			return condition();
+		}
+
+		/// <summary>One frame: Start, Update, coroutines and Invoke, FixedUpdate, LateUpdate, OnGUI, end of frame, destroy queue, Time, pending level load.</summary>
+		public static void Step()
+		{
+			Time.BeginFrame();
+			MonoBehaviour[] mbs = s_behaviours.ToArray();
+			foreach (MonoBehaviour mb in mbs)
+				if (mb.m_onEnabled && !mb.m_started && !mb.m_destroyed)
+				{
+					mb.m_started = true;
+					Call(mb, "Start", null, false);
+				}
+			CallEnabled(mbs, "Update");
+			ResumeCoroutines(false);
+			RunInvokes();
+			CallEnabled(mbs, "FixedUpdate");
+			CallEnabled(mbs, "LateUpdate");
+			CallEnabled(mbs, "OnGUI");
+			ResumeCoroutines(true);
+			foreach (KeyValuePair<Object, double> d in s_destroyQueue.ToArray())
+				if (d.Value <= Time.s_time + Epsilon)
+				{
+					s_destroyQueue.Remove(d);
+					DestroyNow(d.Key);
+				}
+			Time.EndFrame();
+			if (s_pendingLevel != null)
+				LoadPendingLevel();
+			s_objects.RemoveAll(g => g.m_destroyed);
+			s_behaviours.RemoveAll(b => b.m_destroyed);
+		}
+
+		static void CallEnabled(MonoBehaviour[] mbs, string message)
+		{
+			foreach (MonoBehaviour mb in mbs)
+				if (mb.m_onEnabled && mb.m_started && !mb.m_destroyed)
+					Call(mb, message, null, false);
+		}
+
+		static void LoadPendingLevel()
+		{
+			string name = s_pendingLevel;
+			s_pendingLevel = null;
+			foreach (GameObject go in Roots)
+				if (!go.m_keep)
+					DestroyNow(go);
+			s_level = name;
+			Time.s_sinceLevel = 0;
+			Action build;
+			if (s_scenes.TryGetValue(name, out build))
+				Build(build);
+			else
+				Build(() => SceneMissing(name));
+			foreach (AsyncOperation op in s_pendingOps)
+				op.m_done = true;
+			s_pendingOps.Clear();
+		}
+
+		// ---- objects ----
+
+		internal static IEnumerable<GameObject> ActiveObjects()
+		{
+			foreach (GameObject go in s_objects.ToArray())
+				if (!go.m_destroyed && go.activeInHierarchy && go.InScene)
+					yield return go;
+		}
+
+		internal static void Tree(GameObject go, List<GameObject> into)
+		{
+			into.Add(go);
+			foreach (Transform c in go.m_transform.m_children)
+				Tree(c.m_gameObject, into);
+		}
+
+		internal static Component AddComponent(GameObject go, Type t)
+		{
+			if (t == null || !typeof(Component).IsAssignableFrom(t) || t.IsAbstract)
+			{
+				Debug.LogError("AddComponent asking for invalid type " + t);
+				return null;
+			}
+			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (Type req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+					if (req != null && go.GetComponent(req) == null)
+						AddComponent(go, req);
+			Component c = (Component)Activator.CreateInstance(t, true);
+			Attach(go, c);
+			if (c is MonoBehaviour)
+				Refresh((MonoBehaviour)c);
+			return c;
+		}
+
+		internal static void Attach(GameObject go, Component c)
+		{
+			c.m_gameObject = go;
+			go.m_components.Add(c);
+			if (c is MonoBehaviour)
+				s_behaviours.Add((MonoBehaviour)c);
+		}
+
+		internal static void QueueDestroy(Object obj, float t)
+		{
+			if (!Object.IsNull(obj))
+				s_destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.s_time + t));
+		}
+
+		internal static void DestroyNow(Object obj)
+		{
+			if (Object.IsNull(obj))
+				return;
+			List<MonoBehaviour> mbs = new List<MonoBehaviour>();
+			List<GameObject> gos = new List<GameObject>();
+			GameObject go = obj as GameObject;
+			Component comp = obj as Component;
+			if (go != null)
+			{
+				Tree(go, gos);
+				foreach (GameObject g in gos)
+					foreach (Component c in g.m_components)
+						if (c is MonoBehaviour)
+							mbs.Add((MonoBehaviour)c);
+			}
+			else if (comp is Transform)
+			{
+				Debug.LogError("Destroying the transform component is not allowed.");
+				return;
+			}
+			else if (comp is MonoBehaviour)
+				mbs.Add((MonoBehaviour)comp);
+			foreach (MonoBehaviour mb in mbs)
+				if (mb.m_onEnabled && !mb.m_destroyed)
+				{
+					mb.m_onEnabled = false;
+					Call(mb, "OnDisable", null, false);
+				}
+			foreach (MonoBehaviour mb in mbs)
+				if (mb.m_awoken && !mb.m_destroyed)
+					Call(mb, "OnDestroy", null, false);
+			foreach (MonoBehaviour mb in mbs)
+				StopCoroutines(mb, null, null, null);
+			if (go != null)
+			{
+				Transform p = go.m_transform.m_parent;
+				if ((object)p != null)
+					p.m_children.Remove(go.m_transform);
+				foreach (GameObject g in gos)
+				{
+					g.m_destroyed = true;
+					foreach (Component c in g.m_components)
+						c.m_destroyed = true;
+				}
+			}
+			else if (comp != null)
+				comp.m_gameObject.m_components.Remove(comp);
+			obj.m_destroyed = true;
+		}
+
+		// ---- life cycle ----
+
+		internal static void RefreshTree(GameObject go)
+		{
+			List<GameObject> gos = new List<GameObject>();
+			Tree(go, gos);
+			foreach (GameObject g in gos)
+				foreach (Component c in g.m_components.ToArray())
+					if (c is MonoBehaviour)
+						Refresh((MonoBehaviour)c);
+		}
+
+		/// <summary>Brings a behaviour's Awake/OnEnable/OnDisable up to date with its object's state.</summary>
+		internal static void Refresh(MonoBehaviour mb)
+		{
+			if (mb.m_destroyed || s_building > 0)
+				return;
+			bool active = mb.m_gameObject.activeInHierarchy && mb.m_gameObject.InScene;
+			if (!active)
+				StopCoroutines(mb, null, null, null);
+			if (active && !mb.m_awoken)
+			{
+				mb.m_awoken = true;
+				Call(mb, "Awake", null, false);
+				if (mb.m_destroyed)
+					return;
+				active = mb.m_gameObject.activeInHierarchy && mb.m_gameObject.InScene;
+			}
+			bool on = active && mb.m_enabled && mb.m_awoken;
+			if (on != mb.m_onEnabled)
+			{
+				mb.m_onEnabled = on;
+				Call(mb, on ? "OnEnable" : "OnDisable", null, false);
+			}
+		}
+
+		// ---- messages ----
+
+		internal static void Send(GameObject go, int mode, string name, object value, bool hasArg, SendMessageOptions options)
+		{
+			List<GameObject> gos = new List<GameObject>();
+			if (mode == 1)
+				Tree(go, gos);
+			else
+				for (Transform t = go.m_transform; t != null && (mode == 2 || gos.Count == 0); t = t.m_parent)
+					gos.Add(t.m_gameObject);
+			bool found = false;
+			foreach (GameObject g in gos)
+			{
+				if (g.m_destroyed || !g.activeInHierarchy || !g.InScene)
+					continue;
+				foreach (Component c in g.m_components.ToArray())
+					if (c is MonoBehaviour && !c.m_destroyed && Call((MonoBehaviour)c, name, value, hasArg))
+						found = true;
+			}
+			if (!found && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + name + " has no receiver!");
+		}
+
+		/// <summary>Calls the named method of a script by reflection; an IEnumerator result runs as a coroutine. False when it has none.</summary>
+		internal static bool Call(MonoBehaviour mb, string name, object value, bool hasArg)
+		{
+			MethodInfo m = FindMethod(mb.GetType(), name, value, hasArg);
+			if (m == null)
+				return false;
+			IEnumerator e = Invoke(mb, m, value) as IEnumerator;
+			if (e != null)
+				mb.StartCoroutine(e);
+			return true;
+		}
+
+		internal static object Invoke(MonoBehaviour mb, MethodInfo m, object value)
+		{
+			try
+			{
+				return m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { value });
+			}
+			catch (TargetInvocationException ex)
+			{
+				LogException(ex.InnerException ?? ex);
+			}
+			catch (Exception ex)
+			{
+				LogException(ex);
+			}
+			return null;
+		}
+
+		internal static void LogException(Exception e) { Debug.LogException(e); }
+
+		internal static MethodInfo FindMethod(Type type, string name, object value, bool hasArg)
+		{
+			MethodInfo[] ms;
+			string key = type.AssemblyQualifiedName + ":" + name;
+			if (!s_methods.TryGetValue(key, out ms))
+			{
+				List<MethodInfo> l = new List<MethodInfo>();
+				for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1)
+							l.Add(m);
+				s_methods[key] = ms = l.ToArray();
+			}
+			if (hasArg)
+				foreach (MethodInfo m in ms)
+				{
+					ParameterInfo[] ps = m.GetParameters();
+					if (ps.Length == 1 && (value == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(value)))
+						return m;
+				}
+			foreach (MethodInfo m in ms)
+				if (m.GetParameters().Length == 0)
+					return m;
+			return null;
+		}
+
+		// ---- coroutines and Invoke ----
+
+		internal static void Run(Coroutine c)
+		{
+			c.m_frame = Time.s_frameCount;
+			while (!c.m_done)
+			{
+				IEnumerator top = c.m_stack[c.m_stack.Count - 1];
+				bool more;
+				try
+				{
+					more = top.MoveNext();
+				}
+				catch (Exception e)
+				{
+					LogException(e);
+					c.m_done = true;
+					break;
+				}
+				if (c.m_done)
+					break;
+				if (!more)
+				{
+					c.m_stack.RemoveAt(c.m_stack.Count - 1);
+					c.m_done = c.m_stack.Count == 0;
+					continue;
+				}
+				object y = top.Current;
+				if (y is WaitForSeconds)
+					c.m_until = Time.s_time + ((WaitForSeconds)y).m_Seconds;
+				else if (y is WaitForEndOfFrame)
+					c.m_endOfFrame = true;
+				else if (y is Coroutine && !((Coroutine)y).m_done)
+					c.m_waitFor = (Coroutine)y;
+				else if (y is Coroutine)
+					continue;
+				else if (y is IEnumerator)
+				{
+					c.m_stack.Add((IEnumerator)y);
+					continue;
+				}
+				break;
+			}
+			if (c.m_done)
+				foreach (Coroutine w in s_coroutines.ToArray())
+					if (w.m_waitFor == c && !w.m_done && w.m_until <= Time.s_time + Epsilon)
+					{
+						w.m_waitFor = null;
+						Run(w);
+					}
+		}
+
+		static void ResumeCoroutines(bool endOfFrame)
+		{
+			foreach (Coroutine c in s_coroutines.ToArray())
+			{
+				if (c.m_done || c.m_endOfFrame != endOfFrame || (!endOfFrame && c.m_frame == Time.s_frameCount))
+					continue;
+				if ((c.m_waitFor != null && !c.m_waitFor.m_done) || c.m_until > Time.s_time + Epsilon)
+					continue;
+				if (Object.IsNull(c.m_owner))
+				{
+					c.m_done = true;
+					continue;
+				}
+				c.m_endOfFrame = false;
+				c.m_waitFor = null;
+				c.m_until = 0;
+				Run(c);
+			}
+			s_coroutines.RemoveAll(c => c.m_done);
+		}
+
+		internal static void StopCoroutines(MonoBehaviour mb, string name, IEnumerator routine, Coroutine co)
+		{
+			foreach (Coroutine c in s_coroutines)
+				if (ReferenceEquals(c.m_owner, mb) && (name == null || c.m_name == name) && (routine == null || c.m_routine == routine) && (co == null || c == co))
+					c.m_done = true;
+		}
+
+		internal sealed class Invocation
+		{
+			internal MonoBehaviour m_owner;
+			internal string m_name;
+			internal double m_due;
+			internal float m_rate;
+
+			internal Invocation(MonoBehaviour owner, string name, float time, float rate)
+			{
+				m_owner = owner;
+				m_name = name;
+				m_due = Time.s_time + time;
+				m_rate = rate;
+			}
+		}
+
+		static void RunInvokes()
+		{
+			foreach (Invocation i in s_invokes.ToArray())
+			{
+				if (Object.IsNull(i.m_owner))
+				{
+					s_invokes.Remove(i);
+					continue;
+				}
+				if (i.m_due > Time.s_time + Epsilon || !i.m_owner.m_gameObject.activeInHierarchy)
+					continue;
+				if (i.m_rate > 0f)
+					i.m_due += i.m_rate;
+				else
+					s_invokes.Remove(i);
+				if (!Call(i.m_owner, i.m_name, null, false))
+					Debug.LogError("Trying to Invoke method: " + i.m_owner.GetType().Name + "." + i.m_name + " couldn't be called.");
+			}
+		}
+	}
+}

@@ -1,0 +1,188 @@
+// Stands in for Unity's Resources: objects registered with Engine.RegisterResource, else files under Engine.ResourcesRoot.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		static readonly string[] s_textExt = { ".txt", ".json", ".xml", ".bytes", ".csv", ".html", ".htm", ".yaml", ".fnt" };
+		static readonly string[] s_imageExt = { ".png", ".jpg", ".jpeg", ".tga", ".psd", ".bmp", ".gif", ".tif", ".tiff", ".exr" };
+		internal static readonly Dictionary<string, Object> s_registered = new Dictionary<string, Object>();
+		internal static readonly Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
+
+		static string Norm(string path) { return path.Replace('\\', '/').Trim('/'); }
+
+		static Object Match(Object obj, Type type)
+		{
+			if (obj == null || type == null || type.IsInstanceOfType(obj))
+				return obj;
+			GameObject go = obj as GameObject;
+			return go != null && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
+		}
+
+		static Object LoadFile(string path, string file)
+		{
+			if (s_loaded.TryGetValue(path, out Object cached))
+				return cached;
+			string ext = Path.GetExtension(file).ToLowerInvariant();
+			Object obj = null;
+			if (s_textExt.Contains(ext))
+				obj = new TextAsset(File.ReadAllBytes(file));
+			else if (s_imageExt.Contains(ext))
+			{
+				Texture2D tex = new Texture2D(2, 2);
+				tex.LoadImage(File.ReadAllBytes(file));
+				obj = tex;
+			}
+			if (obj != null)
+			{
+				obj.name = Path.GetFileNameWithoutExtension(file);
+				s_loaded[path] = obj;
+			}
+			return obj;
+		}
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+		public static Object Load(string path, Type type)
+		{
+			path = Norm(path);
+			if (s_registered.TryGetValue(path, out Object reg))
+			{
+				Object m = Match(reg, type);
+				if (m != null)
+					return m;
+			}
+			string root = Engine.ResourcesRoot, dir = root == null ? null : Path.GetDirectoryName(Path.Combine(root, path));
+			if (dir == null || !Directory.Exists(dir))
+				return null;
+			string name = Path.GetFileName(path);
+			foreach (string file in Directory.GetFiles(dir, name + ".*").OrderBy(f => f, StringComparer.Ordinal))
+			{
+				if (Path.GetFileNameWithoutExtension(file) != name)
+					continue;
+				Object m = Match(LoadFile(path, file), type);
+				if (m != null)
+					return m;
+			}
+			return null;
+		}
+
+		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
+
+		public static Object[] LoadAll(string path, Type type)
+		{
+			path = Norm(path);
+			List<Object> found = new List<Object>();
+			HashSet<string> seen = new HashSet<string>();
+			foreach (KeyValuePair<string, Object> kv in s_registered.OrderBy(kv => kv.Key, StringComparer.Ordinal))
+				if ((path == "" || kv.Key == path || kv.Key.StartsWith(path + "/")) && seen.Add(kv.Key))
+				{
+					Object m = Match(kv.Value, type);
+					if (m != null)
+						found.Add(m);
+				}
+			string root = Engine.ResourcesRoot, dir = root == null ? null : Path.Combine(root, path);
+			if (dir != null && Directory.Exists(dir))
+				foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
+				{
+					string rel = Norm(Path.GetRelativePath(root, file));
+					rel = rel.Substring(0, rel.Length - Path.GetExtension(rel).Length);
+					if (!seen.Add(rel))
+						continue;
+					Object m = Match(LoadFile(rel, file), type);
+					if (m != null)
+						found.Add(m);
+				}
+			return found.ToArray();
+		}
+
+		public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
+
+		/// <summary>Forgets a file asset so that the next Load reads it again.</summary>
+		public static void UnloadAsset(Object asset)
+		{
+			foreach (string key in s_loaded.Where(kv => kv.Value == (object)asset).Select(kv => kv.Key).ToList())
+				s_loaded.Remove(key);
+		}
+
+		public static AsyncOperation UnloadUnusedAssets()
+		{
+			s_loaded.Clear();
+			return new AsyncOperation(true);
+		}
+	}
+
+	public class TextAsset : Object
+	{
+		readonly byte[] m_bytes;
+		public TextAsset() : this(new byte[0]) { }
+		public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text ?? "")) { }
+		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
+		public byte[] bytes { get { return m_bytes; } }
+		public string text { get { return Engine.DecodeText(m_bytes); } }
+		public override string ToString() { return text; }
+	}
+
+	public class Texture : Object
+	{
+		public int width { get; set; }
+		public int height { get; set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+
+		/// <summary>Takes PNG or JPEG bytes; the size comes from the image header.</summary>
+		public bool LoadImage(byte[] data)
+		{
+			width = height = 8;
+			if (data == null || data.Length < 24)
+				return false;
+			if (data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
+			{
+				width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+				height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+				return true;
+			}
+			for (int i = 2; data[0] == 0xFF && data[1] == 0xD8 && i + 9 < data.Length;)
+			{
+				if (data[i] != 0xFF)
+					break;
+				byte marker = data[i + 1];
+				if (marker >= 0xC0 && marker <= 0xC3)
+				{
+					height = (data[i + 5] << 8) | data[i + 6];
+					width = (data[i + 7] << 8) | data[i + 8];
+					return true;
+				}
+				i += 2 + ((data[i + 2] << 8) | data[i + 3]);
+			}
+			return false;
+		}
+	}
+
+	public class Shader : Object
+	{
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+
+	public class Material : Object
+	{
+		public Shader shader;
+		public Texture mainTexture;
+		public Color color = Color.white;
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source) { name = source.name; shader = source.shader; mainTexture = source.mainTexture; color = source.color; }
+	}
+
+	public class Font : Object
+	{
+		public Material material;
+	}
+}

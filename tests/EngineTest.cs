@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from a fresh engine state with its own PlayerPrefs file, and drives frames as the host does.
+/// </summary>
+public abstract class EngineTest : IDisposable
+{
+	protected readonly string m_strPrefsPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+
+	protected EngineTest()
+	{
+		Engine.Reset();
+		Engine.PlayerPrefsPath = m_strPrefsPath;
+		PlayerPrefs.DeleteAll();
+		SaveGameManager.Instance.Load();
+		FacebookSession.Reset();
+		BillingService.SetPaidForTests(false);
+		RalletecMobileAnalyticsManager.SentEvents.Clear();
+	}
+
+	protected static void Frames(int iCount)
+	{
+		for (int i = 0; i < iCount; i++)
+		{
+			Engine.Step();
+		}
+	}
+
+	protected static void Wait(float fSeconds)
+	{
+		Frames(Mathf.CeilToInt(fSeconds / Engine.FrameTime));
+	}
+
+	protected static T Make<T>(string strName, Transform parent = null) where T : Component
+	{
+		GameObject go = new GameObject(strName);
+		if (parent != null)
+		{
+			go.transform.parent = parent;
+		}
+		return go.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// What the game logs (Debug writes to standard output) while the action runs.
+	/// </summary>
+	protected static string CaptureLog(Action action)
+	{
+		TextWriter previous = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(previous);
+		}
+		return log.ToString();
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		File.Delete(m_strPrefsPath);
+	}
+}
