@@ -23,7 +23,11 @@ namespace Host
 
 		public static void RegisterAll()
 		{
-			Engine.RegisterScene("splash", BuildSplash);
+			Engine.RegisterScene("splash", () => BuildSplash());
+			Engine.RegisterScene("loading", () => BuildLoading());
+			Engine.RegisterScene("menu", BuildMenu);
+			Engine.RegisterScene("tally", () => BuildTally(false));
+			Engine.RegisterScene("tally_tutorial", () => BuildTally(true));
 			foreach (string strLevel in StoryLevels)
 			{
 				string strName = strLevel;
@@ -51,15 +55,55 @@ namespace Host
 			return go.AddComponent<T>();
 		}
 
-		public static void BuildSplash()
+		/// <summary>
+		/// The menu scene's screens, made here so that each part of the menu can hang its objects under them.
+		/// </summary>
+		public class MenuParts
 		{
-			Obj("SplashScreen").AddComponent<SplashScreen>();
+			public GameObject UIRoot;
+			public SRC_MainMenu MainMenu;
+			public MenusGOHelper Menus;
+		}
+
+		public static void BuildMenu()
+		{
+			MenuParts parts = new MenuParts();
+			parts.UIRoot = Obj("UI Root");
+			parts.MainMenu = Add<SRC_MainMenu>(Obj("MainMenu", parts.UIRoot));
+			parts.MainMenu.mainMenu = Obj("Main Menu", parts.UIRoot);
+			parts.MainMenu.storyMode = Obj("Story Mode", parts.UIRoot);
+			parts.MainMenu.charSelection = Obj("Character Selection", parts.UIRoot);
+			parts.MainMenu.endlessMode = Obj("Endless Mode", parts.UIRoot);
+			parts.MainMenu.rangerHQ = Obj("Ranger HQ", parts.UIRoot);
+			parts.MainMenu.store = Obj("Store", parts.UIRoot);
+			parts.MainMenu.configuration = Obj("Configuration", parts.UIRoot);
+			parts.MainMenu.facebook = Obj("Facebook", parts.UIRoot);
+			parts.Menus = Add<MenusGOHelper>(Obj("MenusGOHelper", parts.UIRoot));
+			parts.Menus.MarathonModeMenu = parts.MainMenu.endlessMode;
+			parts.Menus.StoreMenu = parts.MainMenu.store;
+			parts.Menus.StoryModeMenu = parts.MainMenu.storyMode;
+			BuildMainMenu(parts);
+			BuildStoreMenu(parts);
+			BuildStoryMenu(parts);
+			BuildFacebookMenu(parts);
 		}
 
 		public static void BuildLevel(string strLevel)
 		{
 			BuildCameraRig();
+			BuildRun(strLevel);
 		}
+
+		// Each part of the game's scenes, in its own file.
+		static partial void BuildSplash();
+		static partial void BuildLoading();
+		static partial void BuildMainMenu(MenuParts parts);
+		static partial void BuildStoreMenu(MenuParts parts);
+		static partial void BuildStoryMenu(MenuParts parts);
+		static partial void BuildFacebookMenu(MenuParts parts);
+		static partial void BuildRun(string strLevel);
+		static partial void BuildTally(bool bTutorial);
+		static partial void BuildTallyFacebook(GameObject uiRoot);
 
 		/// <summary>
 		/// The level scenes' camera rig: main and skybox cameras, the skybox that follows them, the fps and display texts.
