@@ -24,6 +24,7 @@ namespace Host
 			}
 			Engine.HostMap["scores.example"] = "127.0.0.1:" + m_Server.Port;
 			Engine.HostMap["www.google.com"] = "127.0.0.1:" + m_Server.Port;
+			Console.WriteLine("scores stand-in on 127.0.0.1:" + m_Server.Port);
 			Scenes.RegisterAll();
 			if (bLoadSplash)
 			{
@@ -114,7 +115,7 @@ namespace Host
 				}
 			case "select":
 				{
-					int iSplit = strArg.IndexOf(' ');
+					int iSplit = strArg.LastIndexOf(' ');
 					GameObject go = Require(iSplit < 0 ? strArg : strArg.Substring(0, iSplit), output);
 					UIPopupList popup = go != null ? go.GetComponent<UIPopupList>() : null;
 					if (popup != null)

@@ -17,6 +17,7 @@ public abstract class EngineTest : IDisposable
 		Engine.Reset();
 		Engine.PlayerPrefsPath = m_strPrefsPath;
 		PlayerPrefs.DeleteAll();
+		UnityEngine.Random.seed = 1;
 		SaveGameManager.Instance.Load();
 		FacebookSession.Reset();
 		BillingService.SetPaidForTests(false);

@@ -152,6 +152,8 @@ public class TrackRulesTests : EngineTest
 		}
 
 		Assert.Equal(PathType.None, rules.ProcessRules(EPathCategory.Plain));
+		// The distance grows while the player passes no piece, so only this test asks the rules.
+		MonoSingleton<Player>.Instance.enabled = false;
 		Frames(11);
 		Assert.Equal(PathType.None, rules.ProcessRules(EPathCategory.Turn));
 		Assert.Equal(PathType.SideViewStart, rules.ProcessRules(EPathCategory.Plain));

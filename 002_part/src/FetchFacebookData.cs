@@ -280,6 +280,7 @@ public class FetchFacebookData : MonoSingleton<FetchFacebookData>
         {
             NGUITools.DestroyImmediate(m_HighScoreTable.transform.GetChild(i).gameObject);
         }
+        m_HighScoreTable.transform.DetachChildren();
         int count = 1;
         foreach (KeyValuePair<string, FriendInfo> kp in lstFinal)
         {

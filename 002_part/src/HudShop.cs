@@ -396,7 +396,7 @@ public class HudShop : MonoSingleton<HudShop>
         {
             popupFailed.SetActive(true);
 
-            UILocalize[] labels = popupFailed.GetComponentsInChildren<UILocalize>();
+            UILocalize[] labels = popupFailed.GetComponentsInChildren<UILocalize>(true);
 
             foreach (UILocalize item in labels)
             {

@@ -636,7 +636,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
                     m_consecutiveTurns++;
                     // A third identical turn in a row is flipped to the other side and the counter
                     // restarts. For example, Left, Left, Left becomes Left, Left, Right.
-                    if (m_consecutiveTurns > 2)
+                    if (m_consecutiveTurns > 1)
                     {
                         m_consecutiveTurns = 0;
                         if (m_eSelectedType == PathType.SplitPathTurnLeft)
@@ -648,6 +648,10 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
                             m_eSelectedType = PathType.SplitPathTurnLeft;
                         }
                     }
+                }
+                else
+                {
+                    m_consecutiveTurns = 0;
                 }
                 // The flipped turn is what gets remembered, so the next repeat is measured against
                 // the turn actually placed.

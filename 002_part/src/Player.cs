@@ -34,9 +34,58 @@ public class Player : MonoSingleton<Player>
 		}
 	}
 
+	private float m_fPieceEnd = 0.0f;
+
+	/// <summary>
+	/// A new run starts a new track.
+	/// </summary>
+	protected override void Awake()
+	{
+		base.Awake();
+		TerrainPool.Instance.Clear();
+	}
+
 	void Start()
 	{
 		ChangeState("Run");
+	}
+
+	void OnEnable()
+	{
+		FingerGestures.OnGestureEvent += OnGesture;
+	}
+
+	void OnDisable()
+	{
+		FingerGestures.OnGestureEvent -= OnGesture;
+	}
+
+	/// <summary>
+	/// The run passes the piece it is on once its distance reaches the piece's exit, if a next piece is there.
+	/// </summary>
+	void Update()
+	{
+		GameObject piece = TerrainPool.Instance.CurrentUsedPiece;
+		PlayerProgressionManager progression = MonoSingleton<PlayerProgressionManager>.Instance;
+		if (piece && progression != null && progression.Distance >= m_fPieceEnd + piece.GetComponent<PathElement>().bounds.magnitude && piece.GetComponent<PathElement>().nextChunk)
+		{
+			m_fPieceEnd += piece.GetComponent<PathElement>().bounds.magnitude;
+			TerrainPool.Instance.SetNextPiecePath();
+		}
+	}
+
+	/// <summary>
+	/// A left or right swipe picks the exit of the T-split the track waits on.
+	/// </summary>
+	private void OnGesture(Gesture gesture)
+	{
+		SwipeGesture swipe = gesture as SwipeGesture;
+		LevelGenerator generator = LevelGenerator.Instance;
+		if (swipe != null && generator != null && generator.WaitOnTSplit && (swipe.Direction == FingerGestures.SwipeDirection.Left || swipe.Direction == FingerGestures.SwipeDirection.Right))
+		{
+			generator.SplitTDirection = swipe.Direction == FingerGestures.SwipeDirection.Left ? PathType.TurnLeft : PathType.TurnRight;
+			generator.WaitOnTSplit = false;
+		}
 	}
 
 	/// <summary>

@@ -62,6 +62,10 @@ public class PlayerProgressionManager : MonoSingleton<PlayerProgressionManager>
 		{
 			float fStep = player.m_fRunSpeed * Time.deltaTime;
 			m_fDistance += fStep;
+			if (LevelGenerator.Instance != null)
+			{
+				LevelGenerator.Instance.currentEnvDistance += fStep;
+			}
 			if (DailyChallengesManager.Instance != null)
 			{
 				DailyChallengesManager.Instance.UpdateChallenge(EDailyChallengeType.RunNumberofMeters, fStep);

@@ -8,8 +8,8 @@ using com.sellaria;
 public class SRC_FlipItemStore : MonoBehaviour {
 	public GameObject item;							//the texture object
 	public float timeFlip;							//flip speed
-	public GameObject itemShow;						//the image which players see before clicked(price icon)
-	public GameObject itemHide;						//the image which players see after mouse click(number of gems)
+	public GameObject itemShow;						//the image which players see after mouse click(price icon)
+	public GameObject itemHide;						//the image which players see before clicked(number of gems)
 	public UIShopElement shopElementScript;			//the store elements in every page
 	public GameObject discountShow;					//icon on discount
 	public GameObject discountHide;					//icon not on discount
@@ -92,8 +92,8 @@ public class SRC_FlipItemStore : MonoBehaviour {
 	public void ResetRotation(){
 		// Resets localRotation to an all-zero quaternion, not Quaternion.identity.
 		item.transform.localRotation = new Quaternion (0,0,0,0);
-		NGUITools.SetActive(itemHide, false);
-        NGUITools.SetActive(itemShow, true);
+		NGUITools.SetActive(itemHide, true);
+        NGUITools.SetActive(itemShow, false);
 
 		// Discount icons are only turned on here, never turned off, so an earlier discount display
 		// stays.

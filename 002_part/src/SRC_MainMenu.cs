@@ -238,7 +238,7 @@ public class SRC_MainMenu : MonoSingleton<SRC_MainMenu>
 
             // Child labels are matched by object name, so the pop-up must keep children named
             // "Description" and "Title".
-            UILocalize[] labels = m_PopUpServerDown.GetComponentsInChildren<UILocalize>();
+            UILocalize[] labels = m_PopUpServerDown.GetComponentsInChildren<UILocalize>(true);
             foreach (UILocalize label in labels)
             {
                 if (label.gameObject.name == "Description")

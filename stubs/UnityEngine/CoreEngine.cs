@@ -30,6 +30,9 @@ namespace UnityEngine
 		/// <summary>Fresh state: every object gone (no messages), no scenes, Time at zero; then the peripherals' reset.</summary>
 		public static void Reset()
 		{
+			// As when the game closes: the live objects get OnDisable and OnDestroy first.
+			foreach (GameObject go in s_objects.FindAll(g => !g.m_destroyed && g.m_transform.m_parent == null))
+				DestroyNow(go);
 			foreach (GameObject go in s_objects)
 			{
 				go.m_destroyed = true;

@@ -1,0 +1,253 @@
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// The splash and loading scenes, and the menu's main part: main menu, ranger creation, Ranger HQ, configuration, daily features, cheats and popups.
+	/// </summary>
+	public static partial class Scenes
+	{
+		static readonly string[] BootLanguages = { "English", "Spanish", "French", "German", "Italian", "Japanese" };
+
+		static partial void BuildSplash()
+		{
+			Engine.RegisterResource("Audio/MenuMusic", new AudioClip { name = "MenuMusic" });
+			GameObject splash = Obj("Splash");
+			Add<SplashScreen>(splash);
+			BootClick("Play", splash, EUIButtonFunctions.LoadLevelWithoutLoading, "menu");
+			Add<RalletecMobileAnalyticsInitialize>(Obj("RalletecMobileAnalytics")).m_GooglePlayGameId = "runner-googleplay";
+			if (Object.FindObjectOfType(typeof(StoreManager)) == null)
+			{
+				Add<StoreManager>(Obj("StoreManager"));
+				Add<FlurryHandler>(Obj("Flurry")).m_apiKeyAndroid = "flurry-android-key";
+			}
+			Add<CharBoostScripts>(Obj("ChartBoost"));
+		}
+
+		static partial void BuildLoading()
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				Engine.RegisterResource("GUI/LoadingBG/loadingBg_" + i, Engine.NewPrefab("loadingBg_" + i));
+			}
+			GameObject root = Obj("Loading");
+			GameObject tip = Obj("loadingTipText", root);
+			Add<UILabel>(tip);
+			Add<UILocalize>(tip);
+			Add<SCR_Loading>(root);
+		}
+
+		static partial void BuildMainMenu(MenuParts parts)
+		{
+			SRC_MainMenu mm = parts.MainMenu;
+			GameObject root = parts.UIRoot, main = mm.mainMenu;
+
+			GameObject card = Obj("Ranger Card", main);
+			card.SetActive(false);
+			mm.nickNameLabel = BootLabel("Nickname", card);
+			mm.rankLabel = BootLoc("Rank", card, "");
+			GameObject hint = BootLoc("Create Hint", main, "MainMenu_CreateRanger").gameObject;
+			SRC_ShowAndHide_Start showStart = Add<SRC_ShowAndHide_Start>(main);
+			showStart.ShowItems = new GameObject[] { card };
+			showStart.HideItems = new GameObject[] { hint };
+			GameObject letter = Obj("Letter", main);
+			letter.SetActive(false);
+			Add<SRC_ShowLetter>(main).letterCypher = letter;
+
+			SRC_CheckProfile check = Add<SRC_CheckProfile>(Obj("Ranger", main));
+			check.profile = Obj("Profile", check.gameObject);
+			check.skinMale = Obj("Male", check.profile);
+			check.skinFemale = Obj("Female", check.profile);
+			check.noProfile = Obj("No Ranger", check.gameObject);
+
+			GameObject career = BootButton("Career Button", main);
+			Add<TweenScale>(career).to = new Vector3(1.1f, 1.1f, 1f);
+			SRC_RangerProfile rangerProfile = Add<SRC_RangerProfile>(career);
+			rangerProfile.CreateRanger = mm.charSelection;
+			rangerProfile.LevelSelection = mm.storyMode;
+			rangerProfile.MainMenu = main;
+			rangerProfile.glow = Obj("Glow", career);
+
+			mm.endlessModePanel = BootButton("Marathon Button", main);
+			BootShowHide(mm.endlessModePanel, mm.endlessMode, main);
+			BootMenuButton("Play", mm.endlessMode, UIMainMenuButton.EType.EndlessMode, null, null);
+			BootShowHide(BootButton("Back", mm.endlessMode), main, mm.endlessMode);
+			mm.rangerHQPanel = BootMenuButton("RangerHQ Button", main, UIMainMenuButton.EType.RangerHQ, mm.rangerHQ, main);
+			mm.storePanel = BootMenuButton("Store Button", main, UIMainMenuButton.EType.Store, mm.store, main);
+			mm.m_StoreDiscountNotification = Obj("Store Discount", mm.storePanel);
+			BootLabel("Count", mm.m_StoreDiscountNotification);
+			mm.gameCenterBtn = BootMenuButton("GameCenter Button", main, UIMainMenuButton.EType.GameCenter, mm.facebook, main);
+			mm.exitGameBtn = BootClick("Exit Button", main, EUIButtonFunctions.Quit, "");
+			BootClick("Tutorial Button", main, EUIButtonFunctions.LoadLevel, StoryLevels[0]);
+			BootShowHide(BootButton("Configuration Button", main), mm.configuration, main);
+
+			SRC_MoreGames moreGames = Add<SRC_MoreGames>(BootButton("More Games Button", main));
+			moreGames.MoreGamesNotification = Obj("Badge", moreGames.gameObject);
+			BootLabel("Count", moreGames.MoreGamesNotification);
+
+			GameObject notifications = Obj("Notifications", main);
+			Animation anim = Add<Animation>(notifications);
+			anim.AddClip(new AnimationClip { name = "Notifications", length = 0.5f }, "Notifications");
+			Add<SRC_NotificationsButton>(BootButton("Notifications Button", main)).anim = anim;
+			SRC_DailyChallenges_ShowMenu daily = Add<SRC_DailyChallenges_ShowMenu>(notifications);
+			daily.dailyChallenge = BootLabel("Daily Challenge", notifications);
+			daily.mainMenu = true;
+
+			// Ranger creation.
+			Add<HudCharacterSelection>(mm.charSelection);
+			foreach (UICharacterSelectionElement.EType eType in new[] { UICharacterSelectionElement.EType.MaleSex, UICharacterSelectionElement.EType.FemaleSex, UICharacterSelectionElement.EType.AcceptButton })
+			{
+				Add<UICharacterSelectionElement>(BootButton(eType.ToString(), mm.charSelection)).m_Type = eType;
+			}
+
+			// Ranger HQ.
+			HudRangerHQ hq = Add<HudRangerHQ>(mm.rangerHQ);
+			hq.m_NameLabel = BootLabel("Name", mm.rangerHQ);
+			hq.m_RankLabel = BootLoc("Rank", mm.rangerHQ, "");
+			hq.m_CreditsLabel = BootLabel("Credits", mm.rangerHQ);
+			hq.m_DistanceLabel = BootLabel("Distance", mm.rangerHQ);
+			hq.m_TimeLabel = BootLabel("Time", mm.rangerHQ);
+			Add<SRC_RangerProfileDeleted>(BootButton("Delete", mm.rangerHQ)).playerName = hq.m_NameLabel;
+			SRC_DailyChallenges_ShowMenu ongoing = Add<SRC_DailyChallenges_ShowMenu>(mm.rangerHQ);
+			ongoing.dailyChallenge = BootLabel("Daily Challenge", mm.rangerHQ);
+			BootShowHide(BootButton("Back", mm.rangerHQ), main, mm.rangerHQ);
+
+			// Configuration: language, fonts, links and the cheats panel.
+			GameObject config = mm.configuration;
+			SwitchFont switchFont = Add<SwitchFont>(config);
+			switchFont._fonts.Add(BootFont("FNT_Main"));
+			switchFont._fontsBold.Add(BootFont("FNT_MainBold"));
+			foreach (string strFont in new[] { "FNT_Play", "FNT_PlayBold", "FNT_Cine", "FNT_CineBold" })
+			{
+				Engine.RegisterResource("GUI/Font/" + strFont, BootFont(strFont));
+			}
+			switchFont.m_LatinMaterial = new Material((Shader)null);
+			switchFont.m_Latin_material_prefab_path = "GUI/Font/FNT_Play_Texture";
+			switchFont.m_JapaneseMaterial = new Material((Shader)null);
+			switchFont.m_Japanese_material_prefab_path = "GUI/Font/FNT_Cine_Texture";
+			Engine.RegisterResource(switchFont.m_Latin_material_prefab_path, new Texture2D(1, 1));
+			Engine.RegisterResource(switchFont.m_Japanese_material_prefab_path, new Texture2D(1, 1));
+			Add<SRC_Language>(config).languages = BootLanguages;
+			GameObject language = BootButton("Language", config);
+			UIPopupList popup = Add<UIPopupList>(language);
+			popup.items.AddRange(BootLanguages);
+			SRC_ChangeLanguage change = Add<SRC_ChangeLanguage>(language);
+			change.lang = BootLabel("Label", language);
+			change.popup = popup;
+			change.switchFont = switchFont;
+			Add<SRC_GoToWebsiteLink>(BootButton("Website", config)).url = "https://www.example.com/";
+			BootClick("Help", config, EUIButtonFunctions.PlayHaven, "help");
+			BootClick("Restart", config, EUIButtonFunctions.LoadLevelWithoutLoading, "menu");
+			BootShowHide(BootClick("Back", config, EUIButtonFunctions.SaveFlush, ""), main, config);
+			GameObject cheatPanel = Obj("Cheat Panel", config);
+			System.Array cheats = System.Enum.GetValues(typeof(UICheatButton.EType));
+			GameObject[] cheatButtons = new GameObject[cheats.Length];
+			for (int i = 0; i < cheats.Length; i++)
+			{
+				UICheatButton.EType eCheat = (UICheatButton.EType)cheats.GetValue(i);
+				cheatButtons[i] = BootButton(eCheat.ToString().Substring(1), cheatPanel);
+				Add<UICheatButton>(cheatButtons[i]).m_Type = eCheat;
+			}
+			SRC_ShowAndHide showCheats = Add<SRC_ShowAndHide>(BootButton("Cheats", config));
+			showCheats.ShowItems = cheatButtons;
+			showCheats.HideItems = new GameObject[0];
+
+			// Managers and popups.
+			Add<DailyChallengesManager>(Obj("DailyChallengesManager", root));
+			Add<CheatsManager>(Obj("CheatsManager", root));
+			mm.m_PopUpServerDown = BootPopUp("PopUp ServerDown", root);
+			BootLoc("Title", mm.m_PopUpServerDown, "PopUp_Title_Error");
+			BootLoc("Description", mm.m_PopUpServerDown, "PopUp_Title_ServerDown");
+			mm.m_PopUpWaiting = BootPopUp("PopUp Waiting", root);
+			BootLoc("Description", mm.m_PopUpWaiting, "PopUp_Waiting");
+
+			FreeDailySupplyManager supplies = Add<FreeDailySupplyManager>(Obj("FreeDailySupplyManager", root));
+			BootSupply(supplies, FreeDailySupply.EType.SmallCreditPack, 250, 40, "icon_credits_small");
+			BootSupply(supplies, FreeDailySupply.EType.BigCreditPack, 1000, 10, "icon_credits_big");
+			BootSupply(supplies, FreeDailySupply.EType.JewelPack, 2, 10, "icon_jewels");
+			BootSupply(supplies, FreeDailySupply.EType.HealthGel, 1, 25, "icon_healthgel");
+			BootSupply(supplies, FreeDailySupply.EType.SecondChance, 1, 15, "icon_secondchance");
+			supplies.m_PopUpCrates = BootPopUp("PopUp Crates", root);
+			SRC_PopUpCrates crates = Add<SRC_PopUpCrates>(supplies.m_PopUpCrates);
+			int iCrates = supplies.m_NumberOfSupplies;
+			crates.m_ItemSprites = new UISprite[iCrates];
+			crates.m_QuantityLabels = new UILabel[iCrates];
+			crates.m_NameLabels = new UILocalize[iCrates];
+			for (int i = 0; i < iCrates; i++)
+			{
+				GameObject crate = Obj("Crate" + (i + 1), supplies.m_PopUpCrates);
+				crates.m_ItemSprites[i] = Add<UISprite>(Obj("Icon", crate));
+				crates.m_QuantityLabels[i] = BootLabel("Quantity", crate);
+				crates.m_NameLabels[i] = BootLoc("Name", crate, "");
+			}
+		}
+
+		static UILabel BootLabel(string strName, GameObject parent)
+		{
+			return Add<UILabel>(Obj(strName, parent));
+		}
+
+		static UILocalize BootLoc(string strName, GameObject parent, string strKey)
+		{
+			UILocalize loc = Add<UILocalize>(BootLabel(strName, parent).gameObject);
+			loc.key = strKey;
+			return loc;
+		}
+
+		static GameObject BootButton(string strName, GameObject parent)
+		{
+			GameObject go = Obj(strName, parent);
+			Add<BoxCollider>(go);
+			Add<UISprite>(go);
+			Add<UIButton>(go);
+			return go;
+		}
+
+		static GameObject BootClick(string strName, GameObject parent, EUIButtonFunctions eFunction, string strParameter)
+		{
+			UIButtonOnClick click = Add<UIButtonOnClick>(BootButton(strName, parent));
+			click.function = eFunction;
+			click.parameter = strParameter;
+			return click.gameObject;
+		}
+
+		static void BootShowHide(GameObject button, GameObject show, GameObject hide)
+		{
+			SRC_ShowAndHide showHide = Add<SRC_ShowAndHide>(button);
+			showHide.ShowItems = new GameObject[] { show };
+			showHide.HideItems = new GameObject[] { hide };
+		}
+
+		static GameObject BootMenuButton(string strName, GameObject parent, UIMainMenuButton.EType eType, GameObject show, GameObject hide)
+		{
+			UIMainMenuButton button = Add<UIMainMenuButton>(BootButton(strName, parent));
+			button.m_eType = eType;
+			button.ShowItems = show != null ? new GameObject[] { show } : new GameObject[0];
+			button.HideItems = hide != null ? new GameObject[] { hide } : new GameObject[0];
+			return button.gameObject;
+		}
+
+		static GameObject BootPopUp(string strName, GameObject parent)
+		{
+			GameObject popUp = Obj(strName, parent);
+			popUp.SetActive(false);
+			BootClick("OK", popUp, EUIButtonFunctions.Close, strName);
+			return popUp;
+		}
+
+		static UIFont BootFont(string strName)
+		{
+			return Add<UIFont>(Engine.NewPrefab(strName));
+		}
+
+		static void BootSupply(FreeDailySupplyManager manager, FreeDailySupply.EType eType, int iQuantity, int iChance, string strIcon)
+		{
+			FreeDailySupply supply = Add<FreeDailySupply>(Obj(eType.ToString(), manager.gameObject));
+			supply.m_eType = eType;
+			supply.m_Quantity = iQuantity;
+			supply.m_Chance = iChance;
+			supply.m_SpriteIconName = strIcon;
+			supply.m_LocalizerKey = "FreeDailySupply_" + eType;
+		}
+	}
+}

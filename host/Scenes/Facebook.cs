@@ -1,0 +1,75 @@
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// The Facebook data object that outlives scene loads; made here only when no scene made one yet.
+		/// </summary>
+		public static FetchFacebookData FacebookData()
+		{
+			FetchFacebookData data = Object.FindObjectOfType(typeof(FetchFacebookData)) as FetchFacebookData;
+			if (data == null)
+			{
+				data = Add<FetchFacebookData>(Obj("FetchFacebookData"));
+				data.m_LeaderboardArrayList = new eRalletecLeaderboardItemType[] { eRalletecLeaderboardItemType.Distance, eRalletecLeaderboardItemType.Credits };
+			}
+			return data;
+		}
+
+		/// <summary>
+		/// The menu's facebook screen: the friends leaderboard table, its row prefab, the arrows, and the buttons that open and close the screen.
+		/// </summary>
+		static partial void BuildFacebookMenu(MenuParts parts)
+		{
+			FacebookData();
+			GameObject screen = parts.MainMenu.facebook;
+			FacebookMenuHandler handler = Add<FacebookMenuHandler>(screen);
+			handler.m_LeaderboardTitle = Add<UILabel>(Obj("Title", screen));
+			GameObject table = Obj("Leaderboard", screen);
+			Add<UITable>(table);
+			handler.m_LeaderboardTable = table;
+
+			GameObject row = Engine.NewPrefab("Leaderboard Row");
+			foreach (string strLabel in new string[] { "Name", "Ranking", "Score" })
+			{
+				Add<UILabel>(Obj(strLabel, row));
+			}
+			Add<UISprite>(Obj("Bg Pattern", row));
+			Add<UISprite>(Obj("Bg White", row));
+			Add<UITexture>(Obj("icon", row));
+			handler.m_LeaderboardRowPrefab = row;
+
+			GameObject left = Obj("Left Arrow", screen);
+			Add<LeaderboardLeftArrowPress>(left);
+			Add<BoxCollider>(left);
+			GameObject right = Obj("Right Arrow", screen);
+			Add<LeaderboardRightArrowPress>(right);
+			Add<BoxCollider>(right);
+
+			GameObject back = Obj("Back", screen);
+			Add<BoxCollider>(back);
+			SRC_ShowAndHide backAction = Add<SRC_ShowAndHide>(back);
+			backAction.ShowItems = new GameObject[] { parts.MainMenu.mainMenu };
+			backAction.HideItems = new GameObject[] { screen };
+			GameObject open = Obj("Facebook", parts.MainMenu.mainMenu);
+			Add<BoxCollider>(open);
+			SRC_ShowAndHide openAction = Add<SRC_ShowAndHide>(open);
+			openAction.ShowItems = new GameObject[] { screen };
+			openAction.HideItems = new GameObject[] { parts.MainMenu.mainMenu };
+		}
+
+		/// <summary>
+		/// The tally's Facebook button: it signs in, sends the profile and submits the run's scores.
+		/// </summary>
+		static partial void BuildTallyFacebook(GameObject uiRoot)
+		{
+			FacebookData();
+			GameObject button = Obj("Facebook", uiRoot);
+			Add<BoxCollider>(button);
+			Add<Tally_FacebookLogin>(button);
+			Add<FacebookTallyManager>(button);
+		}
+	}
+}

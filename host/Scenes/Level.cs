@@ -1,0 +1,331 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// The level scenes (track, player, run managers and the in-run HUD) and the tally scenes.
+	/// </summary>
+	public static partial class Scenes
+	{
+		static GameObject Button(string strName, GameObject parent)
+		{
+			GameObject go = Obj(strName, parent);
+			Add<BoxCollider>(go);
+			return go;
+		}
+
+		static GameObject FunctionButton(string strName, GameObject parent, EUIButtonFunctions eFunction, string strParam = "")
+		{
+			GameObject go = Button(strName, parent);
+			UIButtonOnClick click = Add<UIButtonOnClick>(go);
+			click.function = eFunction;
+			click.parameter = strParam;
+			return go;
+		}
+
+		static UILabel Label(string strName, GameObject parent, string strText = "")
+		{
+			UILabel label = Add<UILabel>(Obj(strName, parent));
+			label.text = strText;
+			return label;
+		}
+
+		static GameObject Hidden(string strName, GameObject parent)
+		{
+			GameObject go = Obj(strName, parent);
+			go.SetActive(false);
+			return go;
+		}
+
+		static Animation Anim(GameObject go)
+		{
+			return Add<Animation>(go);
+		}
+
+		static GameObject Prefab(string strPath, Action<GameObject> build = null)
+		{
+			GameObject go = Engine.NewPrefab(strPath.Split('/').Last());
+			if (build != null)
+			{
+				build(go);
+			}
+			Engine.RegisterResource(strPath, go);
+			return go;
+		}
+
+		static string[] ChunkNames(string strFolder, EChunkType eChunk)
+		{
+			TextAsset list = Resources.Load(strFolder + "/" + eChunk, typeof(TextAsset)) as TextAsset;
+			return list == null ? new string[0] : list.text.Split('\n').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
+		}
+
+		/// <summary>
+		/// The prefabs LevelGenerator, TerrainPool, PathElement and BonusPool load: blank placeholders.
+		/// </summary>
+		static void RegisterTrackPrefabs()
+		{
+			GameObject robot = Prefab("Enemies/Robot");
+			foreach (string strBonus in new[] { "Coin", "Card", "Gem", "Magnet", "Shield", "Wings" })
+			{
+				Prefab("Bonus/" + strBonus, go => Add<BonusItem>(go));
+			}
+			for (int i = 0; i < 4; i++)
+			{
+				Engine.RegisterResource("LightMaps/LightmapFar-" + i, new Texture2D(1, 1));
+				Engine.RegisterResource("LD_LightMaps/LightmapFar-" + i, new Texture2D(1, 1));
+			}
+			foreach (PathType eType in Enum.GetValues(typeof(PathType)))
+			{
+				if (eType == PathType.None)
+				{
+					continue;
+				}
+				Prefab("_Logic/" + eType, go =>
+				{
+					PathElement element = Add<PathElement>(go);
+					element.m_eType = eType;
+					Add<PathSpline>(go);
+					Add<PathInfo>(go);
+					if (eType == PathType.TurnLeft || eType == PathType.Split)
+					{
+						element.bounds = new Vector3(-5.0f, 0.0f, 10.0f);
+						element.rotation = new Vector3(0.0f, -90.0f, 0.0f);
+					}
+					if (eType == PathType.TurnRight)
+					{
+						element.bounds = new Vector3(5.0f, 0.0f, 10.0f);
+						element.rotation = new Vector3(0.0f, 90.0f, 0.0f);
+					}
+					if (eType == PathType.Split)
+					{
+						element.splitBounds = new Vector3(5.0f, 0.0f, 10.0f);
+						element.splitRotation = new Vector3(0.0f, 90.0f, 0.0f);
+					}
+					if (eType == PathType.End)
+					{
+						element.m_GemSpot = Obj("GemSpot", go).transform;
+					}
+					if (eType == PathType.Straight || eType == PathType.Straight_short)
+					{
+						element.m_PowerupSpot = Obj("PowerupSpot", go).transform;
+					}
+					if (eType == PathType.RampUp || eType == PathType.RampDown)
+					{
+						element.m_CardSpot = Obj("CardSpot", go).transform;
+					}
+					if (eType == PathType.PathRobot || eType == PathType.PathRobot_short)
+					{
+						element.m_RandomEnemies = new[] { robot };
+					}
+				});
+			}
+			foreach (EChunkType eChunk in Enum.GetValues(typeof(EChunkType)))
+			{
+				foreach (string strName in ChunkNames("MarathonChunks", eChunk).Union(ChunkNames("LD_MarathonChunks", eChunk)).Union(new[] { "End" }))
+				{
+					Prefab(eChunk + "/" + strName, go =>
+					{
+						PathMesh mesh = Add<PathMesh>(go);
+						mesh.m_type = (PathType)Enum.Parse(typeof(PathType), Regex.Replace(strName, "_[0-9]+$", ""));
+						if (mesh.m_type == PathType.Zip_Straight)
+						{
+							mesh.ZiplineObstacleLeft = new[] { Hidden("ObstacleLeft", go) };
+							mesh.ZiplineObstacleRight = new[] { Hidden("ObstacleRight", go) };
+							mesh.ZiplineObstacleCenter = new[] { Hidden("ObstacleCenter", go) };
+						}
+					});
+				}
+			}
+		}
+
+		static partial void BuildRun(string strLevel)
+		{
+			RegisterTrackPrefabs();
+
+			GameObject logic = Obj("GameLogic");
+			Add<GameLogic>(logic);
+			Add<PlayerProgressionManager>(logic);
+			Add<PlayerConsumablesManager>(logic);
+			Add<EventProcessManager>(logic);
+			Add<LevelRulesManager>(logic);
+			Add<TaskToDoManager>(logic);
+			Add<DailyChallengesManager>(logic);
+			Add<com.sellaria.InputManager>(logic);
+
+			LevelGenerator generator = Add<LevelGenerator>(Obj("LevelGenerator"));
+			if (StoryLevels.Contains(strLevel))
+			{
+				generator.filePath = Resources.Load("StoryChunks/" + strLevel, typeof(TextAsset)) as TextAsset;
+				generator.TutorialBossFilePath = Resources.Load("StoryChunks/TutorialBoss", typeof(TextAsset)) as TextAsset;
+				generator.chunkType = (EChunkType)Enum.Parse(typeof(EChunkType), generator.filePath.text.Split('/')[0]);
+				generator.chunkTypeSequenceForMarathonMode = new List<EChunkType> { generator.chunkType };
+			}
+			else
+			{
+				generator.chunkTypeSequenceForMarathonMode = strLevel == "Endless_AllEnv"
+					? Enum.GetValues(typeof(EChunkType)).Cast<EChunkType>().ToList()
+					: new List<EChunkType> { (EChunkType)Enum.Parse(typeof(EChunkType), strLevel.Replace("Nova Prime_", "NovaPrime_")) };
+			}
+			generator.chunkTypeDistanceForMarathonMode = 1000;
+
+			GameObject player = Obj("Player");
+			player.tag = "Player";
+			Add<Player>(player);
+			Add<PlayerHealth>(player);
+
+			GameObject uiRoot = Obj("UI Root");
+			HudManager hud = Add<HudManager>(uiRoot);
+
+			// The running HUD: pause, inventory, distance and coins, radar and health bar.
+			hud.guiHud = Obj("HUD", uiRoot);
+			GameObject pause = FunctionButton("Pause", hud.guiHud, EUIButtonFunctions.Pause);
+			GameObject inventoryPanel = Hidden("Inventory Panel", uiRoot);
+			foreach (Consumable.EType eType in Enum.GetValues(typeof(Consumable.EType)))
+			{
+				GameObject element = Button(eType.ToString(), inventoryPanel);
+				Add<UIConsumableElement>(element).m_Type = eType;
+				Label("Amount", element, "0");
+			}
+			GameObject inventoryButton = Button("Inventory", hud.guiHud);
+			SRC_Inventory inventory = Add<SRC_Inventory>(inventoryButton);
+			inventory.inventory = inventoryPanel;
+			inventory.pauseButton = pause;
+			inventory.distanceBox = Label("Distance", hud.guiHud, "0").gameObject;
+			inventory.coinsBox = Label("Coins", hud.guiHud, "0").gameObject;
+			inventory.animInventory = Anim(inventoryButton);
+			GameObject storeButton = Button("Store Button", hud.guiHud);
+			storeButton.SetActive(false);
+			inventory.animStore = Anim(storeButton);
+
+			RadarActivator radar = Add<RadarActivator>(Obj("Radar", hud.guiHud));
+			radar.m_RadarPanel = Obj("Radar Panel", radar.gameObject);
+			radar.m_Radar = Obj("Radar Screen", radar.gameObject);
+			radar._AlertTextObj = Hidden("Alert Text", radar.gameObject);
+
+			GameObject healthBar = Obj("Health Bar", hud.guiHud);
+			Add<UIHealthBar>(healthBar);
+			for (int i = 1; i <= 3; i++)
+			{
+				Obj("slot", Add<UISprite>(Obj("hp0" + i, healthBar)).gameObject);
+			}
+
+			// The pause screen.
+			hud.guiPause = Hidden("Pause Menu", uiRoot);
+			FunctionButton("Resume", hud.guiPause, EUIButtonFunctions.Resume);
+			FunctionButton("Main Menu", hud.guiPause, EUIButtonFunctions.LoadLevel, "menu");
+
+			// The countdown after a pause hides itself when done.
+			hud.countdown = Hidden("Countdown", uiRoot);
+			SRC_HUDCountdown countdown = Add<SRC_HUDCountdown>(hud.countdown);
+			countdown.countdown = hud.countdown;
+			countdown.anim = Anim(hud.countdown);
+			countdown.count1 = Obj("1", hud.countdown);
+			countdown.count2 = Obj("2", hud.countdown);
+			countdown.count3 = Obj("3", hud.countdown);
+			countdown.blockCollider = Button("Block", hud.countdown);
+
+			hud.guiSecondChance = Hidden("Second Chance", uiRoot);
+			FunctionButton("Use", hud.guiSecondChance, EUIButtonFunctions.UseSecondChance);
+			FunctionButton("Cancel", hud.guiSecondChance, EUIButtonFunctions.CancelSecondChance);
+
+			// The boss battle: names, the fill buttons and the cutlass slider.
+			hud.guiBossBattle = Hidden("Boss Battle", uiRoot);
+			Add<HudBossBattle>(hud.guiBossBattle);
+			SRC_HUDBossUpdateNames names = Add<SRC_HUDBossUpdateNames>(hud.guiBossBattle);
+			names.bossName = Add<UILocalize>(Label("Boss Name", hud.guiBossBattle).gameObject);
+			names.playerName = Label("Player Name", hud.guiBossBattle);
+			GameObject round = Button("Attack Button", hud.guiBossBattle);
+			SRC_FillRoundButton fillRound = Add<SRC_FillRoundButton>(round);
+			fillRound.anim = Anim(round);
+			fillRound.attackCircle = Add<UIFilledSprite>(Obj("Attack Circle", round));
+			fillRound.defendCircle = Add<UIFilledSprite>(Obj("Defend Circle", round));
+			fillRound.delta = 0.1f;
+			fillRound.seconds = 0.05f;
+			GameObject swipe = Obj("Swipe Button", hud.guiBossBattle);
+			SRC_FillSwipeButton fillSwipe = Add<SRC_FillSwipeButton>(swipe);
+			fillSwipe.anim = Anim(swipe);
+			fillSwipe.attackTexture = Add<UIFilledSprite>(Obj("Attack Texture", swipe));
+			fillSwipe.defendTexture = Add<UIFilledSprite>(Obj("Defend Texture", swipe));
+			fillSwipe.delta = 0.1f;
+			fillSwipe.seconds = 0.05f;
+			GameObject slider = Obj("Cutlass Slider", hud.guiBossBattle);
+			Add<UICutlassElement>(slider).m_Type = UICutlassElement.EElementType.eSlider;
+			UIWidget swipeBase = Add<UIWidget>(slider);
+			Button("Handle", slider);
+			for (int i = 0; i < 3; i++)
+			{
+				UICutlassElement cutlass = Add<UICutlassElement>(Button("Cutlass " + i, hud.guiBossBattle));
+				cutlass.m_Type = UICutlassElement.EElementType.eButton;
+				cutlass.Index = i;
+			}
+
+			// The tutorial messages.
+			hud.guiTutorials = Obj("Tutorials", uiRoot);
+			TutorialTryAgain tryAgain = Add<TutorialTryAgain>(hud.guiTutorials);
+			tryAgain.tutorial_message = Hidden("Try Again", hud.guiTutorials);
+			tryAgain.defaultTutorialMessages = Obj("Default Messages", hud.guiTutorials);
+			TutorialBossBattle bossTutorial = Add<TutorialBossBattle>(Obj("Boss Tutorial", hud.guiTutorials));
+			GameObject[] msgs = new[] { "Fight", "Intro", "Attack", "Defend", "Tap", "Tap2", "Swipe" }.Select(s => Hidden(s + " Msg", bossTutorial.gameObject)).ToArray();
+			foreach (GameObject msg in msgs)
+			{
+				Anim(msg);
+			}
+			bossTutorial.FightMsg = msgs[0];
+			bossTutorial.IntroMsg = msgs[1];
+			bossTutorial.AttackMsg = msgs[2];
+			bossTutorial.DefendMsg = msgs[3];
+			bossTutorial.TapMsg = msgs[4];
+			bossTutorial.TapMsg2 = msgs[5];
+			bossTutorial.SwipeMsg = msgs[6];
+			bossTutorial.SwipeBase = swipeBase;
+
+			GameObject trigger = Obj("Tutorial_triggerObj");
+			Add<BoxCollider>(trigger).isTrigger = true;
+			Add<Tutorial_triggerObj>(trigger).Tutorial_obj = new[] { tryAgain.defaultTutorialMessages };
+		}
+
+		static partial void BuildTally(bool bTutorial)
+		{
+			GameObject uiRoot = Obj("UI Root");
+			Add<DailyChallengesManager>(Obj("DailyChallengesManager"));
+			TallyHudManager tally = Add<TallyHudManager>(uiRoot);
+			GameObject retry = FunctionButton("Retry", uiRoot, EUIButtonFunctions.LoadLevel);
+			Add<analyticsEndRetry>(retry);
+			GameObject next = Button("Continue", uiRoot);
+			Add<SRC_ContinueNextLevel>(next);
+			tally.m_Buttons = new[] { retry, next };
+
+			UILabel rank = Label("Rank", uiRoot);
+			tally.m_RankLabel = Add<UILocalize>(rank.gameObject);
+			Add<SRC_TallyAnimRankUp>(rank.gameObject);
+			GameObject rankUp = Button("Rank Up", uiRoot);
+			SRC_TallyRankUp tallyRankUp = Add<SRC_TallyRankUp>(rankUp);
+			tallyRankUp.logoRankUp = Anim(Obj("Rank Logo", rankUp));
+			tallyRankUp.blackTextRankUp = Anim(Obj("Rank Up Text", rankUp));
+			tallyRankUp.itemsRankUp = Anim(Hidden("Rank Items", rankUp));
+
+			GameObject daily = Obj("Daily Challenge", uiRoot);
+			SRC_DailyChallenges_ShowTally showTally = Add<SRC_DailyChallenges_ShowTally>(daily);
+			showTally.dailyChallenge = Label("Text", daily);
+			showTally.anim = Anim(daily);
+
+			if (bTutorial)
+			{
+				tally.EnableAllButtons(false);
+				GameObject popup = Obj("PopUp FTUE Store", uiRoot);
+				SRC_PopUpTallyFTUEStore ftue = Add<SRC_PopUpTallyFTUEStore>(popup);
+				ftue.m_CoinsQuantityLabel = Label("Coins", popup);
+				ftue.m_DescriptionLabel = Add<UILocalize>(Label("Description", popup).gameObject);
+				ftue.m_FTUE1_DescriptionLocalizerKey = "FTUE_Store_1";
+				ftue.m_FTUE2_DescriptionLocalizerKey = "FTUE_Store_2";
+				FunctionButton("Accept", popup, EUIButtonFunctions.AcceptFTUEStore);
+				FunctionButton("Cancel", popup, EUIButtonFunctions.CancelFTUEStore);
+			}
+			BuildTallyFacebook(uiRoot);
+		}
+	}
+}

@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// The menu's store under "UI Root/Store": HudShop with its four panels and tabs, an element (and a locked copy
+		/// where the refresh has one) for each item of the catalogue, the popups, balance, error label and badges;
+		/// the wait and server-down popups and the main menu's Store button are the main menu's (Boot.cs).
+		/// </summary>
+		static partial void BuildStoreMenu(MenuParts parts)
+		{
+			SRC_MainMenu menu = parts.MainMenu;
+			GameObject store = menu.store;
+			HudShop shop = Add<HudShop>(store);
+			shop.Consumables_Panel = Add<UIDraggablePanel>(Obj("Consumables", store));
+			shop.Upgrades_Panel = Add<UIDraggablePanel>(Obj("Upgrades", store));
+			shop.Premiums_Panel = Add<UIDraggablePanel>(Obj("Premiums", store));
+			shop.GemsPack_Panel = Add<UIDraggablePanel>(Obj("GemsPacks", store));
+			GameObject[] panels = { shop.Consumables_Panel.gameObject, shop.Upgrades_Panel.gameObject, shop.Premiums_Panel.gameObject, shop.GemsPack_Panel.gameObject };
+
+			GameObject itemPopUp = Obj("PopUp Item", store);
+			UILocalize[] info = { Add<UILocalize>(StoreLabel("Title", itemPopUp, "").gameObject), Add<UILocalize>(StoreLabel("Description", itemPopUp, "").gameObject) };
+			Add<SRC_StoreItemClose>(StoreButton("Close", itemPopUp)).HidePopUp = itemPopUp;
+			itemPopUp.SetActive(false);
+
+			List<GameObject>[] cards = { new List<GameObject>(), new List<GameObject>(), new List<GameObject>(), new List<GameObject>() };
+			foreach (Consumable.EType eType in Enum.GetValues(typeof(Consumable.EType)))
+			{
+				StoreElement(panels[0], cards[0], info, EStoreElementType.Consumable, eType, false, 0);
+				StoreElement(panels[0], cards[0], info, EStoreElementType.Consumable, eType, true, 0);
+			}
+			foreach (Upgrade.EType eType in Enum.GetValues(typeof(Upgrade.EType)))
+			{
+				StoreElement(panels[1], cards[1], info, EStoreElementType.Upgrade, eType, false, 5);
+				StoreElement(panels[1], cards[1], info, EStoreElementType.Upgrade, eType, true, 5);
+			}
+			// The store sells the navi bands; the marathon levels are unlocked from the marathon screen.
+			for (Unlock.EType eType = Unlock.EType.NaviBandLvl1; eType <= Unlock.EType.NaviBandLvl5; eType++)
+			{
+				StoreElement(panels[2], cards[2], info, EStoreElementType.Unlock, eType, false, 1);
+			}
+			foreach (Premium.EType eType in Enum.GetValues(typeof(Premium.EType)))
+			{
+				StoreElement(panels[2], cards[2], info, EStoreElementType.Premium, eType, false, 1);
+			}
+			foreach (GemsPack.EType eType in Enum.GetValues(typeof(GemsPack.EType)))
+			{
+				StoreElement(panels[3], cards[3], info, EStoreElementType.GemsPack, eType, false, 0);
+			}
+
+			GameObject tabs = Obj("Tabs", store);
+			EStoreElementType[] tabTypes = { EStoreElementType.Consumable, EStoreElementType.Upgrade, EStoreElementType.Premium, EStoreElementType.GemsPack };
+			GameObject[] badges = new GameObject[4];
+			for (int i = 0; i < 4; i++)
+			{
+				GameObject tab = StoreButton(panels[i].name, tabs);
+				Add<UIShopCategoryButton>(tab).m_Type = tabTypes[i];
+				SRC_ShowAndHide showAndHide = Add<SRC_ShowAndHide>(tab);
+				showAndHide.ShowItems = new GameObject[] { panels[i] };
+				showAndHide.HideItems = Array.FindAll(panels, p => p != panels[i]);
+				Add<SRC_StoreReset>(tab).items = cards[i].ToArray();
+				badges[i] = Obj("Discounts", tab);
+				StoreLabel("Label", badges[i], "0");
+			}
+			shop.m_ConsumableDiscountsAmount = badges[0];
+			shop.m_UpgradesDiscountsAmount = badges[1];
+			shop.m_PremiumDiscountsAmount = badges[2];
+			shop.m_GemsPackDiscountsAmount = badges[3];
+
+			GameObject balance = Obj("Balance", store);
+			shop.Credits_Amount_Label = StoreLabel("Credits", balance, "");
+			Add<SRC_PlayerBalance>(shop.Credits_Amount_Label.gameObject).m_Currency = SRC_PlayerBalance.ECurrency.Credits;
+			shop.Jewels_Amount_Label = StoreLabel("Gems", balance, "");
+			Add<SRC_PlayerBalance>(shop.Jewels_Amount_Label.gameObject).m_Currency = SRC_PlayerBalance.ECurrency.Jewels;
+			shop.labelStoreError = StoreLabel("Error", store, "");
+
+			shop.m_BackButton = StoreButton("Back", store);
+			SRC_ShowAndHide back = Add<SRC_ShowAndHide>(shop.m_BackButton);
+			back.ShowItems = new GameObject[] { menu.mainMenu };
+			back.HideItems = new GameObject[] { store };
+
+			GameObject purchase = Obj("PopUp Purchase", store);
+			shop.m_PopUpPurchase = Add<SRC_PopUpPurchase>(purchase);
+			shop.m_PopUpPurchase.m_Text = StoreLabel("Text", purchase, "");
+			UIButtonOnClick ok = Add<UIButtonOnClick>(StoreButton("OK", purchase));
+			ok.function = EUIButtonFunctions.StorePopUpPurchaseOk;
+			ok.parameter = purchase.name;
+			shop.m_PopUpPurchase.m_CancelButton = StoreButton("Cancel", purchase);
+			UIButtonOnClick cancel = Add<UIButtonOnClick>(shop.m_PopUpPurchase.m_CancelButton);
+			cancel.function = EUIButtonFunctions.Close;
+			cancel.parameter = purchase.name;
+			purchase.SetActive(false);
+
+			shop.popupWaiting = menu.m_PopUpWaiting;
+			shop.popupFailed = menu.m_PopUpServerDown;
+		}
+
+		/// <summary>
+		/// One shop element: quantity, level pips, its buy buttons with price labels, the background with the
+		/// discount badge, the flip card and the item popup's opener.
+		/// </summary>
+		static void StoreElement(GameObject panel, List<GameObject> cards, UILocalize[] info, EStoreElementType eType, object oItem, bool bLocked, int iPips)
+		{
+			GameObject go = Obj(oItem + (bLocked ? " Locked" : ""), panel);
+			UIShopElement element = Add<UIShopElement>(go);
+			element.m_Type = eType;
+			element.m_LockedGUI = bLocked;
+			if (oItem is Consumable.EType) element.m_ConsumableType = (Consumable.EType)oItem;
+			if (oItem is Upgrade.EType) element.m_UpgradeType = (Upgrade.EType)oItem;
+			if (oItem is Unlock.EType) element.m_UnlockType = (Unlock.EType)oItem;
+			if (oItem is Premium.EType) element.m_PremiumType = (Premium.EType)oItem;
+			if (oItem is GemsPack.EType) element.m_GemsPackType = (GemsPack.EType)oItem;
+			element.m_Quantity = StoreLabel("Quantity", go, "");
+			element.m_UpgradeLevel = new GameObject[iPips];
+			for (int i = 0; i < iPips; i++)
+			{
+				element.m_UpgradeLevel[i] = Obj("Level" + (i + 1), go);
+				element.m_UpgradeLevel[i].SetActive(false);
+			}
+
+			if (eType == EStoreElementType.GemsPack)
+			{
+				element.m_MoneyPriceLabel = StoreLabel("Price", StoreBuyButton(go, "Buy", UIShopButton.EType.BuyWithMoney), "");
+				element.m_DescriptionText = StoreLabel("Description", go, "");
+				element.m_LocalizerKey = "StorePack_Description";
+			}
+			else
+			{
+				element.m_CreditsPriceLabel = StoreLabel("Price", StoreBuyButton(go, "Credits", UIShopButton.EType.BuyWithCredits), "");
+				element.m_JewelsPriceLabel = StoreLabel("Price", StoreBuyButton(go, "Gems", UIShopButton.EType.BuyWithJewels), "");
+			}
+
+			element.m_Button = Obj("Background", go);
+			UIShopElementBackground background = Add<UIShopElementBackground>(element.m_Button);
+			Add<UISprite>(Obj("Sprite", element.m_Button));
+			background.m_Discount = Add<UISprite>(Obj("Discount", element.m_Button));
+			background.m_DiscountLabel = StoreLabel("Label", background.m_Discount.gameObject, "");
+
+			// The element opens the item popup; its card flips.
+			Add<BoxCollider>(go);
+			SRC_StoreItem opener = Add<SRC_StoreItem>(go);
+			opener.ShowPopUp = info[0].transform.parent.gameObject;
+			opener.localTitle = info[0];
+			opener.localDesc = info[1];
+
+			GameObject card = StoreButton("Card", go);
+			SRC_FlipItemStore flip = Add<SRC_FlipItemStore>(card);
+			flip.shopElementScript = element;
+			flip.timeFlip = 1.0f;
+			flip.item = Obj("Item", card);
+			flip.itemHide = Obj("Front", flip.item);
+			flip.itemShow = Obj("Back", flip.item);
+			flip.itemShow.SetActive(false);
+			flip.discountShow = Obj("OnDiscount", card);
+			flip.discountShow.SetActive(false);
+			flip.discountHide = Obj("NoDiscount", card);
+			cards.Add(card);
+		}
+
+		static GameObject StoreBuyButton(GameObject element, string strName, UIShopButton.EType eType)
+		{
+			GameObject go = StoreButton(strName, element);
+			Add<UIButton>(go);
+			Add<UIShopButton>(go).m_Type = eType;
+			return go;
+		}
+
+		static GameObject StoreButton(string strName, GameObject parent)
+		{
+			GameObject go = Obj(strName, parent);
+			Add<BoxCollider>(go);
+			return go;
+		}
+
+		static UILabel StoreLabel(string strName, GameObject parent, string strText)
+		{
+			UILabel label = Add<UILabel>(Obj(strName, parent));
+			label.text = strText;
+			return label;
+		}
+	}
+}

@@ -1,0 +1,403 @@
+using System.Collections.Generic;
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The run's jobs in the host's level and tally scenes: the track, the in-run HUD and the tally.
+/// </summary>
+public class RunJobsTests : EngineTest
+{
+	private static PlayerProfile Profile { get { return SaveGameManager.Instance.PlayerSlot; } }
+
+	private LevelGenerator Load(string strScene, ELevels eLevel)
+	{
+		Profile.LastLevelPlayed = eLevel;
+		Scenes.RegisterAll();
+		Application.LoadLevel(strScene);
+		Frames(1);
+		return LevelGenerator.Instance;
+	}
+
+	private static PathElement Piece(int i)
+	{
+		return GameObject.Find("Path" + i).GetComponent<PathElement>();
+	}
+
+	private static void Tap(string strPath)
+	{
+		Assert.True(UICamera.Tap(HostApp.Find(strPath)));
+		Frames(1);
+	}
+
+	/// <summary>
+	/// The types of the pieces spawned as the player runs a piece a frame.
+	/// </summary>
+	private static List<PathType> Run(int iFrames)
+	{
+		MonoSingleton<Player>.Instance.m_fRunSpeed = 20.0f / Engine.FrameTime;
+		SortedDictionary<int, PathType> seen = new SortedDictionary<int, PathType>();
+		for (int i = 0; i < iFrames; i++)
+		{
+			Engine.Step();
+			foreach (PathElement element in Object.FindObjectsOfType(typeof(PathElement)) as PathElement[])
+			{
+				seen[int.Parse(element.name.Substring(4))] = element.GetPathType();
+			}
+		}
+		return seen.Values.ToList();
+	}
+
+	private static void Weights(LevelGenerator generator, int iPlain, int iRamp, int iTurn, int iWallRun)
+	{
+		generator.plainPercent = iPlain;
+		generator.plainRampPercent = iRamp;
+		generator.turnPercent = iTurn;
+		generator.wallRunPercent = iWallRun;
+		generator.obstaclePercent = generator.obstacleKillPercent = generator.enemyPercent = generator.splitPathPercent = 0;
+	}
+
+	[Fact]
+	public void StoryTrack_FollowsTheChunkFileWithItsEnemiesTheBossFileOnceAndTheGem()
+	{
+		Load("NovaPrime_Ranger_L1", ELevels.eChapter1Level1);
+		Run(8);
+		PathType[] eTypes = { PathType.Straight, PathType.Straight, PathType.ObstacleJump, PathType.PathRobot, PathType.TurnRight, PathType.Straight, PathType.End };
+		Assert.Equal(eTypes, Enumerable.Range(0, 7).Select(i => Piece(i).GetPathType()));
+		Assert.Equal(new Vector3(5.0f, 0.0f, 90.0f), Piece(5).transform.position);
+		Assert.Equal(new Vector3(25.0f, 0.0f, 90.0f), Piece(6).transform.position);
+		Assert.Equal(new Vector3(0.0f, 0.0f, 2.5f), Piece(3).transform.Find("Enemy").localPosition);
+		Assert.Empty(Piece(6).GetComponentsInChildren<BonusItem>().Where(b => b.m_eType == BonusItem.BonusItemType.kBonusItemGem));
+
+		PlayerPrefs.SetInt("BossBattleDeath", 1);
+		Load("NovaPrime_Ranger_L1", ELevels.eChapter1Level1);
+		Frames(8);
+		Assert.Equal(PathType.End, Piece(4).GetPathType());
+		Assert.Null(GameObject.Find("Path5"));
+		Assert.False(HostApp.Find("UI Root/Tutorials/Default Messages").activeSelf);
+		Assert.Equal(0, PlayerPrefs.GetInt("BossBattleDeath"));
+
+		Load("NovaPrime_Ranger_LBonus1", ELevels.eChapter1Level4);
+		Run(12);
+		Assert.Single(Object.FindObjectsOfType(typeof(BonusItem)) as BonusItem[], b => b.m_eType == BonusItem.BonusItemType.kBonusItemGem);
+	}
+
+	[Fact]
+	public void EndlessTrack_OpensWithTheActionSequenceStaysAheadAndPlacesItems()
+	{
+		LevelGenerator generator = Load("Nova Prime_Tangredi_J", ELevels.eMarathonChapter1);
+		Weights(generator, 1, 0, 0, 0);
+		MonoSingleton<EventProcessManager>.Instance.m_fPowerupSpawnDistance = 0.0f;
+		Frames(1);
+		PathType[] eOpening = { PathType.Straight_short, PathType.ActionSequenceStart, PathType.Straight, PathType.Straight, PathType.Straight, PathType.ActionSequenceEnd, PathType.Straight, PathType.Straight, PathType.Straight };
+		Assert.Equal(eOpening, Enumerable.Range(0, 9).Select(i => Piece(i).GetPathType()));
+		BonusItem[] items = Piece(2).GetComponentsInChildren<BonusItem>();
+		Assert.Equal(5, items.Count(b => b.m_eType == BonusItem.BonusItemType.kBonusItemCoin));
+		Assert.Contains(items, b => b.m_eType >= BonusItem.BonusItemType.kBonusItemMagnet && b.transform.parent.name == "PowerupSpot");
+		GameObject first = Piece(0).gameObject;
+
+		Run(30);
+		Assert.True(TerrainPool.Instance.PassedTracks >= 20);
+		Assert.True(TerrainPool.Instance.TotalSpawned - TerrainPool.Instance.PassedTracks >= 6);
+		// A passed piece goes back to the pool, from which a later piece may take it again.
+		Assert.True(first.activeSelf ? first.name != "Path0" : first.transform.parent.name == "__PreloadedPieces");
+	}
+
+	[Fact]
+	public void EndlessTrack_WeightsPickTheCategoryAndADropZoneGivesWallRuns()
+	{
+		LevelGenerator generator = Load("Nova Prime_Ranger_T", ELevels.eMarathonChapter1);
+		Weights(generator, 0, 1, 0, 0);
+		List<PathType> eTypes = Run(20).Skip(5).ToList();
+		Assert.All(eTypes, e => Assert.True(e == PathType.RampUp || e == PathType.RampDown));
+		Assert.All(Object.FindObjectsOfType(typeof(BonusItem)) as BonusItem[], b => Assert.Equal(BonusItem.BonusItemType.kBonusItemCard, b.m_eType));
+
+		Weights(generator, 0, 0, 0, 1);
+		LevelRulesManager.Instance.DropZoneActive = true;
+		eTypes = Run(20).TakeLast(5).ToList();
+		Assert.All(eTypes, e => Assert.True(e == PathType.WallRunLeft || e == PathType.WallRunRight));
+	}
+
+	[Theory]
+	[InlineData("Nova Prime_Ranger_T", EPathCategory.Sideview, PathType.SideViewStart, PathType.SideViewEnd, 0)]
+	[InlineData("Iphitos_Wildlands", EPathCategory.Freefall, PathType.FreeFallStart, PathType.FreeFallEnd, 2)]
+	[InlineData("Nova Prime_City", EPathCategory.Zipline, PathType.Zip_Start, PathType.Zip_End, 2)]
+	[InlineData("Nova Prime_Tangredi_J", EPathCategory.ActionSequence, PathType.ActionSequenceStart, PathType.ActionSequenceEnd, 0)]
+	[InlineData("Nova Prime_Ranger_T", EPathCategory.SplitPath, PathType.SplitPathStart, PathType.SplitPathEnd, 0)]
+	public void EndlessTrack_SequencesRunTheirLengthThenEndOnStraights(string strScene, EPathCategory eCategory, PathType eStart, PathType eEnd, int iLeadIn)
+	{
+		LevelGenerator generator = Load(strScene, ELevels.eMarathonChapter1);
+		Weights(generator, 1, 0, 0, 0);
+		generator.MinSideViewLength = generator.MaxSideViewLength = generator.MinFreeFallLength = generator.MaxFreeFallLength = 4;
+		generator.MinZipLineLength = generator.MaxZipLineLength = generator.MinActionSequenceLength = generator.MaxActionSequenceLength = 4;
+		generator.MinSplitPathLength = generator.MaxSplitPathLength = 4;
+		LevelRulesManager.Instance.m_eRuleCategories = new[] { eCategory };
+		LevelRulesManager.Instance.m_fRuleDistances = new[] { 100.0f };
+		List<PathType> eTypes = Run(30);
+		int iStart = eTypes.IndexOf(eStart, 9);
+		Assert.Equal(eEnd, eTypes[iStart + 5 + iLeadIn]);
+		Assert.All(eTypes.Skip(iStart + 1).Take(4 + iLeadIn), e => Assert.Equal(eCategory, (EPathCategory)((int)e / 10)));
+		Assert.Equal(PathType.Straight, eTypes[iStart + 6 + iLeadIn]);
+	}
+
+	[Theory]
+	[InlineData(ELevels.eMarathonChapter5, true)]
+	[InlineData(ELevels.eMarathonChapter1, false)]
+	public void EndlessTrack_TheRockDoorOnlyInMarathonChapter5AndNoThreeEqualSplitTurns(ELevels eLevel, bool bDoor)
+	{
+		LevelGenerator generator = Load("Iphitos_Research_Facility", eLevel);
+		Weights(generator, 1, 0, 0, 0);
+		generator.MinFreeFallLength = generator.MaxFreeFallLength = 30;
+		generator.MinSplitPathLength = generator.MaxSplitPathLength = 60;
+		LevelRulesManager.Instance.m_eRuleCategories = new[] { EPathCategory.SplitPath };
+		LevelRulesManager.Instance.m_fRuleDistances = new[] { 100.0f };
+		List<PathType> eTurns = Run(80).Where(e => e == PathType.SplitPathTurnLeft || e == PathType.SplitPathTurnRight).ToList();
+		LevelRulesManager.Instance.m_eRuleCategories = new[] { EPathCategory.Freefall };
+		List<PathType> eTypes = Run(80);
+		Assert.Equal(bDoor, eTypes.Contains(PathType.FreeFallRockDoor));
+		Assert.Contains(PathType.FreeFallRockUp, eTypes);
+		Assert.True(eTurns.Count > 10);
+		Assert.DoesNotContain(Enumerable.Range(2, eTurns.Count - 2), i => eTurns[i] == eTurns[i - 1] && eTurns[i] == eTurns[i - 2]);
+	}
+
+	[Fact]
+	public void EndlessTrack_ATSplitWaitsForTheSwipedDirection()
+	{
+		LevelGenerator generator = Load("Nova Prime_Ranger_T", ELevels.eMarathonChapter1);
+		Weights(generator, 0, 0, 1, 0);
+		for (int i = 0; i < 100 && !generator.WaitOnTSplit; i++)
+		{
+			Run(1);
+		}
+		Run(10);
+		int iSpawned = TerrainPool.Instance.TotalSpawned;
+		PathElement split = Piece(iSpawned - 1);
+		Assert.Equal(PathType.Split, split.GetPathType());
+		Run(10);
+		Assert.Equal(iSpawned, TerrainPool.Instance.TotalSpawned);
+		Assert.Same(split.gameObject, TerrainPool.Instance.CurrentUsedPiece);
+
+		FingerGestures.RaiseSwipe(HostApp.Find("UI Root"), FingerGestures.SwipeDirection.Right);
+		Assert.Equal(PathType.TurnRight, generator.SplitTDirection);
+		Frames(1);
+		Transform next = Piece(iSpawned).transform;
+		Assert.Equal(PathType.Straight, next.GetComponent<PathElement>().GetPathType());
+		Assert.True(Vector3.Distance(split.transform.position + split.transform.rotation * new Vector3(5.0f, 0.0f, 10.0f), next.position) < 0.01f);
+		Assert.True(Quaternion.Euler(0.0f, 90.0f, 0.0f) * split.transform.rotation == next.rotation);
+	}
+
+	[Fact]
+	public void EndlessTrack_SwitchesEnvironmentAfterItsDistanceAndTerrainPoolCallsDoWhatTheySay()
+	{
+		LevelGenerator generator = Load("Endless_AllEnv", ELevels.eMarathonChapter1);
+		generator.chunkTypeDistanceForMarathonMode = 100;
+		Weights(generator, 1, 0, 0, 0);
+		Run(10);
+		Assert.Equal(EChunkType.NovaPrime_City, generator.chunkType);
+		Assert.Contains(Object.FindObjectsOfType(typeof(EnvironmentType)) as EnvironmentType[], e => e.envType == EChunkType.NovaPrime_City);
+
+		TerrainPool pool = TerrainPool.Instance;
+		PathSpline spline = pool.CurrentUsedPiece.GetComponent<PathSpline>();
+		pool.SetNextLaneGroup(ELaneGroup.ELaneGroupTurnRight);
+		Assert.Same(spline.SecondLaneGroup, pool.GetCurrentLaneGroup());
+		pool.SetNextLaneGroup(ELaneGroup.ELaneGroupSplitLeft);
+		Assert.Same(spline.LeftExtraLane, pool.GetCurrentLaneGroup());
+		pool.SetNextPiecePath();
+		Assert.Same(pool.CurrentUsedPiece.GetComponent<PathSpline>().FirstLaneGroup, pool.GetCurrentLaneGroup());
+		Assert.InRange(pool.TrackCount(), 2, 8);
+
+		GameObject folder = GameObject.Find("__PreloadedPieces");
+		pool.DestroyPreloadedPieces();
+		Frames(1);
+		Assert.Equal(0, folder.transform.childCount);
+		pool.Clear();
+		Assert.Equal(0, pool.TrackCount());
+		Assert.Equal(0, pool.TotalSpawned + pool.PassedTracks);
+		Assert.Null(pool.GetCurrentLaneGroup());
+	}
+
+	[Fact]
+	public void PauseAndResume_HideAndBringBackTheRunAfterTheCountdown()
+	{
+		Engine.RegisterResource("Audio/ePlayerPlayFootStep", new AudioClip());
+		Load("NovaPrime_Ranger_L1", ELevels.eChapter1Level1);
+		Frames(2);
+		AudioSource footsteps = GameObject.Find("CookeryLibrary").transform.Find("Player").GetComponent<AudioSource>();
+		Assert.True(footsteps.isPlaying);
+
+		Tap("UI Root/HUD/Pause");
+		Assert.False(HostApp.Find("UI Root/HUD").activeSelf);
+		Assert.True(HostApp.Find("UI Root/Pause Menu").activeSelf);
+		Assert.Equal(0.0f, Time.timeScale);
+		Assert.Equal(0.0f, AudioListener.volume);
+		Assert.False(footsteps.isPlaying);
+
+		Tap("UI Root/Pause Menu/Resume");
+		Assert.True(HostApp.Find("UI Root/HUD").activeSelf);
+		Assert.True(HostApp.Find("UI Root/HUD/Radar/Radar Panel").activeSelf);
+		Assert.True(footsteps.isPlaying);
+		Assert.True(HostApp.Find("UI Root/Countdown").activeSelf);
+		Wait(2.9f);
+		Assert.Equal(0.0f, Time.timeScale);
+		Wait(0.2f);
+		Assert.False(HostApp.Find("UI Root/Countdown").activeSelf);
+		Assert.Equal(1.0f, Time.timeScale);
+		Assert.Equal(1.0f, AudioListener.volume);
+		Assert.False(GameLogic.Instance.Paused);
+	}
+
+	[Fact]
+	public void Inventory_OpensPausedUsesAConsumableAndClosesThroughTheCountdown()
+	{
+		Make<StoreManager>("StoreManager");
+		Profile.SetConsumableAmount(Consumable.EType.DropZone, 2);
+		Load("Nova Prime_Ranger_T", ELevels.eMarathonChapter1);
+		Frames(2);
+
+		Tap("UI Root/HUD/Inventory");
+		Assert.True(GameLogic.Instance.Paused);
+		Assert.Equal("2", HostApp.Find("UI Root/Inventory Panel/DropZone/Amount").GetComponent<UILabel>().text);
+		Tap("UI Root/Inventory Panel/DropZone");
+		Assert.Equal(1, Profile.GetConsumableAmount(Consumable.EType.DropZone));
+		Assert.Equal("1", HostApp.Find("UI Root/Inventory Panel/DropZone/Amount").GetComponent<UILabel>().text);
+		Assert.True(LevelRulesManager.Instance.DropZoneActive);
+
+		Tap("UI Root/HUD/Inventory");
+		Assert.False(HostApp.Find("UI Root/Inventory Panel").activeSelf);
+		Assert.True(HostApp.Find("UI Root/Countdown").activeSelf);
+		Wait(3.1f);
+		Assert.Equal(1.0f, Time.timeScale);
+		Wait(15.0f);
+		Assert.False(LevelRulesManager.Instance.DropZoneActive);
+	}
+
+	[Theory]
+	[InlineData("Use", GameLogic.ESecondChanceResult.Used)]
+	[InlineData("Cancel", GameLogic.ESecondChanceResult.Canceled)]
+	public void SecondChance_SetsTheResultAndHides(string strButton, GameLogic.ESecondChanceResult eResult)
+	{
+		Load("Nova Prime_Ranger_T", ELevels.eMarathonChapter1);
+		Frames(2);
+		HudManager.Instance.guiSecondChance.SetActive(true);
+		Tap("UI Root/Second Chance/" + strButton);
+		Assert.Equal(eResult, GameLogic.Instance.SecondChanceResult);
+		Assert.False(HudManager.Instance.guiSecondChance.activeSelf);
+	}
+
+	[Fact]
+	public void LeavingForTheMenu_AddsTheRunToTheProfileAndSavesIt()
+	{
+		Load("Nova Prime_Ranger_T", ELevels.eMarathonChapter1);
+		Wait(2.0f);
+		PlayerProgressionManager.Instance.PickedCoins = 7;
+		float fDistance = PlayerProgressionManager.Instance.Distance;
+		Tap("UI Root/HUD/Pause");
+		Tap("UI Root/Pause Menu/Main Menu");
+		Assert.Equal("menu", PlayerPrefs.GetString("CurrentScene"));
+		Assert.Equal("loading", Application.loadedLevelName);
+		SaveGameManager.Instance.Load();
+		PlayerProfile saved = SaveGameManager.Instance.PlayerSlot;
+		Assert.Equal(7.0f, saved.CreditsAmount);
+		Assert.Equal(fDistance, saved.TotalDistance, 3);
+		Assert.True(saved.TotalTimePlayed >= 2.0f);
+	}
+
+	[Fact]
+	public void BossHud_NamesTheChapterBossAndPlayerWithItsHealthBarAndTutorialTrigger()
+	{
+		Engine.RegisterResource("Audio/ePlayerPlayFootStep", new AudioClip());
+		Profile.Name = "Kai";
+		Load("NovaPrime_City_L3", ELevels.eChapter2Level3);
+		Frames(2);
+		HudManager.Instance.guiBossBattle.SetActive(true);
+		Assert.Equal("BossName_Chapter2", HostApp.Find("UI Root/Boss Battle/Boss Name").GetComponent<UILocalize>().key);
+		Assert.Equal("Kai", HostApp.Find("UI Root/Boss Battle/Player Name").GetComponent<UILabel>().text);
+
+		UIHealthBar bar = HostApp.Find("UI Root/HUD/Health Bar").GetComponent<UIHealthBar>();
+		bar.InitHP(2);
+		Assert.False(HostApp.Find("UI Root/HUD/Health Bar/hp03").activeSelf);
+		bar.ResetHP(1);
+		Assert.True(HostApp.Find("UI Root/HUD/Health Bar/hp01/slot").activeSelf);
+		Assert.False(HostApp.Find("UI Root/HUD/Health Bar/hp02/slot").activeSelf);
+
+		AudioSource footsteps = GameObject.Find("CookeryLibrary").transform.Find("Player").GetComponent<AudioSource>();
+		Collider playerBase = Make<BoxCollider>("base");
+		GameObject trigger = GameObject.Find("Tutorial_triggerObj");
+		trigger.SendMessage("OnTriggerEnter", playerBase);
+		Assert.False(footsteps.isPlaying);
+		trigger.SendMessage("OnTriggerExit", playerBase);
+		Frames(2);
+		Assert.True(footsteps.isPlaying);
+	}
+
+	[Fact]
+	public void Tally_ContinueRetryAndRankUp()
+	{
+		RalletecMobileAnalyticsManager.Initialize("1", "game", "id");
+		Profile.IsUserNotFirstTime = true;
+		Profile.LastLevelPlayed = ELevels.eChapter2Level3;
+		Profile.Rank = ERangerRanks.eSergeant;
+		PlayerPrefs.SetInt("WonLevel", 1);
+		Scenes.RegisterAll();
+		Application.LoadLevel("tally");
+		Frames(2);
+
+		HostApp.Find("UI Root/Rank").SendMessage("AnimUpdateRankText");
+		Assert.Equal("Avatar_Title_Rank_Sergeant", HostApp.Find("UI Root/Rank").GetComponent<UILocalize>().key);
+		Tap("UI Root/Rank Up");
+		Wait(3.1f);
+		Assert.False(HostApp.Find("UI Root/Rank Up/Rank Items").activeSelf);
+
+		Tap("UI Root/Retry");
+		Assert.Contains(RalletecMobileAnalyticsManager.SentEvents, e => e[0] == "Level_Won" && e[1] == "C_2_Mission_3;Retry");
+		Frames(3);
+		Application.LoadLevel("tally");
+		Frames(2);
+		Tap("UI Root/Continue");
+		Assert.Equal(1, PlayerPrefs.GetInt("FromTally"));
+		Assert.Equal("loading", Application.loadedLevelName);
+		Frames(3);
+		Assert.Equal("menu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void Tally_ShowsACompletedDailyChallengeOnceAndSetsTheNextValue()
+	{
+		Profile.DailyChallengeType = EDailyChallengeType.RunNumberofMeters;
+		Profile.SetDailyChallengeValueToBeat(EDailyChallengeType.RunNumberofMeters, 1000);
+		Profile.CurrentDailyChallengeCompleted = (int)PlayerProfile.DailyChallengeCompletittionStatus.Completed;
+		Scenes.RegisterAll();
+		Application.LoadLevel("tally");
+		Frames(3);
+		Assert.NotEqual("", HostApp.Find("UI Root/Daily Challenge/Text").GetComponent<UILabel>().text);
+		SaveGameManager.Instance.Load();
+		Assert.True(SaveGameManager.Instance.PlayerSlot.IsDailyChallengeCompletedMessageDisplayed());
+		Assert.Equal(1500.0f, SaveGameManager.Instance.PlayerSlot.GetDailyChallengeValueToBeat(EDailyChallengeType.RunNumberofMeters));
+	}
+
+	[Theory]
+	[InlineData("Accept")]
+	[InlineData("Cancel")]
+	public void TutorialTally_StorePopupGrantsTheCreditsOrHides(string strButton)
+	{
+		Make<StoreManager>("StoreManager");
+		Scenes.RegisterAll();
+		Application.LoadLevel("tally_tutorial");
+		Frames(2);
+		float fPrice = StoreManager.Instance.GetConsumable(Consumable.EType.CreditMagnet).CreditPrice;
+		Assert.Equal(fPrice.ToString(), HostApp.Find("UI Root/PopUp FTUE Store/Coins").GetComponent<UILabel>().text);
+		Assert.False(HostApp.Find("UI Root/Retry").activeSelf);
+
+		Tap("UI Root/PopUp FTUE Store/" + strButton);
+		Assert.False(HostApp.Find("UI Root/PopUp FTUE Store")?.activeSelf == true);
+		if (strButton == "Cancel")
+		{
+			Assert.True(HostApp.Find("UI Root/Retry").activeSelf);
+			return;
+		}
+		Assert.Equal(fPrice, Profile.CreditsAmount);
+		Assert.Equal((int)EFTUEStoreType.eFTUEStore1, PlayerPrefs.GetInt("FTUEStore"));
+		Assert.Equal("menu", PlayerPrefs.GetString("CurrentScene"));
+	}
+}
