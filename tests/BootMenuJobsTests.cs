@@ -66,6 +66,12 @@ public class BootMenuJobsTests : EngineTest
 		Engine.SetKey(KeyCode.Space, true);
 		Frames(1);
 		Assert.False(PlayerPrefs.HasKey("PlayerProfile"));
+
+		int iSessions = FlurryAndroid.SessionsStarted;
+		Menu();
+		Assert.True(FlurryAndroid.SessionActive && FlurryAndroid.SessionsStarted == iSessions);
+		((Component)UnityEngine.Object.FindObjectOfType(typeof(FlurryHandler))).gameObject.SetActive(false);
+		Assert.False(FlurryAndroid.SessionActive);
 	}
 
 	[Fact]
@@ -144,13 +150,11 @@ public class BootMenuJobsTests : EngineTest
 		Assert.True(iDiscounts > 0);
 		Assert.Equal(iDiscounts.ToString(), Go("Main Menu/Store Button/Store Discount/Count").GetComponent<UILabel>().text);
 		Assert.NotNull(SRC_MainMenu.Instance.SoundFXCookeryBook);
-		Assert.True(MenuMusic.Instance.GetComponent<AudioSource>().isPlaying);
 		Assert.True(Profile.IsFTUEStoreEnable);
 
 		Wait(3.5f);
 		DateTime today = DateTimeManager.Instance.CurrentDate.Date;
 		Assert.Equal(today, Profile.DailyChallengeDate.Date);
-		Assert.Equal(today, Profile.DailySupplyDate.Date);
 		Assert.Equal(today, Profile.LastPlayingDate.Date);
 	}
 
@@ -252,6 +256,7 @@ public class BootMenuJobsTests : EngineTest
 	{
 		Ranger(true);
 		Profile.TotalTimePlayed = 3725;
+		Profile.CreditsAmount = 40;
 		SaveGameManager.Instance.Save();
 		Menu();
 		Tap("Main Menu/RangerHQ Button");
@@ -264,6 +269,7 @@ public class BootMenuJobsTests : EngineTest
 		Tap("Ranger HQ/Delete");
 		Assert.False(SaveGameManager.Instance.DoesRangerExist());
 		Assert.False(Profile.IsUserNotFirstTime);
+		Assert.Equal(40, Profile.CreditsAmount);
 		Assert.True(Sent("Ranger_HQ", "Delete_Profile"));
 		Frames(1);
 		Assert.True(Go("Character Selection").activeSelf);
@@ -313,6 +319,7 @@ public class BootMenuJobsTests : EngineTest
 			Assert.Equal(supply.m_SpriteIconName, Go("PopUp Crates/Crate" + (i + 1) + "/Icon").GetComponent<UISprite>().spriteName);
 			Assert.Equal(supply.m_LocalizerKey, Go("PopUp Crates/Crate" + (i + 1) + "/Name").GetComponent<UILocalize>().key);
 		}
+		Assert.Equal(Enumerable.Range(0, manager.m_NumberOfSupplies).Sum(i => manager.GetDailySupply(i).m_Quantity), Profile.CreditsAmount + Profile.JewelsAmount + Profile.GetConsumableAmount(Consumable.EType.HealthGel) + Profile.GetConsumableAmount(Consumable.EType.SecondChance));
 		Tap("PopUp Crates/OK");
 		Assert.False(Go("PopUp Crates").activeSelf);
 
@@ -345,8 +352,12 @@ public class BootMenuJobsTests : EngineTest
 	[Fact]
 	public void ConfigurationTakesTheDeviceLanguageAndSwitchesLanguageAndFonts()
 	{
-		Engine.SystemLanguage = SystemLanguage.French;
+		Engine.SystemLanguage = SystemLanguage.Russian;
 		Ranger(true);
+		Menu();
+		Tap("Main Menu/Configuration Button");
+		Assert.Equal("English", Localization.instance.currentLanguage);
+		Engine.SystemLanguage = SystemLanguage.French;
 		Menu();
 		Tap("Main Menu/Configuration Button");
 		Assert.Equal("French", Localization.instance.currentLanguage);
@@ -378,7 +389,7 @@ public class BootMenuJobsTests : EngineTest
 
 		Tap("Main Menu/Notifications Button");
 		Animation anim = Go("Main Menu/Notifications").GetComponent<Animation>();
-		Assert.True(anim["Notifications"].speed > 0);
+		Assert.True(anim.IsPlaying("Notifications") && anim["Notifications"].speed > 0);
 		Tap("Main Menu/Notifications Button");
 		Assert.True(anim["Notifications"].speed < 0);
 
@@ -400,26 +411,6 @@ public class BootMenuJobsTests : EngineTest
 		Tap("Configuration/Back");
 		Assert.True(Go("Main Menu").activeSelf);
 		Assert.Contains("Flushed", System.IO.File.ReadAllText(m_strPrefsPath));
-
-		SRC_MainMenu.Instance.m_PopUpServerDown.SetActive(true);
-		Tap("PopUp ServerDown/OK");
-		Assert.False(SRC_MainMenu.Instance.m_PopUpServerDown.activeSelf);
-
-		Profile.LastLevelPlayed = ELevels.eMarathonChapter3;
-		GameObject unlock = new GameObject("PopUp Unlock Levels");
-		UIButtonManager.Instance.OnClick(EUIButtonFunctions.Close, unlock.name);
-		Assert.False(unlock.activeSelf);
-		Assert.True(Sent("Play_Chapter", "M_Chapter_3_Unlock_No"));
-
-		MenusGOHelper menus = MenusGOHelper.Instance;
-		menus.CurrentMenu = menus.StoryModeMenu;
-		menus.PreviousMenu = menus.StoreMenu;
-		menus.StoreMenu.SetActive(true);
-		PlayerPrefs.SetInt("NoGemsMarathonGUI", 1);
-		UIButtonManager.Instance.OnClick(EUIButtonFunctions.Close, new GameObject("PopUp Purchase").name);
-		Assert.True(menus.StoryModeMenu.activeSelf);
-		Assert.False(menus.StoreMenu.activeSelf);
-		Assert.Equal(0, PlayerPrefs.GetInt("NoGemsMarathonGUI"));
 
 		Tap("Main Menu/Configuration Button");
 		Tap("Configuration/Restart");

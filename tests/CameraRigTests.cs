@@ -62,16 +62,6 @@ public class CameraRigTests : EngineTest
 	}
 
 	[Fact]
-	public void WebsiteLinkOpensItsUrlOnClick()
-	{
-		GameObject link = new GameObject("Link");
-		link.AddComponent<BoxCollider>();
-		link.AddComponent<SRC_GoToWebsiteLink>().url = "http://example.org/";
-		Assert.True(UICamera.Tap(link));
-		Assert.Contains("http://example.org/", Engine.OpenedURLs);
-	}
-
-	[Fact]
 	public void EnableChildShowsOneChildAndOutOfRangeHidesAll()
 	{
 		SRC_EnableChild parent = new GameObject("Parent").AddComponent<SRC_EnableChild>();

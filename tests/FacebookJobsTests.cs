@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Reflection;
 using System.Threading;
 using Host;
 using UnityEngine;
@@ -102,7 +103,7 @@ public class FacebookJobsTests : EngineTest, IDisposable
 		SaveGameManager.Instance.Save();
 		Application.LoadLevel("menu");
 		Frames(2);
-		Assert.True(UICamera.Tap(HostApp.Find("UI Root/Main Menu/Facebook")));
+		Assert.True(UICamera.Tap(HostApp.Find("UI Root/Main Menu/GameCenter Button")));
 		return MonoSingleton<FacebookMenuHandler>.Instance;
 	}
 
@@ -113,6 +114,8 @@ public class FacebookJobsTests : EngineTest, IDisposable
 		Friend("100003", "Kim Okafor", "Distance", 300);
 		PlayerPrefs.SetInt("RunDistance", 400);
 		PlayerPrefs.SetInt("RunCredits", 50);
+		// A new launch: the first sign-in on the device logs the plugin out once and marks it done.
+		typeof(Facebook_Handler).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		GameObject button = TallyButton();
 
 		string strLog = CaptureLog(() =>
@@ -126,6 +129,7 @@ public class FacebookJobsTests : EngineTest, IDisposable
 		Assert.Equal("100001", PlayerPrefs.GetString("FB_LOGIN_ID"));
 		Assert.Equal("100001", Facebook_Handler.GetFB_ID());
 		Assert.Equal(1, PlayerPrefs.GetInt("FB_USER_AUTHORISED"));
+		Assert.Equal(1, PlayerPrefs.GetInt("PB_ASYM_USER"));
 		// submitUserInfoEx keeps the profile only for a valid access token.
 		Assert.Contains("100001", ServerPlaying("100001"));
 		Assert.Contains("400", ServerScores("Distance", "100001"));
@@ -173,6 +177,14 @@ public class FacebookJobsTests : EngineTest, IDisposable
 			Assert.DoesNotContain("loginWithReadPermissions", strLog);
 			Assert.False(Facebook_Handler.isUserLoggedIn());
 			Assert.Equal("{\"Status\":[]}", ServerPlaying("100001"));
+
+			// Refused publishing still signs in, without it, and the tally still sends the profile.
+			Engine.InternetReachable = true;
+			FacebookSession.RefusePublish = true;
+			UICamera.Tap(button);
+			Assert.True(Until(() => ServerPlaying("100001").Contains("100001")));
+			Assert.True(Facebook_Handler.isUserLoggedIn());
+			Assert.False(Facebook_Handler.isUserReAuthorized());
 		}
 		finally
 		{
@@ -273,9 +285,11 @@ public class FacebookJobsTests : EngineTest, IDisposable
 	}
 
 	[Fact]
-	public void Logout_ClearsTheSavedStateAndRaisesTheEvent()
+	public void LoginAgain_SkipsTheDialog_Logout_ClearsTheSavedStateAndRaisesTheEvent()
 	{
 		Login();
+		Assert.DoesNotContain("loginWithReadPermissions", CaptureLog(() => { Facebook_Handler.Instance.FB_Login(); Frames(5); }));
+		Assert.True(Facebook_Handler.isUserLoggedInWithReAuthorization());
 		bool bLoggedOut = false;
 		Action onLogout = () => bLoggedOut = true;
 		Facebook_Handler.fbUserLogout += onLogout;

@@ -50,21 +50,6 @@ public class ProfileRulesTests : EngineTest
 	}
 
 	[Fact]
-	public void RangerExistsFromSexChosenUntilReset()
-	{
-		Assert.False(SaveGameManager.Instance.DoesRangerExist());
-		SaveGameManager.Instance.PlayerSlot.Sex = ERangerSex.eFemale;
-		SaveGameManager.Instance.PlayerSlot.CreditsAmount = 40;
-		Assert.True(SaveGameManager.Instance.DoesRangerExist());
-
-		SaveGameManager.Instance.ResetRangerInfo();
-		SaveGameManager.Instance.Load();
-
-		Assert.False(SaveGameManager.Instance.DoesRangerExist());
-		Assert.Equal(40, SaveGameManager.Instance.PlayerSlot.CreditsAmount);
-	}
-
-	[Fact]
 	public void DailyChallengeIsKeptForTheDayAndChangesWithTheDate()
 	{
 		DailyChallengesManager manager = Make<DailyChallengesManager>("Daily");
@@ -90,25 +75,6 @@ public class ProfileRulesTests : EngineTest
 		Assert.NotEqual(first, manager.TodayChallengeType);
 		Assert.False(manager.IsNewDailyChallengeMessageDisplayed());
 		Assert.False(profile.IsDailyChallengeCompleted());
-	}
-
-	[Fact]
-	public void DailySuppliesAreGrantedOncePerDay()
-	{
-		FreeDailySupplyManager manager = Make<FreeDailySupplyManager>("Supplies");
-		manager.m_NumberOfSupplies = 2;
-		FreeDailySupply supply = Make<FreeDailySupply>("HealthGel", manager.transform);
-		supply.m_eType = FreeDailySupply.EType.HealthGel;
-		supply.m_Quantity = 2;
-		supply.m_Chance = 10;
-		SetDate(new DateTime(2024, 3, 10));
-
-		manager.Initialize();
-		manager.CheckForDailySupplies(false);
-		manager.CheckForDailySupplies(false);
-
-		Assert.Equal(4, SaveGameManager.Instance.PlayerSlot.GetConsumableAmount(Consumable.EType.HealthGel));
-		Assert.Same(supply, manager.GetDailySupply(1));
 	}
 
 	[Theory]

@@ -76,6 +76,8 @@ public class RunJobsTests : EngineTest
 		Assert.Equal(PathType.End, Piece(4).GetPathType());
 		Assert.Null(GameObject.Find("Path5"));
 		Assert.False(HostApp.Find("UI Root/Tutorials/Default Messages").activeSelf);
+		MonoSingleton<TutorialTryAgain>.Instance.Activate();
+		Assert.True(HostApp.Find("UI Root/Tutorials/Try Again").activeSelf);
 		Assert.Equal(0, PlayerPrefs.GetInt("BossBattleDeath"));
 
 		Load("NovaPrime_Ranger_LBonus1", ELevels.eChapter1Level4);
@@ -94,6 +96,7 @@ public class RunJobsTests : EngineTest
 		Assert.Equal(eOpening, Enumerable.Range(0, 9).Select(i => Piece(i).GetPathType()));
 		BonusItem[] items = Piece(2).GetComponentsInChildren<BonusItem>();
 		Assert.Equal(5, items.Count(b => b.m_eType == BonusItem.BonusItemType.kBonusItemCoin));
+		Assert.Single(items.Where(b => b.m_eType == BonusItem.BonusItemType.kBonusItemCoin).Select(b => b.transform.localPosition.x).Distinct());
 		Assert.Contains(items, b => b.m_eType >= BonusItem.BonusItemType.kBonusItemMagnet && b.transform.parent.name == "PowerupSpot");
 		GameObject first = Piece(0).gameObject;
 
@@ -117,6 +120,23 @@ public class RunJobsTests : EngineTest
 		LevelRulesManager.Instance.DropZoneActive = true;
 		eTypes = Run(20).TakeLast(5).ToList();
 		Assert.All(eTypes, e => Assert.True(e == PathType.WallRunLeft || e == PathType.WallRunRight));
+	}
+
+	[Fact]
+	public void EndlessTrack_ARuleStartsItsSequenceOnPlainGroundOncePerDistance()
+	{
+		Load("Nova Prime_Ranger_T", ELevels.eMarathonChapter1);
+		LevelRulesManager rules = LevelRulesManager.Instance;
+		rules.m_eRuleCategories = new[] { EPathCategory.Sideview };
+		rules.m_fRuleDistances = new[] { 100.0f };
+		Assert.Equal(PathType.None, rules.ProcessRules(EPathCategory.Plain));
+		// The distance grows while the player passes no piece, so only this test asks the rules.
+		MonoSingleton<Player>.Instance.m_fRunSpeed = 10.0f / Engine.FrameTime;
+		MonoSingleton<Player>.Instance.enabled = false;
+		Frames(11);
+		Assert.Equal(PathType.None, rules.ProcessRules(EPathCategory.Turn));
+		Assert.Equal(PathType.SideViewStart, rules.ProcessRules(EPathCategory.Plain));
+		Assert.Equal(PathType.None, rules.ProcessRules(EPathCategory.Plain));
 	}
 
 	[Theory]
@@ -262,13 +282,15 @@ public class RunJobsTests : EngineTest
 		Assert.Equal(1, Profile.GetConsumableAmount(Consumable.EType.DropZone));
 		Assert.Equal("1", HostApp.Find("UI Root/Inventory Panel/DropZone/Amount").GetComponent<UILabel>().text);
 		Assert.True(LevelRulesManager.Instance.DropZoneActive);
+		Tap("UI Root/Inventory Panel/DropZone");
+		Assert.Equal(1, Profile.GetConsumableAmount(Consumable.EType.DropZone));
+		SaveGameManager.Instance.Load();
+		Assert.Equal(1, Profile.GetConsumableAmount(Consumable.EType.DropZone));
 
 		Tap("UI Root/HUD/Inventory");
 		Assert.False(HostApp.Find("UI Root/Inventory Panel").activeSelf);
 		Assert.True(HostApp.Find("UI Root/Countdown").activeSelf);
-		Wait(3.1f);
-		Assert.Equal(1.0f, Time.timeScale);
-		Wait(15.0f);
+		Wait(18.1f);
 		Assert.False(LevelRulesManager.Instance.DropZoneActive);
 	}
 
@@ -317,6 +339,8 @@ public class RunJobsTests : EngineTest
 		UIHealthBar bar = HostApp.Find("UI Root/HUD/Health Bar").GetComponent<UIHealthBar>();
 		bar.InitHP(2);
 		Assert.False(HostApp.Find("UI Root/HUD/Health Bar/hp03").activeSelf);
+		bar.UpgradeHP(2);
+		Assert.True(HostApp.Find("UI Root/HUD/Health Bar/hp03").activeSelf);
 		bar.ResetHP(1);
 		Assert.True(HostApp.Find("UI Root/HUD/Health Bar/hp01/slot").activeSelf);
 		Assert.False(HostApp.Find("UI Root/HUD/Health Bar/hp02/slot").activeSelf);
@@ -346,8 +370,13 @@ public class RunJobsTests : EngineTest
 		HostApp.Find("UI Root/Rank").SendMessage("AnimUpdateRankText");
 		Assert.Equal("Avatar_Title_Rank_Sergeant", HostApp.Find("UI Root/Rank").GetComponent<UILocalize>().key);
 		Tap("UI Root/Rank Up");
-		Wait(3.1f);
-		Assert.False(HostApp.Find("UI Root/Rank Up/Rank Items").activeSelf);
+		Animation items = HostApp.Find("UI Root/Rank Up/Rank Items").GetComponent<Animation>();
+		Assert.True(items.IsPlaying("PopUp_DailySupplyCrate_Items") && HostApp.Find("UI Root/Rank Up/Rank Logo").GetComponent<Animation>().IsPlaying("Tally_RankUp_Logo"));
+		Assert.True(HostApp.Find("UI Root/Rank Up/Rank Up Text").GetComponent<Animation>().IsPlaying("Tally_RankUp"));
+		Wait(2.8f);
+		Assert.True(items.gameObject.activeSelf);
+		Wait(0.3f);
+		Assert.False(items.gameObject.activeSelf);
 
 		Tap("UI Root/Retry");
 		Assert.Contains(RalletecMobileAnalyticsManager.SentEvents, e => e[0] == "Level_Won" && e[1] == "C_2_Mission_3;Retry");

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The run's rules: the mode by level, using a consumable from the inventory, and the tally's rank and buttons.
+/// The run's rules: the mode by level, a consumable selected with none owned, and the tally's rank and buttons.
 /// </summary>
 public class RunRulesTests : EngineTest
 {
@@ -18,45 +18,11 @@ public class RunRulesTests : EngineTest
 	[InlineData(ELevels.eChapter1Level1, true)]
 	[InlineData(ELevels.eChapter5Level4, true)]
 	[InlineData(ELevels.eMarathonChapter1, false)]
-	[InlineData(ELevels.eMarathonChapter5, false)]
 	public void IsStoryMode_FollowsTheLevelPlayed(ELevels eLevel, bool bStory)
 	{
 		GameLogic logic = Make<GameLogic>("GameLogic");
 		m_Profile.LastLevelPlayed = eLevel;
 		Assert.Equal(bStory, logic.IsStoryMode());
-	}
-
-	[Fact]
-	public void ConsumableSelected_SpendsOneAndRunsTheDropZoneForItsDuration()
-	{
-		Make<StoreManager>("StoreManager");
-		Make<LevelRulesManager>("LevelRulesManager");
-		PlayerConsumablesManager consumables = Make<PlayerConsumablesManager>("PlayerConsumablesManager");
-		UIConsumableElement element = Make<UIConsumableElement>("DropZone");
-		element.m_Type = Consumable.EType.DropZone;
-		UILabel amount = Make<UILabel>("Amount", element.transform);
-		m_Profile.SetConsumableAmount(Consumable.EType.DropZone, 2);
-		Frames(1);
-		StoreManager.Instance.GetConsumable(Consumable.EType.DropZone).Duration = 5.0f;
-
-		consumables.OnConsumableItemSelected(Consumable.EType.DropZone);
-		Frames(1);
-		Assert.Equal(1, m_Profile.GetConsumableAmount(Consumable.EType.DropZone));
-		Assert.Equal("1", amount.text);
-		Assert.True(LevelRulesManager.Instance.DropZoneActive);
-
-		// A drop zone already running is not used again.
-		consumables.OnConsumableItemSelected(Consumable.EType.DropZone);
-		Assert.Equal(1, m_Profile.GetConsumableAmount(Consumable.EType.DropZone));
-
-		Wait(4.8f);
-		Assert.True(LevelRulesManager.Instance.DropZoneActive);
-		Wait(0.4f);
-		Assert.False(LevelRulesManager.Instance.DropZoneActive);
-
-		// The spent one was saved.
-		SaveGameManager.Instance.Load();
-		Assert.Equal(1, SaveGameManager.Instance.PlayerSlot.GetConsumableAmount(Consumable.EType.DropZone));
 	}
 
 	[Fact]

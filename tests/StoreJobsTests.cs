@@ -76,6 +76,7 @@ public class StoreJobsTests : EngineTest
 		string strLog = OpenStore();
 		Assert.True(Active("Store") && !Active("Main Menu"));
 		Assert.Contains("ChartBoost interstitial shown at store", strLog);
+		Assert.Contains("PlayHaven content request store", strLog);
 		Assert.Contains(RalletecMobileAnalyticsManager.SentEvents, e => e[0] == "Main_Menu" && e[1] == "Supplies");
 		Assert.Equal(HudShopsManager.EShopType.HudMenuShop, HudShopsManager.Instance.CurrentShop);
 		Assert.True(Active("Store/Consumables") && !Active("Store/Upgrades"));
@@ -141,6 +142,7 @@ public class StoreJobsTests : EngineTest
 		SRC_MainMenu.Instance.nickNameLabel.text = "";
 		Tap("Store/" + strPanel + "/" + strItem + "/" + strCurrency);
 
+		SaveGameManager.Instance.Load();
 		Assert.Equal(20000f - fCredits, Profile.CreditsAmount);
 		Assert.Equal(200f - fGems, Profile.JewelsAmount);
 		Assert.Equal((20000f - fCredits).ToString(), Text("Store/Balance/Credits"));
@@ -175,13 +177,14 @@ public class StoreJobsTests : EngineTest
 	}
 
 	[Fact]
-	public void GemsPackUnpaid_ShowsTheFailPopUpWithItsTitle_EvenAfterTheAlreadyBoughtPopUpHidIt()
+	public void GemsPack_UnpaidShowsTheFailPopUpWithItsTitle_EvenAfterTheAlreadyBoughtPopUpHidIt_PaidAddsTheGems()
 	{
 		OpenStore();
 		HudShop.Instance.ShowAlreadyBoughtPopUp();
 		Assert.False(Go("PopUp ServerDown/Title").activeSelf);
 		Assert.Equal("StorePack_Already_Bought", Text("PopUp ServerDown/Description"));
 		Tap("PopUp ServerDown/OK");
+		Assert.False(Active("PopUp ServerDown"));
 
 		Tap("Store/Tabs/GemsPacks");
 		Go("Store/GemsPacks/GemsPack2/Buy").SendMessage("OnClick");
@@ -197,6 +200,11 @@ public class StoreJobsTests : EngineTest
 		Assert.False(Go("PopUp ServerDown/Title").activeSelf);
 		SRC_MainMenu.Instance.ShowBuyFailPopUp(StorePurchase.PurchaseResult.NotPaid);
 		Assert.True(Go("PopUp ServerDown/Title").activeSelf);
+
+		BillingService.SetPaidForTests(true);
+		Go("Store/GemsPacks/GemsPack2/Buy").SendMessage("OnClick");
+		Frames(3);
+		Assert.Equal(500f, Profile.JewelsAmount);
 	}
 
 	[Fact]

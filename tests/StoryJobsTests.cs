@@ -202,6 +202,7 @@ public class StoryJobsTests : EngineTest
 		Tap("UI Root/Store/PopUp Purchase/Cancel");
 		Assert.True(HostApp.Find("UI Root/Story Mode").activeSelf);
 		Assert.False(HostApp.Find("UI Root/Store").activeSelf);
+		Assert.Equal(0, PlayerPrefs.GetInt("NoGemsMarathonGUI"));
 
 		Tap(MISSIONS + "04 Button Lvl/Selected");
 		Tap(POPUP + "Button Jewels");

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -16,37 +14,6 @@ public class TrackRulesTests : EngineTest
 		Make<Player>("Player").m_fRunSpeed = 10.0f / Engine.FrameTime;
 		Make<PlayerHealth>("PlayerHealth");
 		Make<PlayerProgressionManager>("PlayerProgressionManager");
-	}
-
-	private static GameObject Prefab(string strPath, Action<GameObject> build)
-	{
-		GameObject go = Engine.NewPrefab(strPath.Split('/').Last());
-		build(go);
-		Engine.RegisterResource(strPath, go);
-		return go;
-	}
-
-	/// <summary>
-	/// A logic prefab for every piece, the art of one environment as its marathon list names it (a variant
-	/// of a piece ends in _2, _3), and a coin.
-	/// </summary>
-	private static void MakeTrackPrefabs(EChunkType eChunk)
-	{
-		foreach (PathType eType in Enum.GetValues(typeof(PathType)))
-		{
-			Prefab("_Logic/" + eType, go =>
-			{
-				go.AddComponent<PathElement>().m_eType = eType;
-				go.AddComponent<PathSpline>();
-				go.AddComponent<PathInfo>();
-			});
-		}
-		string strList = (Resources.Load("MarathonChunks/" + eChunk, typeof(TextAsset)) as TextAsset).text;
-		foreach (string strName in strList.Split('\n').Where(s => s.Length > 0))
-		{
-			Prefab(eChunk + "/" + strName, go => go.AddComponent<PathMesh>().m_type = (PathType)Enum.Parse(typeof(PathType), Regex.Replace(strName, "_[0-9]+$", "")));
-		}
-		Prefab("Bonus/Coin", go => go.AddComponent<BonusItem>());
 	}
 
 	[Fact]
@@ -118,45 +85,5 @@ public class TrackRulesTests : EngineTest
 		Assert.Equal(new Vector3(10.0f, 0.0f, 110.0f), spline.SecondLaneGroup.End);
 		Assert.Equal(new Vector3(-10.0f, 0.0f, 110.0f), spline.ThirdLaneGroup.End);
 		Assert.Equal(new Vector3(2.5f, 0.0f, 100.0f), spline.RightExtraLane.Start);
-	}
-
-	[Fact]
-	public void EndlessTrackIsBuiltFromTheMarathonListAndRulesStartSequencesByDistance()
-	{
-		TerrainPool.Instance.Clear();
-		MakeTrackPrefabs(EChunkType.NovaPrime_Ranger_T);
-		SaveGameManager.Instance.PlayerSlot.LastLevelPlayed = ELevels.eMarathonChapter1;
-		MakeRunner();
-		Make<GameLogic>("GameLogic");
-		Make<EventProcessManager>("EventProcessManager");
-		LevelRulesManager rules = Make<LevelRulesManager>("LevelRulesManager");
-		rules.m_eRuleCategories = new[] { EPathCategory.Sideview };
-		rules.m_fRuleDistances = new[] { 100.0f };
-		GameObject generatorObject = new GameObject("LevelGenerator");
-		generatorObject.SetActive(false);
-		LevelGenerator generator = generatorObject.AddComponent<LevelGenerator>();
-		generator.chunkTypeSequenceForMarathonMode = new List<EChunkType> { EChunkType.NovaPrime_Ranger_T };
-		generatorObject.SetActive(true);
-
-		Frames(1);
-
-		// The opening run: five straights, each at the previous one's exit, each with a row of coins in one lane.
-		for (int i = 0; i < 5; i++)
-		{
-			GameObject piece = GameObject.Find("Path" + i);
-			Assert.Equal(PathType.Straight, piece.GetComponent<PathElement>().GetPathType());
-			Assert.Equal(new Vector3(0.0f, 0.0f, 20.0f * i), piece.transform.position);
-			BonusItem[] coins = piece.GetComponentsInChildren<BonusItem>();
-			Assert.Equal(5, coins.Length);
-			Assert.Single(coins.Select(c => c.transform.localPosition.x).Distinct());
-		}
-
-		Assert.Equal(PathType.None, rules.ProcessRules(EPathCategory.Plain));
-		// The distance grows while the player passes no piece, so only this test asks the rules.
-		MonoSingleton<Player>.Instance.enabled = false;
-		Frames(11);
-		Assert.Equal(PathType.None, rules.ProcessRules(EPathCategory.Turn));
-		Assert.Equal(PathType.SideViewStart, rules.ProcessRules(EPathCategory.Plain));
-		Assert.Equal(PathType.None, rules.ProcessRules(EPathCategory.Plain));
 	}
 }

@@ -52,17 +52,10 @@ public class WidgetJobsTests : EngineTest
 	}
 
 	[Fact]
-	public void ShowHideButtons_ShowTheirPanelsAndHideTheOthers()
+	public void StoreTabs_ShowTheirPanelAndHideTheOthers()
 	{
 		GameObject a = new GameObject("A"), b = new GameObject("B"), c = new GameObject("C"), d = new GameObject("D");
-		a.SetActive(false);
-		SRC_ShowAndHide showHide = Button<SRC_ShowAndHide>("ShowHide");
-		showHide.ShowItems = new GameObject[] { a };
-		showHide.HideItems = new GameObject[] { b };
-		UICamera.Tap(showHide.gameObject);
-		Assert.True(a.activeSelf);
-		Assert.False(b.activeSelf);
-
+		b.SetActive(false);
 		SRC_StoreTabs tab = Button<SRC_StoreTabs>("Tab");
 		tab.ShowPanel1 = b;
 		tab.HidePanel1 = a;
@@ -71,26 +64,6 @@ public class WidgetJobsTests : EngineTest
 		UICamera.Tap(tab.gameObject);
 		Assert.True(b.activeSelf);
 		Assert.False(a.activeSelf || c.activeSelf || d.activeSelf);
-
-		SRC_StoreItemClose close = Button<SRC_StoreItemClose>("Close");
-		close.HidePopUp = b;
-		UICamera.Tap(close.gameObject);
-		Assert.False(b.activeSelf);
-	}
-
-	[Fact]
-	public void NotificationsButton_PlaysTheAreaForwardThenBack()
-	{
-		SRC_NotificationsButton button = Button<SRC_NotificationsButton>("Notifications Button");
-		button.anim = Make<Animation>("Notifications");
-		Frames(1);
-
-		UICamera.Tap(button.gameObject);
-		Assert.True(button.anim.IsPlaying("Notifications"));
-		Assert.True(button.anim["Notifications"].speed > 0f);
-		Wait(1.5f);
-		UICamera.Tap(button.gameObject);
-		Assert.True(button.anim["Notifications"].speed < 0f);
 	}
 
 	[Fact]
@@ -135,51 +108,6 @@ public class WidgetJobsTests : EngineTest
 
 		Frames(1);
 		Assert.Equal(70f, match.slicedTexture.transform.localScale.y);
-	}
-
-	[Fact]
-	public void TallyRankUp_PlaysAndHidesTheItemsThreeSecondsLater()
-	{
-		SRC_TallyRankUp rankUp = Button<SRC_TallyRankUp>("RankUp");
-		rankUp.logoRankUp = Make<Animation>("Logo");
-		rankUp.blackTextRankUp = Make<Animation>("BlackText");
-		rankUp.itemsRankUp = Make<Animation>("Items");
-		rankUp.itemsRankUp.gameObject.SetActive(false);
-
-		UICamera.Tap(rankUp.gameObject);
-		Assert.True(rankUp.logoRankUp.IsPlaying("Tally_RankUp_Logo"));
-		Assert.True(rankUp.blackTextRankUp.IsPlaying("Tally_RankUp"));
-		Assert.True(rankUp.itemsRankUp.IsPlaying("PopUp_DailySupplyCrate_Items"));
-		Wait(2.8f);
-		Assert.True(rankUp.itemsRankUp.gameObject.activeSelf);
-		Wait(0.4f);
-		Assert.False(rankUp.itemsRankUp.gameObject.activeSelf);
-	}
-
-	[Fact]
-	public void HealthBar_InitUpgradeAndReset()
-	{
-		UIHealthBar bar = Make<UIHealthBar>("HealthBar");
-		List<GameObject> slots = new List<GameObject>();
-		for (int i = 1; i <= 10; i++)
-		{
-			GameObject hp = new GameObject("hp" + i.ToString("00"));
-			hp.transform.parent = bar.transform;
-			slots.Add(new GameObject("slot"));
-			slots[i - 1].transform.parent = hp.transform;
-		}
-
-		bar.InitHP(6);
-		Assert.True(bar.transform.FindChild("hp06").gameObject.activeSelf);
-		Assert.False(bar.transform.FindChild("hp07").gameObject.activeSelf);
-		Assert.False(bar.transform.FindChild("hp10").gameObject.activeSelf);
-		bar.UpgradeHP(6);
-		Assert.True(bar.transform.FindChild("hp07").gameObject.activeSelf);
-		Assert.False(bar.transform.FindChild("hp08").gameObject.activeSelf);
-		bar.ResetHP(3);
-		Assert.True(slots[2].activeSelf);
-		Assert.False(slots[3].activeSelf);
-		Assert.False(slots[9].activeSelf);
 	}
 
 	[Fact]
@@ -250,20 +178,6 @@ public class WidgetJobsTests : EngineTest
 		FingerGestures.RaiseSwipe(handle, FingerGestures.SwipeDirection.Right);
 		Assert.False(tutorial.ShowTutorial);
 		Assert.False(tutorial.SwipeMsg.activeSelf);
-	}
-
-	[Fact]
-	public void TutorialTryAgain_ShowsItsMessageAndHidesTheDefaults()
-	{
-		TutorialTryAgain tryAgain = Make<TutorialTryAgain>("TryAgain");
-		tryAgain.tutorial_message = new GameObject("Message");
-		tryAgain.tutorial_message.SetActive(false);
-		tryAgain.defaultTutorialMessages = new GameObject("Defaults");
-
-		tryAgain.Activate();
-		tryAgain.DeactivateDefaultTutorialMessages();
-		Assert.True(tryAgain.tutorial_message.activeSelf);
-		Assert.False(tryAgain.defaultTutorialMessages.activeSelf);
 	}
 
 	[Fact]

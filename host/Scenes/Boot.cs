@@ -74,6 +74,9 @@ namespace Host
 			BootShowHide(BootButton("Back", mm.endlessMode), main, mm.endlessMode);
 			mm.rangerHQPanel = BootMenuButton("RangerHQ Button", main, UIMainMenuButton.EType.RangerHQ, mm.rangerHQ, main);
 			mm.storePanel = BootMenuButton("Store Button", main, UIMainMenuButton.EType.Store, mm.store, main);
+			PlayHaven.PlayHavenContentRequester storeAd = Add<PlayHaven.PlayHavenContentRequester>(Obj("Store Ad", mm.store));
+			storeAd.placement = "store";
+			mm.storePanel.GetComponent<UIMainMenuButton>().m_playHavenAd = storeAd.gameObject;
 			mm.m_StoreDiscountNotification = Obj("Store Discount", mm.storePanel);
 			BootLabel("Count", mm.m_StoreDiscountNotification);
 			mm.gameCenterBtn = BootMenuButton("GameCenter Button", main, UIMainMenuButton.EType.GameCenter, mm.facebook, main);

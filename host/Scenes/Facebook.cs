@@ -19,7 +19,7 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The menu's facebook screen: the friends leaderboard table, its row prefab, the arrows, and the buttons that open and close the screen.
+		/// The menu's facebook screen: the friends leaderboard table, its row prefab, the arrows and the way back (the main menu's GameCenter button opens it).
 		/// </summary>
 		static partial void BuildFacebookMenu(MenuParts parts)
 		{
@@ -53,11 +53,6 @@ namespace Host
 			SRC_ShowAndHide backAction = Add<SRC_ShowAndHide>(back);
 			backAction.ShowItems = new GameObject[] { parts.MainMenu.mainMenu };
 			backAction.HideItems = new GameObject[] { screen };
-			GameObject open = Obj("Facebook", parts.MainMenu.mainMenu);
-			Add<BoxCollider>(open);
-			SRC_ShowAndHide openAction = Add<SRC_ShowAndHide>(open);
-			openAction.ShowItems = new GameObject[] { screen };
-			openAction.HideItems = new GameObject[] { parts.MainMenu.mainMenu };
 		}
 
 		/// <summary>
