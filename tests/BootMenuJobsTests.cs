@@ -369,6 +369,7 @@ public class BootMenuJobsTests : EngineTest
 		Go("Configuration/Language").GetComponent<UIPopupList>().selection = "Japanese";
 		Assert.Equal("Japanese", Localization.instance.currentLanguage);
 		Assert.Equal("Japanese", PlayerPrefs.GetString("Language"));
+		Assert.Equal("Japanese", Go("Configuration/Language/Label").GetComponent<UILabel>().text);
 		Assert.Equal("FNT_Cine", fonts._fonts[0].replacement.name);
 		Assert.Equal("FNT_CineBold", fonts._fontsBold[0].replacement.name);
 		Assert.NotNull(fonts.m_JapaneseMaterial.mainTexture);

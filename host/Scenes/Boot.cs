@@ -136,6 +136,7 @@ namespace Host
 			popup.items.AddRange(BootLanguages);
 			SRC_ChangeLanguage change = Add<SRC_ChangeLanguage>(language);
 			change.lang = BootLabel("Label", language);
+			popup.textLabel = change.lang;
 			change.popup = popup;
 			change.switchFont = switchFont;
 			Add<SRC_GoToWebsiteLink>(BootButton("Website", config)).url = "https://www.example.com/";

@@ -9,10 +9,6 @@ public class RalletecMobileAnalyticsManager : MonoBehaviour
 	/// <summary>Every event sent, as { name, data, param1, param2, param3 } (nulls where not given).</summary>
 	public static readonly List<string[]> SentEvents = new List<string[]>();
 
-	public string m_strVersion;
-	public string m_strGameId;
-	public string m_strAndroidId;
-
 	public static void Initialize(string version, string gameId, string androidId)
 	{
 		if (s_instance == null)
@@ -21,9 +17,6 @@ public class RalletecMobileAnalyticsManager : MonoBehaviour
 			DontDestroyOnLoad(go);
 			s_instance = go.AddComponent<RalletecMobileAnalyticsManager>();
 		}
-		s_instance.m_strVersion = version;
-		s_instance.m_strGameId = gameId;
-		s_instance.m_strAndroidId = androidId;
 		Debug.Log("Analytics initialized: version " + version + ", game " + gameId + ", device " + androidId);
 	}
 

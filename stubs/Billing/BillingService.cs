@@ -8,14 +8,12 @@ public class BillingProduct
 	public string Id;
 	public string Price;
 	public string CurrencySymbol;
-	public int Quantity;
 
-	public BillingProduct(string id, string price, string currencySymbol, int quantity)
+	public BillingProduct(string id, string price, string currencySymbol)
 	{
 		Id = id;
 		Price = price;
 		CurrencySymbol = currencySymbol;
-		Quantity = quantity;
 	}
 }
 
@@ -25,10 +23,10 @@ public static class BillingService
 
 	public static readonly List<BillingProduct> Products = new List<BillingProduct>
 	{
-		new BillingProduct("gems_pack_1", "0.99", "$", 50),
-		new BillingProduct("gems_pack_2", "4.99", "$", 300),
-		new BillingProduct("gems_pack_3", "9.99", "$", 700),
-		new BillingProduct("gems_pack_4", "19.99", "$", 1500)
+		new BillingProduct("gems_pack_1", "0.99", "$"),
+		new BillingProduct("gems_pack_2", "4.99", "$"),
+		new BillingProduct("gems_pack_3", "9.99", "$"),
+		new BillingProduct("gems_pack_4", "19.99", "$")
 	};
 
 	/// <summary>Only a test's own call makes purchases paid.</summary>

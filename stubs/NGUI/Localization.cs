@@ -6,8 +6,6 @@ public class Localization : MonoBehaviour
 {
 	static Localization mInst;
 
-	public string startingLanguage = "English";
-
 	Dictionary<string, string> mDictionary = new Dictionary<string, string>();
 	string mLanguage;
 	bool mStarted;
@@ -72,7 +70,7 @@ public class Localization : MonoBehaviour
 			return;
 		mStarted = true;
 		DontDestroyOnLoad(gameObject);
-		currentLanguage = PlayerPrefs.GetString("Language", startingLanguage);
+		currentLanguage = PlayerPrefs.GetString("Language", "English");
 	}
 
 	void Read(string text)

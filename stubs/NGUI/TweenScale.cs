@@ -1,13 +1,12 @@
-// Stands in for NGUI's TweenScale: tweens the local scale from `from` to `to`.
+// Stands in for NGUI's TweenScale: tweens the local scale from one to `to`.
 using UnityEngine;
 
 public class TweenScale : UITweener
 {
-	public Vector3 from = Vector3.one;
 	public Vector3 to = Vector3.one;
 
 	protected override void OnUpdate(float factor)
 	{
-		transform.localScale = from * (1f - factor) + to * factor;
+		transform.localScale = Vector3.one * (1f - factor) + to * factor;
 	}
 }

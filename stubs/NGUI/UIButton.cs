@@ -4,13 +4,9 @@ using UnityEngine;
 public class UIButton : MonoBehaviour
 {
 	public GameObject tweenTarget;
-	public Color disabledColor = Color.grey;
 
 	Color mColor = Color.white;
 	bool mStarted;
-
-	/// <summary>The target widget's colour when the button first started.</summary>
-	public Color defaultColor { get { Init(); return mColor; } set { Init(); mColor = value; } }
 
 	void Start()
 	{
@@ -35,6 +31,6 @@ public class UIButton : MonoBehaviour
 		Init();
 		UIWidget widget = tweenTarget.GetComponentInChildren<UIWidget>();
 		if (widget != null)
-			widget.color = shouldBeEnabled ? mColor : disabledColor;
+			widget.color = shouldBeEnabled ? mColor : Color.grey;
 	}
 }

@@ -3,10 +3,7 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-	[SerializeField] UIFont mFont;
 	[SerializeField] string mText = "";
-
-	public UIFont font { get { return mFont; } set { if (mFont != value) { mFont = value; mChanged = true; } } }
 
 	public string text
 	{

@@ -1,4 +1,4 @@
-// Stands in for NGUI's UIPopupList: a list of items with one selected; a new selection raises onSelectionChange.
+// Stands in for NGUI's UIPopupList: a list of items with one selected; a new selection shows on textLabel and raises onSelectionChange.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,6 +8,7 @@ public class UIPopupList : MonoBehaviour
 
 	public List<string> items = new List<string>();
 	public OnSelectionChange onSelectionChange;
+	public UILabel textLabel;
 
 	[SerializeField] string mSelectedItem;
 
@@ -19,6 +20,8 @@ public class UIPopupList : MonoBehaviour
 			if (mSelectedItem == value)
 				return;
 			mSelectedItem = value;
+			if (textLabel != null)
+				textLabel.text = value;
 			if (onSelectionChange != null)
 				onSelectionChange(mSelectedItem);
 		}

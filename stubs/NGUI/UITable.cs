@@ -4,9 +4,6 @@ using UnityEngine;
 
 public class UITable : MonoBehaviour
 {
-	public Vector2 padding = Vector2.zero;
-	public bool hideInactive = true;
-
 	/// <summary>Each child is as tall as its tallest widget (a label: its scale times its lines).</summary>
 	public void Reposition()
 	{
@@ -14,7 +11,7 @@ public class UITable : MonoBehaviour
 		for (int i = 0; i < transform.childCount; ++i)
 		{
 			Transform child = transform.GetChild(i);
-			if (!hideInactive || NGUITools.GetActive(child.gameObject))
+			if (NGUITools.GetActive(child.gameObject))
 				children.Add(child);
 		}
 		children.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
@@ -31,9 +28,9 @@ public class UITable : MonoBehaviour
 					height = h;
 			}
 			Vector3 pos = child.localPosition;
-			pos.y = -y - padding.y;
+			pos.y = -y;
 			child.localPosition = pos;
-			y += height + padding.y * 2f;
+			y += height;
 		}
 	}
 }

@@ -1,19 +1,17 @@
-// Stands in for NGUI's UIWidget: the base of every drawn element (colour, alpha, pivot, depth).
+// Stands in for NGUI's UIWidget: the base of every drawn element (colour, alpha, pivot).
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { Left, Center }
 
 	[SerializeField] protected Color mColor = Color.white;
 	[SerializeField] protected Pivot mPivot = Pivot.Center;
-	[SerializeField] protected int mDepth = 0;
 	protected bool mChanged = true;
 
 	public Color color { get { return mColor; } set { if (mColor != value) { mColor = value; mChanged = true; } } }
 	public float alpha { get { return mColor.a; } set { Color c = mColor; c.a = value; color = c; } }
 	public Pivot pivot { get { return mPivot; } set { if (mPivot != value) { mPivot = value; mChanged = true; } } }
-	public int depth { get { return mDepth; } set { if (mDepth != value) { mDepth = value; mChanged = true; } } }
 
 	/// <summary>Flags the widget for a redraw, as NGUI does when its look changes.</summary>
 	public virtual void MarkAsChanged() { mChanged = true; }

@@ -11,8 +11,6 @@ public static class FacebookSession
 	public static string AccountPath;
 	/// <summary>The user refuses the login dialog.</summary>
 	public static bool RefuseLogin;
-	/// <summary>The plug-in cannot reach Facebook: logins, reauthorizations and graph requests fail.</summary>
-	public static bool NetworkFails;
 	/// <summary>The user refuses the publishing permissions.</summary>
 	public static bool RefusePublish;
 
@@ -27,7 +25,6 @@ public static class FacebookSession
 		Close();
 		AccountPath = null;
 		RefuseLogin = false;
-		NetworkFails = false;
 		RefusePublish = false;
 	}
 
@@ -49,10 +46,6 @@ public static class FacebookSession
 
 	internal static string OpenSession(string[] permissions)
 	{
-		if (NetworkFails)
-		{
-			return "A network error occurred";
-		}
 		if (RefuseLogin)
 		{
 			return "User canceled log in.";
@@ -75,10 +68,6 @@ public static class FacebookSession
 		if (!Open)
 		{
 			return "Session is closed";
-		}
-		if (NetworkFails)
-		{
-			return "A network error occurred";
 		}
 		if (RefusePublish)
 		{
@@ -127,11 +116,6 @@ public static class FacebookSession
 	internal static object Answer(string graphPath, out string error)
 	{
 		error = null;
-		if (NetworkFails)
-		{
-			error = "A network error occurred";
-			return null;
-		}
 		if (!Open)
 		{
 			error = "An active access token must be used to query information about the current user.";

@@ -37,8 +37,6 @@ namespace UnityEngine
 			return (T)v;
 		}
 
-		public void Set<T>(string fieldName, T val) { m_fields[fieldName] = val; }
-
 		public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return (T)Invoke(methodName, args); }
 

@@ -1,15 +1,12 @@
-// Stands in for Unity's legacy Animation, AnimationClip, AnimationState and WrapMode: clips only keep time (Time.time), nothing moves.
+// Stands in for Unity's legacy Animation, AnimationClip and AnimationState: clips only keep time (Time.time), nothing moves.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
-		public WrapMode wrapMode;
 	}
 
 	public class AnimationState
@@ -25,21 +22,18 @@ namespace UnityEngine
 			m_anim = anim;
 			this.clip = clip;
 			this.name = name;
-			wrapMode = clip.wrapMode != WrapMode.Default ? clip.wrapMode : anim.wrapMode;
 		}
 
 		public AnimationClip clip { get; private set; }
 		public string name { get; set; }
-		public WrapMode wrapMode { get; set; }
 		public float length { get { return clip.length; } }
 
 		public bool enabled { get { Advance(); return m_bEnabled; } set { Advance(); m_bEnabled = value; } }
 		public float time { get { Advance(); return m_fTime; } set { Advance(); m_fTime = value; } }
 		public float speed { get { Advance(); return m_fSpeed; } set { Advance(); m_fSpeed = value; } }
-		public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
 
 		/// <summary>Runs the clip's time on by the game time passed since the last look, while the component plays;
-		/// a clip that stops at its end (Once/Clamp/Default) stops there and rewinds.</summary>
+		/// a clip stops at its end and rewinds.</summary>
 		internal void Advance()
 		{
 			float now = Time.time, dt = now - m_fClock;
@@ -47,8 +41,7 @@ namespace UnityEngine
 			if (!m_bEnabled || dt <= 0f || !m_anim || !m_anim.enabled || !m_anim.gameObject.activeInHierarchy)
 				return;
 			m_fTime += dt * m_fSpeed;
-			WrapMode mode = wrapMode == WrapMode.Default ? WrapMode.Once : wrapMode;
-			if (mode == WrapMode.Once && (m_fSpeed >= 0f ? m_fTime >= length : m_fTime <= 0f))
+			if (m_fSpeed >= 0f ? m_fTime >= length : m_fTime <= 0f)
 			{
 				m_bEnabled = false;
 				m_fTime = 0f;
@@ -73,7 +66,6 @@ namespace UnityEngine
 	{
 		readonly List<AnimationState> m_states = new List<AnimationState>();
 		public AnimationClip clip;
-		public WrapMode wrapMode;
 
 		public AnimationState this[string name] { get { return m_states.Find(s => s.name == name); } }
 
@@ -85,8 +77,6 @@ namespace UnityEngine
 			m_states.RemoveAll(s => s.name == newName);
 			m_states.Add(new AnimationState(this, clip, newName));
 		}
-
-		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
 
 		public bool Play() { return clip != null && Play(clip.name); }
 
@@ -101,9 +91,6 @@ namespace UnityEngine
 			this[animation].Start();
 			return true;
 		}
-
-		public void Stop() { foreach (AnimationState s in m_states) s.Halt(); }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) s.Halt(); }
 
 		public void Sample() { foreach (AnimationState s in m_states) s.Advance(); }
 

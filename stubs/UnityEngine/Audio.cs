@@ -20,10 +20,7 @@ namespace UnityEngine
 		float m_fTime;
 		float m_fClock;
 		public AudioClip clip;
-		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 
 		/// <summary>Runs on in real time while playing; a clip that does not loop ends after its length.</summary>
 		void Advance()
@@ -32,7 +29,7 @@ namespace UnityEngine
 			m_fClock = now;
 			if (!m_bPlaying || dt <= 0f || AudioListener.pause || !enabled || !gameObject.activeInHierarchy)
 				return;
-			m_fTime += dt * pitch;
+			m_fTime += dt;
 			float len = clip != null ? clip.length : 0f;
 			if (m_fTime >= len)
 			{
@@ -47,7 +44,6 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying { get { Advance(); return m_bPlaying; } }
-		public float time { get { Advance(); return m_fTime; } set { Advance(); m_fTime = value; } }
 
 		public void Play()
 		{

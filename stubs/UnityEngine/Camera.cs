@@ -4,10 +4,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		float[] m_layerCullDistances = new float[32];
-		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
 		public float farClipPlane = 1000f;
-		public int cullingMask = -1;
 
 		/// <summary>The first enabled camera on an active object tagged MainCamera.</summary>
 		public static Camera main
@@ -39,9 +36,5 @@ namespace UnityEngine
 	public class GUIText : Behaviour
 	{
 		public string text = "";
-		public Font font;
-		public int fontSize;
-		public Color color = Color.white;
-		public Material material;
 	}
 }

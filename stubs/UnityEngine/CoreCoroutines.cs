@@ -22,35 +22,25 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 	public class AsyncOperation : CustomYieldInstruction
 	{
 		internal bool m_done;
 		internal AsyncOperation(bool done) { m_done = done; }
-		public bool isDone { get { return m_done; } }
-		public float progress { get { return m_done ? 1f : 0f; } }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
 		public override bool keepWaiting { get { return !m_done; } }
 	}
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_owner;
-		internal string m_name;
-		internal IEnumerator m_routine;
 		internal List<IEnumerator> m_stack = new List<IEnumerator>();
 		internal bool m_done, m_endOfFrame;
 		internal Coroutine m_waitFor;
 		internal double m_until;
 		internal int m_frame;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			m_owner = owner;
-			m_routine = routine;
-			m_name = name;
 			m_stack.Add(routine);
 		}
 	}

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal static List<GameObject> s_objects = new List<GameObject>();
 		internal static List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
 		internal static List<Coroutine> s_coroutines = new List<Coroutine>();
-		internal static List<Invocation> s_invokes = new List<Invocation>();
 		internal static List<AsyncOperation> s_pendingOps = new List<AsyncOperation>();
 		internal static string s_level = "", s_pendingLevel;
 		static List<KeyValuePair<Object, double>> s_destroyQueue = new List<KeyValuePair<Object, double>>();
@@ -42,7 +41,6 @@ namespace UnityEngine
 			s_objects.Clear();
 			s_behaviours.Clear();
 			s_coroutines.Clear();
-			s_invokes.Clear();
 			s_pendingOps.Clear();
 			s_destroyQueue.Clear();
 			s_scenes.Clear();
@@ -107,7 +105,7 @@ namespace UnityEngine
 			return condition();
 		}
 
-		/// <summary>One frame: Start, Update, coroutines and Invoke, FixedUpdate, LateUpdate, OnGUI, end of frame, destroy queue, Time, pending level load.</summary>
+		/// <summary>One frame: Start, Update, coroutines, FixedUpdate, LateUpdate, OnGUI, end of frame, destroy queue, Time, pending level load.</summary>
 		public static void Step()
 		{
 			Time.BeginFrame();
@@ -120,7 +118,6 @@ namespace UnityEngine
 				}
 			CallEnabled(mbs, "Update");
 			ResumeCoroutines(false);
-			RunInvokes();
 			CallEnabled(mbs, "FixedUpdate");
 			CallEnabled(mbs, "LateUpdate");
 			CallEnabled(mbs, "OnGUI");
@@ -187,10 +184,6 @@ namespace UnityEngine
 				Debug.LogError("AddComponent asking for invalid type " + t);
 				return null;
 			}
-			foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (req != null && go.GetComponent(req) == null)
-						AddComponent(go, req);
 			Component c = (Component)Activator.CreateInstance(t, true);
 			Attach(go, c);
 			if (c is MonoBehaviour)
@@ -245,7 +238,7 @@ namespace UnityEngine
 				if (mb.m_awoken && !mb.m_destroyed)
 					Call(mb, "OnDestroy", null, false);
 			foreach (MonoBehaviour mb in mbs)
-				StopCoroutines(mb, null, null, null);
+				StopCoroutines(mb);
 			if (go != null)
 			{
 				Transform p = go.m_transform.m_parent;
@@ -282,7 +275,7 @@ namespace UnityEngine
 				return;
 			bool active = mb.m_gameObject.activeInHierarchy && mb.m_gameObject.InScene;
 			if (!active)
-				StopCoroutines(mb, null, null, null);
+				StopCoroutines(mb);
 			if (active && !mb.m_awoken)
 			{
 				mb.m_awoken = true;
@@ -379,7 +372,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		// ---- coroutines and Invoke ----
+		// ---- coroutines ----
 
 		internal static void Run(Coroutine c)
 		{
@@ -452,47 +445,11 @@ namespace UnityEngine
 			s_coroutines.RemoveAll(c => c.m_done);
 		}
 
-		internal static void StopCoroutines(MonoBehaviour mb, string name, IEnumerator routine, Coroutine co)
+		internal static void StopCoroutines(MonoBehaviour mb)
 		{
 			foreach (Coroutine c in s_coroutines)
-				if (ReferenceEquals(c.m_owner, mb) && (name == null || c.m_name == name) && (routine == null || c.m_routine == routine) && (co == null || c == co))
+				if (ReferenceEquals(c.m_owner, mb))
 					c.m_done = true;
-		}
-
-		internal sealed class Invocation
-		{
-			internal MonoBehaviour m_owner;
-			internal string m_name;
-			internal double m_due;
-			internal float m_rate;
-
-			internal Invocation(MonoBehaviour owner, string name, float time, float rate)
-			{
-				m_owner = owner;
-				m_name = name;
-				m_due = Time.s_time + time;
-				m_rate = rate;
-			}
-		}
-
-		static void RunInvokes()
-		{
-			foreach (Invocation i in s_invokes.ToArray())
-			{
-				if (Object.IsNull(i.m_owner))
-				{
-					s_invokes.Remove(i);
-					continue;
-				}
-				if (i.m_due > Time.s_time + Epsilon || !i.m_owner.m_gameObject.activeInHierarchy)
-					continue;
-				if (i.m_rate > 0f)
-					i.m_due += i.m_rate;
-				else
-					s_invokes.Remove(i);
-				if (!Call(i.m_owner, i.m_name, null, false))
-					Debug.LogError("Trying to Invoke method: " + i.m_owner.GetType().Name + "." + i.m_name + " couldn't be called.");
-			}
 		}
 	}
 }

@@ -22,24 +22,17 @@ namespace UnityEngine
 			m_components.Add(m_transform);
 			Engine.s_objects.Add(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
-		}
 
 		public Transform transform { get { return m_transform; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get { return m_tag; } set { m_tag = value; } }
 		public int layer { get; set; }
-		public bool CompareTag(string tag) { return m_tag == tag; }
 
 		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy
 		{
 			get { return m_activeSelf && (m_transform.m_parent == null || m_transform.m_parent.m_gameObject.activeInHierarchy); }
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 		internal bool InScene
 		{
 			get
@@ -70,34 +63,15 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_components)
-				if (c.GetType().Name == type)
-					return c;
-			return null;
-		}
-		public Component[] GetComponents(Type type) { return Collect<Component>(type, 0, true, false).ToArray(); }
 		public T[] GetComponents<T>() { return Collect<T>(typeof(T), 0, true, false).ToArray(); }
-
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			List<Component> l = Collect<Component>(type, 1, includeInactive, true);
 			return l.Count > 0 ? l[0] : null;
 		}
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return Collect<Component>(type, 1, includeInactive, false).ToArray(); }
 		public T[] GetComponentsInChildren<T>() { return Collect<T>(typeof(T), 1, false, false).ToArray(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Collect<T>(typeof(T), 1, includeInactive, false).ToArray(); }
-		public Component GetComponentInParent(Type type)
-		{
-			List<Component> l = Collect<Component>(type, 2, false, true);
-			return l.Count > 0 ? l[0] : null;
-		}
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
 		// mode 0: this object, 1: it and its children depth first, 2: it and its parents.
 		internal List<T> Collect<T>(Type type, int mode, bool includeInactive, bool firstOnly)
@@ -130,13 +104,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, 0, methodName, value, true, options); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(this, 0, methodName, null, false, options); }
 		public void BroadcastMessage(string methodName) { Engine.Send(this, 1, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { Engine.Send(this, 1, methodName, parameter, true, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Engine.Send(this, 1, methodName, parameter, true, options); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { Engine.Send(this, 1, methodName, null, false, options); }
-		public void SendMessageUpwards(string methodName) { Engine.Send(this, 2, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { Engine.Send(this, 2, methodName, value, true, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { Engine.Send(this, 2, methodName, value, true, options); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { Engine.Send(this, 2, methodName, null, false, options); }
 
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 
@@ -167,7 +135,6 @@ namespace UnityEngine
 			GameObject[] all = FindGameObjectsWithTag(tag);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> res = new List<GameObject>();

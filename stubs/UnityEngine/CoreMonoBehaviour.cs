@@ -1,4 +1,4 @@
-// Part of the plain stand-in for the Unity engine: MonoBehaviour (coroutines, Invoke, print).
+// Part of the plain stand-in for the Unity engine: MonoBehaviour (coroutines, print).
 using System.Collections;
 using System.Reflection;
 
@@ -12,8 +12,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartNamed(methodName, null, false); }
-		public Coroutine StartCoroutine(string methodName, object value) { return StartNamed(methodName, value, true); }
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine, null); }
 
 		Coroutine StartNamed(string methodName, object value, bool hasArg)
 		{
@@ -36,22 +34,10 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine(this, routine, methodName);
+			Coroutine c = new Coroutine(this, routine);
 			Engine.s_coroutines.Add(c);
 			Engine.Run(c);
 			return c;
 		}
-
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName, null, null); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, null, routine, null); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, null, null, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null, null, null); }
-
-		public void Invoke(string methodName, float time) { Engine.s_invokes.Add(new Engine.Invocation(this, methodName, time, -1f)); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.s_invokes.Add(new Engine.Invocation(this, methodName, time, repeatRate)); }
-		public void CancelInvoke() { Engine.s_invokes.RemoveAll(i => ReferenceEquals(i.m_owner, this)); }
-		public void CancelInvoke(string methodName) { Engine.s_invokes.RemoveAll(i => ReferenceEquals(i.m_owner, this) && i.m_name == methodName); }
-		public bool IsInvoking() { return Engine.s_invokes.Exists(i => ReferenceEquals(i.m_owner, this)); }
-		public bool IsInvoking(string methodName) { return Engine.s_invokes.Exists(i => ReferenceEquals(i.m_owner, this) && i.m_name == methodName); }
 	}
 }

@@ -3,26 +3,21 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static double s_time, s_unscaledTime, s_realtime, s_sinceLevel;
-		internal static float s_deltaTime = 1f / 30f, s_timeScale = 1f, s_fixedDeltaTime = 0.02f;
+		internal static double s_time, s_realtime, s_sinceLevel;
+		internal static float s_deltaTime = 1f / 30f, s_timeScale = 1f;
 		internal static int s_frameCount;
 
 		public static float deltaTime { get { return s_deltaTime; } }
 		public static float timeScale { get { return s_timeScale; } set { s_timeScale = value; } }
 		public static float time { get { return (float)s_time; } }
-		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-		public static float unscaledTime { get { return (float)s_unscaledTime; } }
 		public static float realtimeSinceStartup { get { return (float)s_realtime; } }
 		public static float timeSinceLevelLoad { get { return (float)s_sinceLevel; } }
-		public static float fixedDeltaTime { get { return s_fixedDeltaTime; } set { s_fixedDeltaTime = value; } }
-		public static float smoothDeltaTime { get { return s_deltaTime; } }
 		public static int frameCount { get { return s_frameCount; } }
 
 		internal static void Reset()
 		{
-			s_time = s_unscaledTime = s_realtime = s_sinceLevel = 0;
+			s_time = s_realtime = s_sinceLevel = 0;
 			s_timeScale = 1f;
-			s_fixedDeltaTime = 0.02f;
 			s_frameCount = 0;
 			s_deltaTime = Engine.FrameTime;
 		}
@@ -33,7 +28,6 @@ namespace UnityEngine
 		{
 			s_time += s_deltaTime;
 			s_sinceLevel += s_deltaTime;
-			s_unscaledTime += Engine.FrameTime;
 			s_realtime += Engine.FrameTime;
 			s_frameCount++;
 		}

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World = 0, Self = 1 }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform m_parent;
@@ -15,7 +13,6 @@ namespace UnityEngine
 		internal Quaternion m_rot = Quaternion.identity;
 
 		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (ReferenceEquals(p, m_parent))
@@ -81,7 +78,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return m_pos; } set { m_pos = value; } }
 		public Quaternion localRotation { get { return m_rot; } set { m_rot = value; } }
 		public Vector3 localScale { get { return m_scale; } set { m_scale = value; } }
-		public Vector3 localEulerAngles { get { return m_rot.eulerAngles; } set { m_rot = Quaternion.Euler(value); } }
 		public Vector3 position
 		{
 			get { return m_parent == null ? m_pos : m_parent.TransformPoint(m_pos); }
@@ -94,43 +90,17 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return m_parent == null ? m_scale : Vector3.Scale(m_parent.lossyScale, m_scale); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 v = m_pos + m_rot * Vector3.Scale(m_scale, p);
 			return m_parent == null ? v : m_parent.TransformPoint(v);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 v = m_parent == null ? p : m_parent.InverseTransformPoint(p);
 			return Div(Quaternion.Inverse(m_rot) * (v - m_pos), m_scale);
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			if (relativeTo == Space.Self)
-				m_rot = m_rot * Quaternion.Euler(eulerAngles);
-			else
-				rotation = Quaternion.Euler(eulerAngles) * rotation;
-		}
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection(translation) : translation; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp) { rotation = Quaternion.LookRotation(worldPosition - position, worldUp); }
-
-		public Matrix4x4 localToWorldMatrix { get { return Affine(TransformPoint); } }
 		public Matrix4x4 worldToLocalMatrix { get { return Affine(InverseTransformPoint); } }
 
 		static Matrix4x4 Affine(Func<Vector3, Vector3> f)
@@ -140,7 +110,7 @@ namespace UnityEngine
 			m.m00 = x.x; m.m10 = x.y; m.m20 = x.z;
 			m.m01 = y.x; m.m11 = y.y; m.m21 = y.z;
 			m.m02 = z.x; m.m12 = z.y; m.m22 = z.z;
-			m.m03 = o.x; m.m13 = o.y; m.m23 = o.z; m.m33 = 1f;
+			m.m03 = o.x; m.m13 = o.y; m.m23 = o.z;
 			return m;
 		}
 

@@ -46,7 +46,6 @@ namespace UnityEngine
 		}
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static Object Load(string path, Type type)
 		{
@@ -101,8 +100,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-
 		/// <summary>Forgets a file asset so that the next Load reads it again.</summary>
 		public static void UnloadAsset(Object asset)
 		{
@@ -121,9 +118,7 @@ namespace UnityEngine
 	{
 		readonly byte[] m_bytes;
 		public TextAsset() : this(new byte[0]) { }
-		public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text ?? "")) { }
 		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
-		public byte[] bytes { get { return m_bytes; } }
 		public string text { get { return Engine.DecodeText(m_bytes); } }
 		public override string ToString() { return text; }
 	}
@@ -169,20 +164,11 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class Material : Object
 	{
-		public Shader shader;
 		public Texture mainTexture;
-		public Color color = Color.white;
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { name = source.name; shader = source.shader; mainTexture = source.mainTexture; color = source.color; }
-	}
-
-	public class Font : Object
-	{
-		public Material material;
+		public Material(Shader shader) { }
 	}
 }
