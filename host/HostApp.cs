@@ -32,8 +32,12 @@ namespace Host
 			}
 		}
 
+		/// <summary>
+		/// As Unity does when the game quits, PlayerPrefs are written to disk.
+		/// </summary>
 		public static void Stop()
 		{
+			PlayerPrefs.Save();
 			if (m_Server != null)
 			{
 				m_Server.Stop();

@@ -38,8 +38,7 @@ namespace Host
 				StoreElement(panels[1], cards[1], info, EStoreElementType.Upgrade, eType, false, 5);
 				StoreElement(panels[1], cards[1], info, EStoreElementType.Upgrade, eType, true, 5);
 			}
-			// The store sells the navi bands; the marathon levels are unlocked from the marathon screen.
-			for (Unlock.EType eType = Unlock.EType.NaviBandLvl1; eType <= Unlock.EType.NaviBandLvl5; eType++)
+			foreach (Unlock.EType eType in Enum.GetValues(typeof(Unlock.EType)))
 			{
 				StoreElement(panels[2], cards[2], info, EStoreElementType.Unlock, eType, false, 1);
 			}
