@@ -15,11 +15,6 @@ public class BootMenuJobsTests : EngineTest
 		HostApp.Start(m_strPrefsPath, false);
 	}
 
-	private static PlayerProfile Profile
-	{
-		get { return SaveGameManager.Instance.PlayerSlot; }
-	}
-
 	private static void Ranger(bool bReturning, ERangerSex eSex = ERangerSex.eMale)
 	{
 		Profile.Sex = eSex;
@@ -38,12 +33,6 @@ public class BootMenuJobsTests : EngineTest
 	private static GameObject Go(string strPath)
 	{
 		return HostApp.Find("UI Root/" + strPath);
-	}
-
-	private static void Tap(string strPath)
-	{
-		Assert.True(UICamera.Tap(Go(strPath)), strPath);
-		Frames(1);
 	}
 
 	private static bool Sent(string strName, string strData)
@@ -206,11 +195,11 @@ public class BootMenuJobsTests : EngineTest
 	public void CreatingARangerShowsItInTheMainMenu()
 	{
 		Menu();
-		Tap("Character Selection/AcceptButton");
+		Tap("UI Root/Character Selection/AcceptButton");
 		Assert.False(SaveGameManager.Instance.DoesRangerExist());
 
-		Tap("Character Selection/FemaleSex");
-		Tap("Character Selection/AcceptButton");
+		Tap("UI Root/Character Selection/FemaleSex");
+		Tap("UI Root/Character Selection/AcceptButton");
 		Assert.Equal(ERangerSex.eFemale, Profile.Sex);
 		Assert.True(Go("Main Menu").activeSelf);
 		Assert.False(Go("Character Selection").activeSelf);
@@ -236,7 +225,7 @@ public class BootMenuJobsTests : EngineTest
 		Assert.True(Go("Main Menu/Ranger/No Ranger").activeSelf);
 		Assert.Equal(Color.grey, Go("Main Menu/Marathon Button").GetComponent<UISprite>().color);
 
-		Tap("Main Menu/Career Button");
+		Tap("UI Root/Main Menu/Career Button");
 		Assert.True(Go("Character Selection").activeSelf);
 		Assert.False(Go("Main Menu").activeSelf);
 		Assert.True(Sent("Main_Menu", "Career"));
@@ -246,7 +235,7 @@ public class BootMenuJobsTests : EngineTest
 		SaveGameManager.Instance.Save();
 		Menu();
 		Assert.False(Go("Main Menu/Career Button/Glow").activeSelf);
-		Tap("Main Menu/Career Button");
+		Tap("UI Root/Main Menu/Career Button");
 		Assert.True(Go("Story Mode").activeSelf);
 		Assert.False(Go("Main Menu").activeSelf);
 	}
@@ -259,14 +248,14 @@ public class BootMenuJobsTests : EngineTest
 		Profile.CreditsAmount = 40;
 		SaveGameManager.Instance.Save();
 		Menu();
-		Tap("Main Menu/RangerHQ Button");
+		Tap("UI Root/Main Menu/RangerHQ Button");
 		Assert.True(Go("Ranger HQ").activeSelf);
 		Assert.False(Go("Main Menu").activeSelf);
 		Assert.Equal("Kade", Go("Ranger HQ/Name").GetComponent<UILabel>().text);
 		Assert.Equal("1:02:05", Go("Ranger HQ/Time").GetComponent<UILabel>().text);
 		Assert.True(Sent("Main_Menu", "Ranger_HQ"));
 
-		Tap("Ranger HQ/Delete");
+		Tap("UI Root/Ranger HQ/Delete");
 		Assert.False(SaveGameManager.Instance.DoesRangerExist());
 		Assert.False(Profile.IsUserNotFirstTime);
 		Assert.Equal(40, Profile.CreditsAmount);
@@ -281,7 +270,7 @@ public class BootMenuJobsTests : EngineTest
 		Ranger(true);
 		string strLog = CaptureLog(Menu);
 		Assert.Contains("ChartBoost interstitial shown at main_menu", strLog);
-		Tap("Main Menu/GameCenter Button");
+		Tap("UI Root/Main Menu/GameCenter Button");
 		Assert.True(Go("Facebook").activeSelf);
 		Assert.False(Go("Main Menu").activeSelf);
 	}
@@ -299,7 +288,7 @@ public class BootMenuJobsTests : EngineTest
 		Frames(1);
 		Assert.Equal("", label.text);
 
-		Tap("Main Menu/RangerHQ Button");
+		Tap("UI Root/Main Menu/RangerHQ Button");
 		Assert.Equal(strText, Go("Ranger HQ/Daily Challenge").GetComponent<UILabel>().text);
 	}
 
@@ -320,7 +309,7 @@ public class BootMenuJobsTests : EngineTest
 			Assert.Equal(supply.m_LocalizerKey, Go("PopUp Crates/Crate" + (i + 1) + "/Name").GetComponent<UILocalize>().key);
 		}
 		Assert.Equal(Enumerable.Range(0, manager.m_NumberOfSupplies).Sum(i => manager.GetDailySupply(i).m_Quantity), Profile.CreditsAmount + Profile.JewelsAmount + Profile.GetConsumableAmount(Consumable.EType.HealthGel) + Profile.GetConsumableAmount(Consumable.EType.SecondChance));
-		Tap("PopUp Crates/OK");
+		Tap("UI Root/PopUp Crates/OK");
 		Assert.False(Go("PopUp Crates").activeSelf);
 
 		Menu();
@@ -333,18 +322,18 @@ public class BootMenuJobsTests : EngineTest
 	{
 		Ranger(true);
 		Menu();
-		Tap("Main Menu/Configuration Button");
+		Tap("UI Root/Main Menu/Configuration Button");
 		Assert.False(Go("Configuration/Cheat Panel/GodMode").activeSelf);
-		Tap("Configuration/Cheats");
-		Tap("Configuration/Cheat Panel/GodMode");
+		Tap("UI Root/Configuration/Cheats");
+		Tap("UI Root/Configuration/Cheat Panel/GodMode");
 		Assert.Equal(999999, Profile.CreditsAmount);
 		Assert.Equal("Avatar_Title_Rank_PrimeCommander", Go("Main Menu/Ranger Card/Rank").GetComponent<UILocalize>().key);
-		Tap("Configuration/Cheat Panel/UnlockLevels");
+		Tap("UI Root/Configuration/Cheat Panel/UnlockLevels");
 		Assert.True(CheatsManager.Instance.CheatsEnabled);
 		Assert.Equal(ELevels.eChapter5Level4, Profile.LastLevelUnlocked);
-		Tap("Configuration/Cheat Panel/LanguageGerman");
+		Tap("UI Root/Configuration/Cheat Panel/LanguageGerman");
 		Assert.Equal("German", Localization.instance.currentLanguage);
-		Tap("Configuration/Cheat Panel/DeleteProfile");
+		Tap("UI Root/Configuration/Cheat Panel/DeleteProfile");
 		Assert.False(SaveGameManager.Instance.DoesRangerExist());
 		Assert.Equal("", Go("Main Menu/Ranger Card/Nickname").GetComponent<UILabel>().text);
 	}
@@ -355,11 +344,11 @@ public class BootMenuJobsTests : EngineTest
 		Engine.SystemLanguage = SystemLanguage.Russian;
 		Ranger(true);
 		Menu();
-		Tap("Main Menu/Configuration Button");
+		Tap("UI Root/Main Menu/Configuration Button");
 		Assert.Equal("English", Localization.instance.currentLanguage);
 		Engine.SystemLanguage = SystemLanguage.French;
 		Menu();
-		Tap("Main Menu/Configuration Button");
+		Tap("UI Root/Main Menu/Configuration Button");
 		Assert.Equal("French", Localization.instance.currentLanguage);
 		Assert.Equal("French", Go("Configuration/Language/Label").GetComponent<UILabel>().text);
 		SwitchFont fonts = Go("Configuration").GetComponent<SwitchFont>();
@@ -385,17 +374,17 @@ public class BootMenuJobsTests : EngineTest
 		PlayHavenManager.instance.Badge = "3";
 		Menu();
 		Assert.Equal("3", Go("Main Menu/More Games Button/Badge/Count").GetComponent<UILabel>().text);
-		Assert.Contains("PlayHaven content request more_games", CaptureLog(() => Tap("Main Menu/More Games Button")));
+		Assert.Contains("PlayHaven content request more_games", CaptureLog(() => Tap("UI Root/Main Menu/More Games Button")));
 		Assert.True(Sent("Main_Menu", "More_Games"));
 
-		Tap("Main Menu/Notifications Button");
+		Tap("UI Root/Main Menu/Notifications Button");
 		Animation anim = Go("Main Menu/Notifications").GetComponent<Animation>();
 		Assert.True(anim.IsPlaying("Notifications") && anim["Notifications"].speed > 0);
-		Tap("Main Menu/Notifications Button");
+		Tap("UI Root/Main Menu/Notifications Button");
 		Assert.True(anim["Notifications"].speed < 0);
 
-		Tap("Main Menu/Configuration Button");
-		Tap("Configuration/Website");
+		Tap("UI Root/Main Menu/Configuration Button");
+		Tap("UI Root/Configuration/Website");
 		Assert.Contains("https://www.example.com/", Engine.OpenedURLs);
 	}
 
@@ -404,22 +393,22 @@ public class BootMenuJobsTests : EngineTest
 	{
 		Ranger(true);
 		Menu();
-		Tap("Main Menu/Exit Button");
+		Tap("UI Root/Main Menu/Exit Button");
 		Assert.True(Engine.QuitRequested);
-		Tap("Main Menu/Configuration Button");
-		Assert.Contains("PlayHaven content request help (overlay)", CaptureLog(() => Tap("Configuration/Help")));
+		Tap("UI Root/Main Menu/Configuration Button");
+		Assert.Contains("PlayHaven content request help (overlay)", CaptureLog(() => Tap("UI Root/Configuration/Help")));
 		Profile.Name = "Flushed";
-		Tap("Configuration/Back");
+		Tap("UI Root/Configuration/Back");
 		Assert.True(Go("Main Menu").activeSelf);
 		Assert.Contains("Flushed", System.IO.File.ReadAllText(m_strPrefsPath));
 
-		Tap("Main Menu/Configuration Button");
-		Tap("Configuration/Restart");
+		Tap("UI Root/Main Menu/Configuration Button");
+		Tap("UI Root/Configuration/Restart");
 		Frames(1);
 		Assert.False(Go("Configuration").activeSelf);
 		Assert.True(Go("Main Menu").activeSelf);
 
-		Tap("Main Menu/Tutorial Button");
+		Tap("UI Root/Main Menu/Tutorial Button");
 		Assert.Equal(Scenes.StoryLevels[0], PlayerPrefs.GetString("CurrentScene"));
 		Assert.Equal("loading", Application.loadedLevelName);
 	}

@@ -24,6 +24,11 @@ public abstract class EngineTest : IDisposable
 		RalletecMobileAnalyticsManager.SentEvents.Clear();
 	}
 
+	protected static PlayerProfile Profile
+	{
+		get { return SaveGameManager.Instance.PlayerSlot; }
+	}
+
 	protected static void Frames(int iCount)
 	{
 		for (int i = 0; i < iCount; i++)
@@ -45,6 +50,15 @@ public abstract class EngineTest : IDisposable
 			go.transform.parent = parent;
 		}
 		return go.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A tap as the host's click delivers it on the object at a path from a root, then a frame.
+	/// </summary>
+	protected static void Tap(string strPath)
+	{
+		Assert.True(UICamera.Tap(Host.HostApp.Find(strPath)), strPath);
+		Frames(1);
 	}
 
 	/// <summary>

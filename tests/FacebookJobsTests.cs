@@ -99,11 +99,11 @@ public class FacebookJobsTests : EngineTest, IDisposable
 
 	private static FacebookMenuHandler OpenFacebookMenu()
 	{
-		SaveGameManager.Instance.PlayerSlot.IsUserNotFirstTime = true;
+		Profile.IsUserNotFirstTime = true;
 		SaveGameManager.Instance.Save();
 		Application.LoadLevel("menu");
 		Frames(2);
-		Assert.True(UICamera.Tap(HostApp.Find("UI Root/Main Menu/GameCenter Button")));
+		Tap("UI Root/Main Menu/GameCenter Button");
 		return MonoSingleton<FacebookMenuHandler>.Instance;
 	}
 
@@ -208,11 +208,11 @@ public class FacebookJobsTests : EngineTest, IDisposable
 		Assert.True(Until(() => ServerScores("Credits", "100001").Contains("50")));
 		FacebookMenuHandler handler = OpenFacebookMenu();
 
-		Assert.True(UICamera.Tap(HostApp.Find("UI Root/Facebook/Right Arrow")));
+		Tap("UI Root/Facebook/Right Arrow");
 		Assert.True(Until(() => handler.m_LeaderboardTitle.text == "Credits"));
 		Assert.Equal(new[] { "1 Kim Okafor 90", "2 Sam Carter 50", "3 Robin Hale 10" }, Rows(handler.m_LeaderboardTable));
 
-		Assert.True(UICamera.Tap(HostApp.Find("UI Root/Facebook/Left Arrow")));
+		Tap("UI Root/Facebook/Left Arrow");
 		Assert.True(Until(() => handler.m_LeaderboardTitle.text == "Distance"));
 		Assert.Equal(new[] { "1 Robin Hale 500", "2 Sam Carter 400", "3 Kim Okafor 300", "4 Lena Voss 200" }, Rows(handler.m_LeaderboardTable));
 		Transform table = handler.m_LeaderboardTable.transform;

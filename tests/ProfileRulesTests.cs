@@ -8,11 +8,6 @@ using Xunit;
 /// </summary>
 public class ProfileRulesTests : EngineTest
 {
-	public ProfileRulesTests()
-	{
-		SaveGameManager.Instance.Load();
-	}
-
 	private static void SetDate(DateTime date)
 	{
 		typeof(DateTimeManager).GetField("m_date", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(DateTimeManager.Instance, date);
@@ -22,7 +17,7 @@ public class ProfileRulesTests : EngineTest
 	public void ProfileSurvivesSaveFlushAndFreshLoad()
 	{
 		Assert.False(SaveGameManager.Instance.DoesProfileExist());
-		PlayerProfile profile = SaveGameManager.Instance.PlayerSlot;
+		PlayerProfile profile = Profile;
 		profile.CreditsAmount = 1250;
 		profile.JewelsAmount = 7.5f;
 		profile.Name = "Kara";
@@ -37,7 +32,7 @@ public class ProfileRulesTests : EngineTest
 		Engine.PlayerPrefsPath = m_strPrefsPath;
 		SaveGameManager.Instance.Load();
 
-		profile = SaveGameManager.Instance.PlayerSlot;
+		profile = Profile;
 		Assert.True(SaveGameManager.Instance.DoesProfileExist());
 		Assert.Equal(1250, profile.CreditsAmount);
 		Assert.Equal(7.5f, profile.JewelsAmount);
@@ -53,7 +48,7 @@ public class ProfileRulesTests : EngineTest
 	public void DailyChallengeIsKeptForTheDayAndChangesWithTheDate()
 	{
 		DailyChallengesManager manager = Make<DailyChallengesManager>("Daily");
-		PlayerProfile profile = SaveGameManager.Instance.PlayerSlot;
+		PlayerProfile profile = Profile;
 		SetDate(new DateTime(2024, 3, 10, 9, 0, 0));
 
 		manager.InitializeDailyChallenge(false);
@@ -83,7 +78,7 @@ public class ProfileRulesTests : EngineTest
 	[InlineData(ELevels.eMarathonChapter4, 99, 4)]
 	public void AnalyticsChapterAndMission(ELevels eLevel, int iChapter, int iMission)
 	{
-		SaveGameManager.Instance.PlayerSlot.LastLevelPlayed = eLevel;
+		Profile.LastLevelPlayed = eLevel;
 
 		int chapter, mission;
 		AnalyticsHelper.SetChapterAndMission(out chapter, out mission);

@@ -9,8 +9,6 @@ using Xunit;
 /// </summary>
 public class RunJobsTests : EngineTest
 {
-	private static PlayerProfile Profile { get { return SaveGameManager.Instance.PlayerSlot; } }
-
 	private LevelGenerator Load(string strScene, ELevels eLevel)
 	{
 		Profile.LastLevelPlayed = eLevel;
@@ -23,12 +21,6 @@ public class RunJobsTests : EngineTest
 	private static PathElement Piece(int i)
 	{
 		return GameObject.Find("Path" + i).GetComponent<PathElement>();
-	}
-
-	private static void Tap(string strPath)
-	{
-		Assert.True(UICamera.Tap(HostApp.Find(strPath)));
-		Frames(1);
 	}
 
 	/// <summary>
@@ -401,8 +393,8 @@ public class RunJobsTests : EngineTest
 		Frames(3);
 		Assert.NotEqual("", HostApp.Find("UI Root/Daily Challenge/Text").GetComponent<UILabel>().text);
 		SaveGameManager.Instance.Load();
-		Assert.True(SaveGameManager.Instance.PlayerSlot.IsDailyChallengeCompletedMessageDisplayed());
-		Assert.Equal(1500.0f, SaveGameManager.Instance.PlayerSlot.GetDailyChallengeValueToBeat(EDailyChallengeType.RunNumberofMeters));
+		Assert.True(Profile.IsDailyChallengeCompletedMessageDisplayed());
+		Assert.Equal(1500.0f, Profile.GetDailyChallengeValueToBeat(EDailyChallengeType.RunNumberofMeters));
 	}
 
 	[Theory]

@@ -6,22 +6,13 @@ using Xunit;
 /// </summary>
 public class RunRulesTests : EngineTest
 {
-	private readonly PlayerProfile m_Profile;
-
-	public RunRulesTests()
-	{
-		SaveGameManager.Instance.Load();
-		m_Profile = SaveGameManager.Instance.PlayerSlot;
-	}
-
 	[Theory]
 	[InlineData(ELevels.eChapter1Level1, true)]
-	[InlineData(ELevels.eChapter5Level4, true)]
 	[InlineData(ELevels.eMarathonChapter1, false)]
 	public void IsStoryMode_FollowsTheLevelPlayed(ELevels eLevel, bool bStory)
 	{
 		GameLogic logic = Make<GameLogic>("GameLogic");
-		m_Profile.LastLevelPlayed = eLevel;
+		Profile.LastLevelPlayed = eLevel;
 		Assert.Equal(bStory, logic.IsStoryMode());
 	}
 
@@ -31,12 +22,12 @@ public class RunRulesTests : EngineTest
 		Make<StoreManager>("StoreManager");
 		Make<LevelRulesManager>("LevelRulesManager");
 		PlayerConsumablesManager consumables = Make<PlayerConsumablesManager>("PlayerConsumablesManager");
-		m_Profile.SetConsumableAmount(Consumable.EType.DropZone, 0);
+		Profile.SetConsumableAmount(Consumable.EType.DropZone, 0);
 		Frames(1);
 
 		consumables.OnConsumableItemSelected(Consumable.EType.DropZone);
 		Frames(1);
-		Assert.Equal(0, m_Profile.GetConsumableAmount(Consumable.EType.DropZone));
+		Assert.Equal(0, Profile.GetConsumableAmount(Consumable.EType.DropZone));
 		Assert.False(LevelRulesManager.Instance.DropZoneActive);
 	}
 

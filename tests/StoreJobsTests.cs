@@ -20,20 +20,9 @@ public class StoreJobsTests : EngineTest
 		Profile.JewelsAmount = 200;
 	}
 
-	private static PlayerProfile Profile
-	{
-		get { return SaveGameManager.Instance.PlayerSlot; }
-	}
-
 	private static GameObject Go(string strPath)
 	{
 		return HostApp.Find("UI Root/" + strPath);
-	}
-
-	private static void Tap(string strPath)
-	{
-		Assert.True(UICamera.Tap(Go(strPath)), strPath);
-		Frames(1);
 	}
 
 	private static bool Active(string strPath)
@@ -67,7 +56,7 @@ public class StoreJobsTests : EngineTest
 	private static string OpenStore()
 	{
 		Menu();
-		return CaptureLog(() => Tap("Main Menu/Store Button"));
+		return CaptureLog(() => Tap("UI Root/Main Menu/Store Button"));
 	}
 
 	[Fact]
@@ -81,12 +70,12 @@ public class StoreJobsTests : EngineTest
 		Assert.Equal(HudShopsManager.EShopType.HudMenuShop, HudShopsManager.Instance.CurrentShop);
 		Assert.True(Active("Store/Consumables") && !Active("Store/Upgrades"));
 
-		Tap("Store/Back");
+		Tap("UI Root/Store/Back");
 		string strRoot = Engine.ResourcesRoot;
 		Engine.ResourcesRoot = Path.Combine(Path.GetTempPath(), "no-resources");
 		Make<StoreManager>("Unavailable");
 		Engine.ResourcesRoot = strRoot;
-		Tap("Main Menu/Store Button");
+		Tap("UI Root/Main Menu/Store Button");
 		Assert.False(Active("Store"));
 		Assert.True(Active("PopUp ServerDown"));
 	}
@@ -112,20 +101,20 @@ public class StoreJobsTests : EngineTest
 		Assert.False(Active("Store/Consumables/FenixWings") || !Active("Store/Consumables/FenixWings Locked"));
 		Assert.False(Enabled("Store/Consumables/FenixWings Locked/Credits"));
 
-		Tap("Store/Tabs/Upgrades");
+		Tap("UI Root/Store/Tabs/Upgrades");
 		Assert.True(Active("Store/Upgrades") && !Active("Store/Consumables"));
 		Assert.Equal("2/4", Text("Store/Upgrades/CutlassDamage/Quantity"));
 		Assert.True(Active("Store/Upgrades/CutlassDamage/Level2") && !Active("Store/Upgrades/CutlassDamage/Level3"));
 		Assert.Equal("10000", Text("Store/Upgrades/CutlassDamage/Credits/Price"));
 		Assert.True(Active("Store/Upgrades/MagnetBoost") && Active("Store/Upgrades/DropZoneUpgrade Locked"));
 
-		Tap("Store/Tabs/Premiums");
+		Tap("UI Root/Store/Tabs/Premiums");
 		Assert.False(Enabled("Store/Premiums/NaviBandLvl1/Credits"));
 		Assert.True(Enabled("Store/Premiums/NaviBandLvl2/Credits"));
 		Assert.False(Enabled("Store/Premiums/KitaiSkin/Credits"));
 		Assert.True(Enabled("Store/Premiums/KitaiSkin/Gems"));
 
-		Tap("Store/Tabs/GemsPacks");
+		Tap("UI Root/Store/Tabs/GemsPacks");
 		Assert.Equal("$4.99", Text("Store/GemsPacks/GemsPack2/Buy/Price"));
 		Assert.Equal("300", Text("Store/GemsPacks/GemsPack2/Quantity"));
 	}
@@ -138,9 +127,9 @@ public class StoreJobsTests : EngineTest
 	public void Buying_TakesThePrice_GivesTheItem_AndReports(string strPanel, string strItem, string strCurrency, float fCredits, float fGems, string strEvent)
 	{
 		OpenStore();
-		Tap("Store/Tabs/" + strPanel);
+		Tap("UI Root/Store/Tabs/" + strPanel);
 		SRC_MainMenu.Instance.nickNameLabel.text = "";
-		Tap("Store/" + strPanel + "/" + strItem + "/" + strCurrency);
+		Tap("UI Root/Store/" + strPanel + "/" + strItem + "/" + strCurrency);
 
 		SaveGameManager.Instance.Load();
 		Assert.Equal(20000f - fCredits, Profile.CreditsAmount);
@@ -161,17 +150,17 @@ public class StoreJobsTests : EngineTest
 		Profile.JewelsAmount = 1;
 		OpenStore();
 
-		Tap("Store/Consumables/HealthGel/Credits");
+		Tap("UI Root/Store/Consumables/HealthGel/Credits");
 		Assert.Equal(SRC_PopUpPurchase.EType.OutOfCredits, PopUp.MsgType);
 		Assert.False(Active("Store/PopUp Purchase/Cancel"));
-		Tap("Store/PopUp Purchase/OK");
+		Tap("UI Root/Store/PopUp Purchase/OK");
 		Assert.False(Active("Store/PopUp Purchase"));
 		Assert.True(Active("Store/Consumables"));
 
-		Tap("Store/Consumables/HealthGel/Gems");
+		Tap("UI Root/Store/Consumables/HealthGel/Gems");
 		Assert.Equal(SRC_PopUpPurchase.EType.OutOfGems, PopUp.MsgType);
 		Assert.True(Active("Store/PopUp Purchase/Cancel"));
-		Tap("Store/PopUp Purchase/OK");
+		Tap("UI Root/Store/PopUp Purchase/OK");
 		Assert.True(Active("Store/GemsPacks") && !Active("Store/Consumables"));
 		Assert.Equal(0, Profile.GetConsumableAmount(Consumable.EType.HealthGel));
 	}
@@ -183,10 +172,10 @@ public class StoreJobsTests : EngineTest
 		HudShop.Instance.ShowAlreadyBoughtPopUp();
 		Assert.False(Go("PopUp ServerDown/Title").activeSelf);
 		Assert.Equal("StorePack_Already_Bought", Text("PopUp ServerDown/Description"));
-		Tap("PopUp ServerDown/OK");
+		Tap("UI Root/PopUp ServerDown/OK");
 		Assert.False(Active("PopUp ServerDown"));
 
-		Tap("Store/Tabs/GemsPacks");
+		Tap("UI Root/Store/Tabs/GemsPacks");
 		Go("Store/GemsPacks/GemsPack2/Buy").SendMessage("OnClick");
 		Assert.True(Active("PopUp Waiting"));
 		Frames(3);
@@ -213,20 +202,20 @@ public class StoreJobsTests : EngineTest
 		OpenStore();
 		string strCard = "Store/Consumables/FenixShield/Card";
 		Assert.True(Active(strCard + "/Item/Front") && !Active(strCard + "/Item/Back"));
-		Tap(strCard);
+		Tap("UI Root/" + strCard);
 		Assert.True(InputManager.Instance.IsInputDisabled);
 		Wait(0.5f);
 		Assert.True(Active(strCard + "/Item/Back") && !Active(strCard + "/Item/Front"));
 		Assert.True(Active(strCard + "/OnDiscount") && !Active(strCard + "/NoDiscount"));
 		Wait(0.5f);
 		Assert.False(InputManager.Instance.IsInputDisabled);
-		Tap("Store/Tabs/Consumables");
+		Tap("UI Root/Store/Tabs/Consumables");
 		Assert.True(Active(strCard + "/Item/Front") && !Active(strCard + "/Item/Back"));
 
-		Tap("Store/Consumables/FenixShield");
+		Tap("UI Root/Store/Consumables/FenixShield");
 		Assert.Equal("StoreItem_Cons_FenixShield_Title", Text("Store/PopUp Item/Title"));
 		Assert.Equal("StoreItem_Cons_FenixShield_Description", Text("Store/PopUp Item/Description"));
-		Tap("Store/PopUp Item/Close");
+		Tap("UI Root/Store/PopUp Item/Close");
 		Assert.False(Active("Store/PopUp Item"));
 	}
 
@@ -239,17 +228,17 @@ public class StoreJobsTests : EngineTest
 		OpenStore();
 		Wait(0.6f);
 		Assert.Equal("Tutorial_Store_" + strNumber + "_Welcome", PopUp.m_Text.text);
-		Tap("Store/PopUp Purchase/OK");
+		Tap("UI Root/Store/PopUp Purchase/OK");
 		Assert.False(Enabled("Store/Tabs/Upgrades") || Enabled("Store/Back"));
 		Assert.True(Active("Store/" + strOther + " Locked") && !Active("Store/" + strOther));
 		Assert.False(Enabled("Store/" + strItem + "/Gems"));
 
-		Tap("Store/" + strItem + "/Credits");
+		Tap("UI Root/Store/" + strItem + "/Credits");
 		Assert.Equal("Tutorial_Store_" + strNumber + "_Bought", PopUp.m_Text.text);
 		Assert.Equal(99, PlayerPrefs.GetInt("FTUEStore"));
 		Assert.True(Enabled("Store/Tabs/Upgrades") && Enabled("Store/Back"));
-		Tap("Store/PopUp Purchase/OK");
-		Tap("Store/Tabs/" + strOther.Split('/')[0]);
+		Tap("UI Root/Store/PopUp Purchase/OK");
+		Tap("UI Root/Store/Tabs/" + strOther.Split('/')[0]);
 		Assert.True(Enabled("Store/" + strOther + "/Credits"));
 		SaveGameManager.Instance.Load();
 		Assert.True(eStage == EFTUEStoreType.eFTUEStore1 ? Profile.IsFTUEStore1Done : Profile.IsFTUEStore2Done);

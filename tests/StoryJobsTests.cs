@@ -10,11 +10,6 @@ public class StoryJobsTests : EngineTest
 	private const string MISSIONS = "UI Root/Story Mode/Missions/";
 	private const string POPUP = "UI Root/PopUp Unlock Levels/";
 
-	private static PlayerProfile Profile
-	{
-		get { return SaveGameManager.Instance.PlayerSlot; }
-	}
-
 	private static void OpenMenu(ELevels eUnlocked, ERangerRanks eRank, float fCredits = 0, float fJewels = 0)
 	{
 		Profile.Sex = ERangerSex.eMale;
@@ -37,12 +32,6 @@ public class StoryJobsTests : EngineTest
 		OpenMenu(eUnlocked, eRank, fCredits, fJewels);
 		Tap("UI Root/Main Menu/Career Button");
 		Wait(2f);
-	}
-
-	private static void Tap(string strPath)
-	{
-		Assert.True(UICamera.Tap(HostApp.Find(strPath)), strPath);
-		Frames(1);
 	}
 
 	private static string Text(string strPath)

@@ -65,7 +65,7 @@ public class BonusPool
 
 	public void Release(GameObject item)
 	{
-		if (!item || !item.GetComponent<BonusItem>())
+		if (!item)
 		{
 			return;
 		}
@@ -75,11 +75,7 @@ public class BonusPool
 		}
 		item.SetActive(false);
 		item.transform.parent = m_Folder.transform;
-		List<GameObject> list = GetList(item.GetComponent<BonusItem>().m_eType);
-		if (!list.Contains(item))
-		{
-			list.Add(item);
-		}
+		GetList(item.GetComponent<BonusItem>().m_eType).Add(item);
 	}
 
 	private List<GameObject> GetList(BonusItem.BonusItemType eType)
@@ -101,10 +97,6 @@ public class BonusPool
 			return null;
 		}
 		GameObject item = Object.Instantiate(prefab) as GameObject;
-		if (!item.GetComponent<BonusItem>())
-		{
-			item.AddComponent<BonusItem>();
-		}
 		item.GetComponent<BonusItem>().m_eType = eType;
 		return item;
 	}

@@ -43,10 +43,6 @@ public class EventProcessManager : MonoSingleton<EventProcessManager>
 
 	private float RunDistance()
 	{
-		if (MonoSingleton<PlayerProgressionManager>.Instance == null)
-		{
-			return 0.0f;
-		}
 		return MonoSingleton<PlayerProgressionManager>.Instance.Distance;
 	}
 }

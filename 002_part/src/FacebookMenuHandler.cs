@@ -13,24 +13,22 @@ public class FacebookMenuHandler : MonoSingleton<FacebookMenuHandler>
 
 	public void LeaderboardLeftBtnPress()
 	{
-		int iCount = MonoSingleton<FetchFacebookData>.Instance.m_LeaderboardArrayList.Length;
-		m_iCurrentLeaderboard = (m_iCurrentLeaderboard + iCount - 1) % iCount;
-		LoadLeaderboard();
+		LoadLeaderboard(-1);
 	}
 
 	public void LeaderboardRightBtnPress()
 	{
-		int iCount = MonoSingleton<FetchFacebookData>.Instance.m_LeaderboardArrayList.Length;
-		m_iCurrentLeaderboard = (m_iCurrentLeaderboard + 1) % iCount;
-		LoadLeaderboard();
+		LoadLeaderboard(1);
 	}
 
 	/// <summary>
 	/// The scores fetched for the previous leaderboard are dropped, so the table waits for this one's.
 	/// </summary>
-	private void LoadLeaderboard()
+	private void LoadLeaderboard(int iStep)
 	{
 		FetchFacebookData data = MonoSingleton<FetchFacebookData>.Instance;
+		int iCount = data.m_LeaderboardArrayList.Length;
+		m_iCurrentLeaderboard = (m_iCurrentLeaderboard + iCount + iStep) % iCount;
 		data.RestFetchedScore();
 		data.LoadHighScore(data.m_LeaderboardArrayList[m_iCurrentLeaderboard], m_LeaderboardTable, m_LeaderboardRowPrefab, OnLeaderboardLoaded);
 	}

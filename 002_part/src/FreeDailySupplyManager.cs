@@ -84,8 +84,6 @@ public class FreeDailySupplyManager : MonoSingleton<FreeDailySupplyManager>
 		Consumable.EType eConsumable;
 		switch (supply.m_eType)
 		{
-			case FreeDailySupply.EType.None:
-				break;
 			case FreeDailySupply.EType.SmallCreditPack:
 			case FreeDailySupply.EType.MediumCreditPack:
 			case FreeDailySupply.EType.BigCreditPack:

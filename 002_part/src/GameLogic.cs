@@ -72,11 +72,8 @@ public class GameLogic : MonoSingleton<GameLogic>
 	public void SavePlayerProfile()
 	{
 		PlayerProgressionManager progression = MonoSingleton<PlayerProgressionManager>.Instance;
-		if (progression != null)
-		{
-			PlayerPrefs.SetInt("RunDistance", (int)progression.Distance);
-			PlayerPrefs.SetInt("RunCredits", progression.PickedCoins);
-		}
+		PlayerPrefs.SetInt("RunDistance", (int)progression.Distance);
+		PlayerPrefs.SetInt("RunCredits", progression.PickedCoins);
 		SaveGameManager.Instance.Save();
 		SaveGameManager.Instance.Flush();
 	}

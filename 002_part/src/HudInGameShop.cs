@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// The shop opened during a run: the menu shop's behaviour on the in-game HUD.
 /// </summary>

@@ -86,24 +86,7 @@ namespace com.sellaria
 
 		private bool IsInArea(GameObject startObject)
 		{
-			if (startObject == null)
-			{
-				return false;
-			}
-			foreach (UIWidget widget in m_lstAreaWidgets)
-			{
-				if (widget != null)
-				{
-					for (Transform t = startObject.transform; t != null; t = t.parent)
-					{
-						if (t == widget.transform)
-						{
-							return true;
-						}
-					}
-				}
-			}
-			return false;
+			return startObject != null && m_lstAreaWidgets.Exists(widget => widget != null && startObject.transform.IsChildOf(widget.transform));
 		}
 	}
 }

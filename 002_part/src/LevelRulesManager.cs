@@ -33,7 +33,7 @@ public class LevelRulesManager : MonoSingleton<LevelRulesManager>
 	/// </summary>
 	public PathType ProcessRules(EPathCategory eCategory)
 	{
-		float fDistance = MonoSingleton<PlayerProgressionManager>.Instance != null ? MonoSingleton<PlayerProgressionManager>.Instance.Distance : 0.0f;
+		float fDistance = MonoSingleton<PlayerProgressionManager>.Instance.Distance;
 		if (m_fNextRuleDistances == null || m_fNextRuleDistances.Length != m_fRuleDistances.Length)
 		{
 			m_fNextRuleDistances = (float[])m_fRuleDistances.Clone();
@@ -42,7 +42,7 @@ public class LevelRulesManager : MonoSingleton<LevelRulesManager>
 		{
 			return PathType.None;
 		}
-		for (int i = 0; i < m_eRuleCategories.Length && i < m_fRuleDistances.Length; i++)
+		for (int i = 0; i < m_eRuleCategories.Length; i++)
 		{
 			if (fDistance >= m_fNextRuleDistances[i])
 			{

@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class MenuMusic : MonoBehaviour
 {
-	public AudioClip m_Music;
-
 	private static MenuMusic m_Instance = null;
 	public static MenuMusic Instance
 	{
@@ -34,13 +32,9 @@ public class MenuMusic : MonoBehaviour
 		{
 			source = gameObject.AddComponent<AudioSource>();
 		}
-		if (m_Music == null)
-		{
-			m_Music = Resources.Load("Audio/MenuMusic", typeof(AudioClip)) as AudioClip;
-		}
 		if (!source.isPlaying)
 		{
-			source.clip = m_Music;
+			source.clip = Resources.Load("Audio/MenuMusic", typeof(AudioClip)) as AudioClip;
 			source.loop = true;
 			source.Play();
 		}

@@ -49,13 +49,11 @@ public class PathElement : MonoBehaviour
 	/// </summary>
 	public bool AddCoins(Transform previous, Transform current, EPathCategory eCategory)
 	{
-		PathInfo info = GetComponent<PathInfo>();
-		if (m_iCoinCount <= 0 || info == null)
+		if (m_iCoinCount <= 0)
 		{
 			return false;
 		}
-		float[] lanes = { info.m_LeftSideOffset, info.m_CenterSideOffset, info.m_RightSideOffset };
-		float fLane = lanes[Random.Range(0, lanes.Length)];
+		float fLane = RandomLane();
 		bool bPlaced = false;
 		for (int i = 0; i < m_iCoinCount; i++)
 		{
@@ -90,8 +88,7 @@ public class PathElement : MonoBehaviour
 	/// </summary>
 	public void SpawnRandomEnemy()
 	{
-		PathInfo info = GetComponent<PathInfo>();
-		if (m_RandomEnemies.Length == 0 || info == null)
+		if (m_RandomEnemies.Length == 0)
 		{
 			return;
 		}
@@ -100,18 +97,24 @@ public class PathElement : MonoBehaviour
 		{
 			return;
 		}
-		float[] lanes = { info.m_LeftSideOffset, info.m_CenterSideOffset, info.m_RightSideOffset };
 		GameObject enemy = Instantiate(prefab) as GameObject;
 		enemy.name = "Enemy";
 		enemy.transform.parent = transform;
 		enemy.transform.rotation = transform.rotation;
-		enemy.transform.localPosition = new Vector3(lanes[Random.Range(0, lanes.Length)], 0.0f, bounds.z * 0.5f);
+		enemy.transform.localPosition = new Vector3(RandomLane(), 0.0f, bounds.z * 0.5f);
 		AddEnemy(enemy);
 	}
 
 	public void AddEnemy(GameObject enemy)
 	{
 		m_Enemies.Add(enemy);
+	}
+
+	private float RandomLane()
+	{
+		PathInfo info = GetComponent<PathInfo>();
+		float[] lanes = { info.m_LeftSideOffset, info.m_CenterSideOffset, info.m_RightSideOffset };
+		return lanes[Random.Range(0, lanes.Length)];
 	}
 
 	private bool AddAtSpot(BonusItem.BonusItemType eType, Transform spot)

@@ -47,7 +47,8 @@ public class Player : MonoSingleton<Player>
 
 	void Start()
 	{
-		ChangeState("Run");
+		m_playerStates.SetState("Run");
+		PlayFootStepAudio();
 	}
 
 	void OnEnable()
@@ -66,10 +67,14 @@ public class Player : MonoSingleton<Player>
 	void Update()
 	{
 		GameObject piece = TerrainPool.Instance.CurrentUsedPiece;
-		PlayerProgressionManager progression = MonoSingleton<PlayerProgressionManager>.Instance;
-		if (piece && progression != null && progression.Distance >= m_fPieceEnd + piece.GetComponent<PathElement>().bounds.magnitude && piece.GetComponent<PathElement>().nextChunk)
+		if (!piece)
 		{
-			m_fPieceEnd += piece.GetComponent<PathElement>().bounds.magnitude;
+			return;
+		}
+		PathElement element = piece.GetComponent<PathElement>();
+		if (element.nextChunk && MonoSingleton<PlayerProgressionManager>.Instance.Distance >= m_fPieceEnd + element.bounds.magnitude)
+		{
+			m_fPieceEnd += element.bounds.magnitude;
 			TerrainPool.Instance.SetNextPiecePath();
 		}
 	}
@@ -86,33 +91,6 @@ public class Player : MonoSingleton<Player>
 			generator.SplitTDirection = swipe.Direction == FingerGestures.SwipeDirection.Left ? PathType.TurnLeft : PathType.TurnRight;
 			generator.WaitOnTSplit = false;
 		}
-	}
-
-	/// <summary>
-	/// Stops the sound of the state left and starts the one of the state entered.
-	/// </summary>
-	public void ChangeState(string strState)
-	{
-		if (m_playerStates.IsInState("Run"))
-			StopFootStepAudio();
-		if (IsFreeFall())
-			StopFreeFallAudio();
-		if (m_playerStates.IsInState("ZipLine"))
-			StopZipLineAudio();
-
-		m_playerStates.SetState(strState);
-
-		if (m_playerStates.IsInState("Run"))
-			PlayFootStepAudio();
-		if (IsFreeFall())
-			PlayFreeFallAudio();
-		if (m_playerStates.IsInState("ZipLine"))
-			PlayZipLineAudio();
-	}
-
-	private bool IsFreeFall()
-	{
-		return m_playerStates.IsInState("Freefall") || m_playerStates.IsInState("FreeFall_Damage") || m_playerStates.IsInState("FreeFall_Dead");
 	}
 
 	public void PlayFootStepAudio()

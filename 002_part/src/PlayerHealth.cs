@@ -18,7 +18,7 @@ public class PlayerHealth : MonoSingleton<PlayerHealth>
 	{
 		set
 		{
-			m_iHealth = System.Math.Clamp(value, 0, m_iMaxHealth);
+			m_iHealth = value;
 		}
 
 		get

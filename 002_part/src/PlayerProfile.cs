@@ -158,16 +158,9 @@ public class PlayerProfile
 	}
 
 	#region store items
-	private static int GetAmount(Dictionary<string, int> amounts, string strKey)
-	{
-		int iAmount = 0;
-		amounts.TryGetValue(strKey, out iAmount);
-		return iAmount;
-	}
-
 	public int GetConsumableAmount(Consumable.EType eType)
 	{
-		return GetAmount(m_Data.m_Consumables, eType.ToString());
+		return m_Data.m_Consumables.GetValueOrDefault(eType.ToString());
 	}
 
 	public void SetConsumableAmount(Consumable.EType eType, int iAmount)
@@ -185,7 +178,7 @@ public class PlayerProfile
 
 	public int GetUpgradeLevel(Upgrade.EType eType)
 	{
-		return GetAmount(m_Data.m_Upgrades, eType.ToString());
+		return m_Data.m_Upgrades.GetValueOrDefault(eType.ToString());
 	}
 
 	public void SetUpgradeLevel(Upgrade.EType eType, int iLevel)
@@ -195,7 +188,7 @@ public class PlayerProfile
 
 	public int GetUnlockAmount(Unlock.EType eType)
 	{
-		return GetAmount(m_Data.m_Unlocks, eType.ToString());
+		return m_Data.m_Unlocks.GetValueOrDefault(eType.ToString());
 	}
 
 	public void SetUnlockAmount(Unlock.EType eType, int iAmount)
@@ -205,7 +198,7 @@ public class PlayerProfile
 
 	public int GetPremiumAmount(Premium.EType eType)
 	{
-		return GetAmount(m_Data.m_Premiums, eType.ToString());
+		return m_Data.m_Premiums.GetValueOrDefault(eType.ToString());
 	}
 
 	public void SetPremiumAmount(Premium.EType eType, int iAmount)
@@ -217,7 +210,7 @@ public class PlayerProfile
 	#region levels gems
 	public int GetLevelsGemReward(ELevels eLevel)
 	{
-		return GetAmount(m_Data.m_LevelsGemReward, eLevel.ToString());
+		return m_Data.m_LevelsGemReward.GetValueOrDefault(eLevel.ToString());
 	}
 
 	public void SetLevelsGemReward(ELevels eLevel, int iGems)

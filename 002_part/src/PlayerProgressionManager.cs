@@ -56,11 +56,9 @@ public class PlayerProgressionManager : MonoSingleton<PlayerProgressionManager>
 	/// </summary>
 	void Update()
 	{
-		Player player = MonoSingleton<Player>.Instance;
-		PlayerHealth health = MonoSingleton<PlayerHealth>.Instance;
-		if (player != null && health != null && health.Health > 0)
+		if (MonoSingleton<PlayerHealth>.Instance.Health > 0)
 		{
-			float fStep = player.m_fRunSpeed * Time.deltaTime;
+			float fStep = MonoSingleton<Player>.Instance.m_fRunSpeed * Time.deltaTime;
 			m_fDistance += fStep;
 			if (LevelGenerator.Instance != null)
 			{

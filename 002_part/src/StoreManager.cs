@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 /// <summary>
 /// Holds the store catalogue read from Resources/StoreCatalogue and applies purchases to the profile.
@@ -104,6 +105,12 @@ public class StoreManager : MonoSingleton<StoreManager>
 						GemsPack pack = new GemsPack(eType, fields[2], int.Parse(fields[3]));
 						pack.OnDiscount = (fields[4] == "1");
 						pack.DiscountText = fields[5];
+						BillingProduct product = BillingService.Products.Find(p => p.Id == pack.ProductId);
+						if (product != null)
+						{
+							pack.Price = product.Price;
+							pack.CurrencySymbol = product.CurrencySymbol;
+						}
 						m_GemsPacks[eType] = pack;
 					}
 					break;
@@ -113,27 +120,12 @@ public class StoreManager : MonoSingleton<StoreManager>
 			}
 		}
 
-		// Gem packs take their price and currency symbol from the billing service's products.
-		foreach (BillingProduct product in BillingService.Products)
-		{
-			foreach (GemsPack pack in m_GemsPacks.Values)
-			{
-				if (pack.ProductId == product.Id)
-				{
-					pack.Price = product.Price;
-					pack.CurrencySymbol = product.CurrencySymbol;
-				}
-			}
-		}
-
 		m_bStoreAvailable = true;
 	}
 
 	public Consumable GetConsumable(Consumable.EType eType)
 	{
-		Consumable consumable = null;
-		m_Consumables.TryGetValue(eType, out consumable);
-		return consumable;
+		return m_Consumables.GetValueOrDefault(eType);
 	}
 
 	/// <summary>
@@ -142,37 +134,35 @@ public class StoreManager : MonoSingleton<StoreManager>
 	/// </summary>
 	public ELevels GetConsumableUnlockLevel(Consumable.EType eType)
 	{
-		ELevels eLevel = ELevels.eNoLevel;
-		m_ConsumableUnlockLevels.TryGetValue(eType, out eLevel);
-		return eLevel;
+		return m_ConsumableUnlockLevels.GetValueOrDefault(eType);
 	}
 
+	/// <summary>
+	/// The upgrade at the profile's level, so its NextLevel is the one the player would buy.
+	/// </summary>
 	public Upgrade GetUpgrade(Upgrade.EType eType)
 	{
-		Upgrade upgrade = null;
-		m_Upgrades.TryGetValue(eType, out upgrade);
+		Upgrade upgrade = m_Upgrades.GetValueOrDefault(eType);
+		if (upgrade != null)
+		{
+			upgrade.SetLevelFromInt(SaveGameManager.Instance.PlayerSlot.GetUpgradeLevel(eType));
+		}
 		return upgrade;
 	}
 
 	public Unlock GetUnlock(Unlock.EType eType)
 	{
-		Unlock unlock = null;
-		m_Unlocks.TryGetValue(eType, out unlock);
-		return unlock;
+		return m_Unlocks.GetValueOrDefault(eType);
 	}
 
 	public Premium GetPremium(Premium.EType eType)
 	{
-		Premium premium = null;
-		m_Premiums.TryGetValue(eType, out premium);
-		return premium;
+		return m_Premiums.GetValueOrDefault(eType);
 	}
 
 	public GemsPack GetGemsPack(GemsPack.EType eType)
 	{
-		GemsPack pack = null;
-		m_GemsPacks.TryGetValue(eType, out pack);
-		return pack;
+		return m_GemsPacks.GetValueOrDefault(eType);
 	}
 
 	/// <summary>
@@ -182,65 +172,27 @@ public class StoreManager : MonoSingleton<StoreManager>
 	public int GetItemsOnDiscount(EStoreElementType eType)
 	{
 		PlayerProfile profile = SaveGameManager.Instance.PlayerSlot;
-		int iCount = 0;
 
 		switch (eType)
 		{
 			case EStoreElementType.Consumable:
-				foreach (Consumable consumable in m_Consumables.Values)
-				{
-					if (consumable.OnDiscount)
-					{
-						iCount++;
-					}
-				}
-				break;
+				return m_Consumables.Values.Count(consumable => consumable.OnDiscount);
 			case EStoreElementType.Upgrade:
-				foreach (Upgrade upgrade in m_Upgrades.Values)
-				{
-					if (upgrade.GetOnDiscount(profile.GetUpgradeLevel(upgrade.Type) + 1))
-					{
-						iCount++;
-					}
-				}
-				break;
+				return m_Upgrades.Values.Count(upgrade => upgrade.GetOnDiscount(profile.GetUpgradeLevel(upgrade.Type) + 1));
 			case EStoreElementType.Unlock:
-				foreach (Unlock unlock in m_Unlocks.Values)
-				{
-					if (unlock.OnDiscount && profile.GetUnlockAmount(unlock.Type) < 1)
-					{
-						iCount++;
-					}
-				}
-				break;
+				return m_Unlocks.Values.Count(unlock => unlock.OnDiscount && profile.GetUnlockAmount(unlock.Type) < 1);
 			case EStoreElementType.Premium:
-				foreach (Premium premium in m_Premiums.Values)
-				{
-					if (premium.OnDiscount && profile.GetPremiumAmount(premium.Type) < 1)
-					{
-						iCount++;
-					}
-				}
-				break;
+				return m_Premiums.Values.Count(premium => premium.OnDiscount && profile.GetPremiumAmount(premium.Type) < 1);
 			case EStoreElementType.GemsPack:
-				foreach (GemsPack pack in m_GemsPacks.Values)
-				{
-					if (pack.OnDiscount)
-					{
-						iCount++;
-					}
-				}
-				break;
+				return m_GemsPacks.Values.Count(pack => pack.OnDiscount);
 		}
-		return iCount;
+		return 0;
 	}
 
 	public void OnConsumableBought(Consumable.EType eType, int iPrice, string strCurrency)
 	{
 		PlayerProfile profile = SaveGameManager.Instance.PlayerSlot;
-		Consumable consumable = GetConsumable(eType);
-		int iAmount = (consumable != null) ? consumable.Amount : 1;
-		profile.SetConsumableAmount(eType, profile.GetConsumableAmount(eType) + iAmount);
+		profile.SetConsumableAmount(eType, profile.GetConsumableAmount(eType) + GetConsumable(eType).Amount);
 		OnBought("Consumable_" + eType, iPrice.ToString(), strCurrency);
 	}
 
@@ -249,11 +201,6 @@ public class StoreManager : MonoSingleton<StoreManager>
 		PlayerProfile profile = SaveGameManager.Instance.PlayerSlot;
 		int iLevel = profile.GetUpgradeLevel(eType) + 1;
 		profile.SetUpgradeLevel(eType, iLevel);
-		Upgrade upgrade = GetUpgrade(eType);
-		if (upgrade != null)
-		{
-			upgrade.SetLevelFromInt(iLevel);
-		}
 		OnBought("Upgrade_" + eType + "_" + iLevel, iPrice.ToString(), strCurrency);
 	}
 

@@ -31,28 +31,13 @@ public class UIMenuMarathonButton : MonoBehaviour
 		}
 	}
 
-	private ELevels MarathonLevel
-	{
-		get
-		{
-			switch (m_Level)
-			{
-				case Unlock.EType.MarathonLvl2: return ELevels.eMarathonChapter2;
-				case Unlock.EType.MarathonLvl3: return ELevels.eMarathonChapter3;
-				case Unlock.EType.MarathonLvl4: return ELevels.eMarathonChapter4;
-				case Unlock.EType.MarathonLvl5: return ELevels.eMarathonChapter5;
-				default: return ELevels.eMarathonChapter1;
-			}
-		}
-	}
-
 	/// <summary>
 	/// The level is set as the last played either way, so the popup's analytics name its chapter.
 	/// </summary>
 	public void OnClick()
 	{
-		ELevels eLevel = MarathonLevel;
-		SaveGameManager.Instance.PlayerSlot.LastLevelPlayed = eLevel;
+		int iChapter = m_Level - Unlock.EType.MarathonLvl1;
+		SaveGameManager.Instance.PlayerSlot.LastLevelPlayed = ELevels.eMarathonChapter1 + iChapter;
 
 		if (m_bLocked)
 		{
@@ -60,7 +45,7 @@ public class UIMenuMarathonButton : MonoBehaviour
 		}
 		else
 		{
-			UIButtonManager.Instance.OnClick(EUIButtonFunctions.LoadLevel, LEVEL_NAMES[eLevel - ELevels.eMarathonChapter1]);
+			UIButtonManager.Instance.OnClick(EUIButtonFunctions.LoadLevel, LEVEL_NAMES[iChapter]);
 		}
 	}
 

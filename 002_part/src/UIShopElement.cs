@@ -51,17 +51,16 @@ public class UIShopElement : MonoBehaviour
 
 	public void SetDiscounted(bool bOnDiscount, string strDiscountText)
 	{
-		if (m_Button != null)
+		UIShopElementBackground bg = (m_Button != null) ? m_Button.GetComponent<UIShopElementBackground>() : null;
+		if (bg == null || bg.m_Discount == null)
 		{
-			UIShopElementBackground bg = m_Button.GetComponent<UIShopElementBackground>();
-			if (bg != null && bg.m_Discount != null)
-			{
-				NGUITools.SetActive(bg.m_Discount.gameObject, bOnDiscount);
-				if (bg.m_DiscountLabel != null)
-				{
-					bg.m_DiscountLabel.text = bOnDiscount ? strDiscountText : string.Empty;
-				}
-			}
+			return;
+		}
+
+		NGUITools.SetActive(bg.m_Discount.gameObject, bOnDiscount);
+		if (bg.m_DiscountLabel != null)
+		{
+			bg.m_DiscountLabel.text = bOnDiscount ? strDiscountText : string.Empty;
 		}
 	}
 

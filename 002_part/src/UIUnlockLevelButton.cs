@@ -17,12 +17,12 @@ public class UIUnlockLevelButton : MonoBehaviour
 	public void OnClick()
 	{
 		SRC_PopUpMarathonUnlocked popUp = MonoSingleton<SRC_PopUpMarathonUnlocked>.Instance;
+		popUp.gameObject.SetActive(false);
 
 		if (m_Type == EType.BuyWithJewels && !popUp.bHasGems)
 		{
 			// UIButtonManager's Close of "PopUp Purchase" reads this flag to restore the menu.
 			PlayerPrefs.SetInt("NoGemsMarathonGUI", 1);
-			popUp.gameObject.SetActive(false);
 			MenusGOHelper menus = MonoSingleton<MenusGOHelper>.Instance;
 			NGUITools.SetActive(menus.CurrentMenu, false);
 			NGUITools.SetActive(menus.StoreMenu, true);
@@ -31,7 +31,6 @@ public class UIUnlockLevelButton : MonoBehaviour
 		}
 		else
 		{
-			popUp.gameObject.SetActive(false);
 			popUp.OnUnlockBought(m_Type);
 		}
 	}

@@ -14,7 +14,7 @@ namespace Host
 			Engine.RegisterResource("Audio/MenuMusic", new AudioClip { name = "MenuMusic" });
 			GameObject splash = Obj("Splash");
 			Add<SplashScreen>(splash);
-			BootClick("Play", splash, EUIButtonFunctions.LoadLevelWithoutLoading, "menu");
+			Click("Play", splash, EUIButtonFunctions.LoadLevelWithoutLoading, "menu");
 			Add<RalletecMobileAnalyticsInitialize>(Obj("RalletecMobileAnalytics")).m_GooglePlayGameId = "runner-googleplay";
 			if (Object.FindObjectOfType(typeof(StoreManager)) == null)
 			{
@@ -28,12 +28,10 @@ namespace Host
 		{
 			for (int i = 0; i < 3; i++)
 			{
-				Engine.RegisterResource("GUI/LoadingBG/loadingBg_" + i, Engine.NewPrefab("loadingBg_" + i));
+				Prefab("GUI/LoadingBG/loadingBg_" + i);
 			}
 			GameObject root = Obj("Loading");
-			GameObject tip = Obj("loadingTipText", root);
-			Add<UILabel>(tip);
-			Add<UILocalize>(tip);
+			Loc("loadingTipText", root);
 			Add<SCR_Loading>(root);
 		}
 
@@ -42,17 +40,14 @@ namespace Host
 			SRC_MainMenu mm = parts.MainMenu;
 			GameObject root = parts.UIRoot, main = mm.mainMenu;
 
-			GameObject card = Obj("Ranger Card", main);
-			card.SetActive(false);
-			mm.nickNameLabel = BootLabel("Nickname", card);
-			mm.rankLabel = BootLoc("Rank", card, "");
-			GameObject hint = BootLoc("Create Hint", main, "MainMenu_CreateRanger").gameObject;
+			GameObject card = Hidden("Ranger Card", main);
+			mm.nickNameLabel = Label("Nickname", card);
+			mm.rankLabel = Loc("Rank", card);
+			GameObject hint = Loc("Create Hint", main, "MainMenu_CreateRanger").gameObject;
 			SRC_ShowAndHide_Start showStart = Add<SRC_ShowAndHide_Start>(main);
 			showStart.ShowItems = new GameObject[] { card };
 			showStart.HideItems = new GameObject[] { hint };
-			GameObject letter = Obj("Letter", main);
-			letter.SetActive(false);
-			Add<SRC_ShowLetter>(main).letterCypher = letter;
+			Add<SRC_ShowLetter>(main).letterCypher = Hidden("Letter", main);
 
 			SRC_CheckProfile check = Add<SRC_CheckProfile>(Obj("Ranger", main));
 			check.profile = Obj("Profile", check.gameObject);
@@ -60,7 +55,7 @@ namespace Host
 			check.skinFemale = Obj("Female", check.profile);
 			check.noProfile = Obj("No Ranger", check.gameObject);
 
-			GameObject career = BootButton("Career Button", main);
+			GameObject career = Button("Career Button", main);
 			Add<TweenScale>(career).to = new Vector3(1.1f, 1.1f, 1f);
 			SRC_RangerProfile rangerProfile = Add<SRC_RangerProfile>(career);
 			rangerProfile.CreateRanger = mm.charSelection;
@@ -68,61 +63,67 @@ namespace Host
 			rangerProfile.MainMenu = main;
 			rangerProfile.glow = Obj("Glow", career);
 
-			mm.endlessModePanel = BootButton("Marathon Button", main);
-			BootShowHide(mm.endlessModePanel, mm.endlessMode, main);
-			BootMenuButton("Play", mm.endlessMode, UIMainMenuButton.EType.EndlessMode, null, null);
-			BootShowHide(BootButton("Back", mm.endlessMode), main, mm.endlessMode);
-			mm.rangerHQPanel = BootMenuButton("RangerHQ Button", main, UIMainMenuButton.EType.RangerHQ, mm.rangerHQ, main);
-			mm.storePanel = BootMenuButton("Store Button", main, UIMainMenuButton.EType.Store, mm.store, main);
+			mm.endlessModePanel = Button("Marathon Button", main);
+			ShowHide(mm.endlessModePanel, mm.endlessMode, main);
+			MenuButton("Play", mm.endlessMode, UIMainMenuButton.EType.EndlessMode, null, null);
+			ShowHide(Button("Back", mm.endlessMode), main, mm.endlessMode);
+			mm.rangerHQPanel = MenuButton("RangerHQ Button", main, UIMainMenuButton.EType.RangerHQ, mm.rangerHQ, main);
+			mm.storePanel = MenuButton("Store Button", main, UIMainMenuButton.EType.Store, mm.store, main);
 			PlayHaven.PlayHavenContentRequester storeAd = Add<PlayHaven.PlayHavenContentRequester>(Obj("Store Ad", mm.store));
 			storeAd.placement = "store";
 			mm.storePanel.GetComponent<UIMainMenuButton>().m_playHavenAd = storeAd.gameObject;
 			mm.m_StoreDiscountNotification = Obj("Store Discount", mm.storePanel);
-			BootLabel("Count", mm.m_StoreDiscountNotification);
-			mm.gameCenterBtn = BootMenuButton("GameCenter Button", main, UIMainMenuButton.EType.GameCenter, mm.facebook, main);
-			mm.exitGameBtn = BootClick("Exit Button", main, EUIButtonFunctions.Quit, "");
-			BootClick("Tutorial Button", main, EUIButtonFunctions.LoadLevel, StoryLevels[0]);
-			BootShowHide(BootButton("Configuration Button", main), mm.configuration, main);
+			Label("Count", mm.m_StoreDiscountNotification);
+			mm.gameCenterBtn = MenuButton("GameCenter Button", main, UIMainMenuButton.EType.GameCenter, mm.facebook, main);
+			// The buttons SRC_MainMenu greys out when locked.
+			foreach (GameObject panel in new[] { mm.endlessModePanel, mm.rangerHQPanel, mm.storePanel })
+			{
+				Add<UISprite>(panel);
+				Add<UIButton>(panel);
+			}
+			mm.exitGameBtn = Click("Exit Button", main, EUIButtonFunctions.Quit, "");
+			Click("Tutorial Button", main, EUIButtonFunctions.LoadLevel, StoryLevels[0]);
+			ShowHide(Button("Configuration Button", main), mm.configuration, main);
 
-			SRC_MoreGames moreGames = Add<SRC_MoreGames>(BootButton("More Games Button", main));
+			SRC_MoreGames moreGames = Add<SRC_MoreGames>(Button("More Games Button", main));
 			moreGames.MoreGamesNotification = Obj("Badge", moreGames.gameObject);
-			BootLabel("Count", moreGames.MoreGamesNotification);
+			Label("Count", moreGames.MoreGamesNotification);
 
 			GameObject notifications = Obj("Notifications", main);
 			Animation anim = Add<Animation>(notifications);
 			anim.AddClip(new AnimationClip { name = "Notifications", length = 0.5f }, "Notifications");
-			Add<SRC_NotificationsButton>(BootButton("Notifications Button", main)).anim = anim;
+			Add<SRC_NotificationsButton>(Button("Notifications Button", main)).anim = anim;
 			SRC_DailyChallenges_ShowMenu daily = Add<SRC_DailyChallenges_ShowMenu>(notifications);
-			daily.dailyChallenge = BootLabel("Daily Challenge", notifications);
+			daily.dailyChallenge = Label("Daily Challenge", notifications);
 			daily.mainMenu = true;
 
 			// Ranger creation.
 			Add<HudCharacterSelection>(mm.charSelection);
 			foreach (UICharacterSelectionElement.EType eType in new[] { UICharacterSelectionElement.EType.MaleSex, UICharacterSelectionElement.EType.FemaleSex, UICharacterSelectionElement.EType.AcceptButton })
 			{
-				Add<UICharacterSelectionElement>(BootButton(eType.ToString(), mm.charSelection)).m_Type = eType;
+				Add<UICharacterSelectionElement>(Button(eType.ToString(), mm.charSelection)).m_Type = eType;
 			}
 
 			// Ranger HQ.
 			HudRangerHQ hq = Add<HudRangerHQ>(mm.rangerHQ);
-			hq.m_NameLabel = BootLabel("Name", mm.rangerHQ);
-			hq.m_RankLabel = BootLoc("Rank", mm.rangerHQ, "");
-			hq.m_CreditsLabel = BootLabel("Credits", mm.rangerHQ);
-			hq.m_DistanceLabel = BootLabel("Distance", mm.rangerHQ);
-			hq.m_TimeLabel = BootLabel("Time", mm.rangerHQ);
-			Add<SRC_RangerProfileDeleted>(BootButton("Delete", mm.rangerHQ)).playerName = hq.m_NameLabel;
+			hq.m_NameLabel = Label("Name", mm.rangerHQ);
+			hq.m_RankLabel = Loc("Rank", mm.rangerHQ);
+			hq.m_CreditsLabel = Label("Credits", mm.rangerHQ);
+			hq.m_DistanceLabel = Label("Distance", mm.rangerHQ);
+			hq.m_TimeLabel = Label("Time", mm.rangerHQ);
+			Add<SRC_RangerProfileDeleted>(Button("Delete", mm.rangerHQ)).playerName = hq.m_NameLabel;
 			SRC_DailyChallenges_ShowMenu ongoing = Add<SRC_DailyChallenges_ShowMenu>(mm.rangerHQ);
-			ongoing.dailyChallenge = BootLabel("Daily Challenge", mm.rangerHQ);
-			BootShowHide(BootButton("Back", mm.rangerHQ), main, mm.rangerHQ);
+			ongoing.dailyChallenge = Label("Daily Challenge", mm.rangerHQ);
+			ShowHide(Button("Back", mm.rangerHQ), main, mm.rangerHQ);
 
 			// Configuration: language, fonts, links and the cheats panel.
 			GameObject config = mm.configuration;
 			SwitchFont switchFont = Add<SwitchFont>(config);
-			switchFont._fonts.Add(BootFont("FNT_Main"));
-			switchFont._fontsBold.Add(BootFont("FNT_MainBold"));
+			switchFont._fonts.Add(Add<UIFont>(Engine.NewPrefab("FNT_Main")));
+			switchFont._fontsBold.Add(Add<UIFont>(Engine.NewPrefab("FNT_MainBold")));
 			foreach (string strFont in new[] { "FNT_Play", "FNT_PlayBold", "FNT_Cine", "FNT_CineBold" })
 			{
-				Engine.RegisterResource("GUI/Font/" + strFont, BootFont(strFont));
+				Prefab("GUI/Font/" + strFont, go => Add<UIFont>(go));
 			}
 			switchFont.m_LatinMaterial = new Material((Shader)null);
 			switchFont.m_Latin_material_prefab_path = "GUI/Font/FNT_Play_Texture";
@@ -131,47 +132,47 @@ namespace Host
 			Engine.RegisterResource(switchFont.m_Latin_material_prefab_path, new Texture2D(1, 1));
 			Engine.RegisterResource(switchFont.m_Japanese_material_prefab_path, new Texture2D(1, 1));
 			Add<SRC_Language>(config).languages = BootLanguages;
-			GameObject language = BootButton("Language", config);
+			GameObject language = Button("Language", config);
 			UIPopupList popup = Add<UIPopupList>(language);
 			popup.items.AddRange(BootLanguages);
 			SRC_ChangeLanguage change = Add<SRC_ChangeLanguage>(language);
-			change.lang = BootLabel("Label", language);
+			change.lang = Label("Label", language);
 			popup.textLabel = change.lang;
 			change.popup = popup;
 			change.switchFont = switchFont;
-			Add<SRC_GoToWebsiteLink>(BootButton("Website", config)).url = "https://www.example.com/";
-			BootClick("Help", config, EUIButtonFunctions.PlayHaven, "help");
-			BootClick("Restart", config, EUIButtonFunctions.LoadLevelWithoutLoading, "menu");
-			BootShowHide(BootClick("Back", config, EUIButtonFunctions.SaveFlush, ""), main, config);
+			Add<SRC_GoToWebsiteLink>(Button("Website", config)).url = "https://www.example.com/";
+			Click("Help", config, EUIButtonFunctions.PlayHaven, "help");
+			Click("Restart", config, EUIButtonFunctions.LoadLevelWithoutLoading, "menu");
+			ShowHide(Click("Back", config, EUIButtonFunctions.SaveFlush, ""), main, config);
 			GameObject cheatPanel = Obj("Cheat Panel", config);
 			System.Array cheats = System.Enum.GetValues(typeof(UICheatButton.EType));
 			GameObject[] cheatButtons = new GameObject[cheats.Length];
 			for (int i = 0; i < cheats.Length; i++)
 			{
 				UICheatButton.EType eCheat = (UICheatButton.EType)cheats.GetValue(i);
-				cheatButtons[i] = BootButton(eCheat.ToString().Substring(1), cheatPanel);
+				cheatButtons[i] = Button(eCheat.ToString().Substring(1), cheatPanel);
 				Add<UICheatButton>(cheatButtons[i]).m_Type = eCheat;
 			}
-			SRC_ShowAndHide showCheats = Add<SRC_ShowAndHide>(BootButton("Cheats", config));
+			SRC_ShowAndHide showCheats = Add<SRC_ShowAndHide>(Button("Cheats", config));
 			showCheats.ShowItems = cheatButtons;
 			showCheats.HideItems = new GameObject[0];
 
 			// Managers and popups.
 			Add<DailyChallengesManager>(Obj("DailyChallengesManager", root));
 			Add<CheatsManager>(Obj("CheatsManager", root));
-			mm.m_PopUpServerDown = BootPopUp("PopUp ServerDown", root);
-			BootLoc("Title", mm.m_PopUpServerDown, "PopUp_Title_Error");
-			BootLoc("Description", mm.m_PopUpServerDown, "PopUp_Title_ServerDown");
-			mm.m_PopUpWaiting = BootPopUp("PopUp Waiting", root);
-			BootLoc("Description", mm.m_PopUpWaiting, "PopUp_Waiting");
+			mm.m_PopUpServerDown = PopUp("PopUp ServerDown", root);
+			Loc("Title", mm.m_PopUpServerDown, "PopUp_Title_Error");
+			Loc("Description", mm.m_PopUpServerDown, "PopUp_Title_ServerDown");
+			mm.m_PopUpWaiting = PopUp("PopUp Waiting", root);
+			Loc("Description", mm.m_PopUpWaiting, "PopUp_Waiting");
 
 			FreeDailySupplyManager supplies = Add<FreeDailySupplyManager>(Obj("FreeDailySupplyManager", root));
-			BootSupply(supplies, FreeDailySupply.EType.SmallCreditPack, 250, 40, "icon_credits_small");
-			BootSupply(supplies, FreeDailySupply.EType.BigCreditPack, 1000, 10, "icon_credits_big");
-			BootSupply(supplies, FreeDailySupply.EType.JewelPack, 2, 10, "icon_jewels");
-			BootSupply(supplies, FreeDailySupply.EType.HealthGel, 1, 25, "icon_healthgel");
-			BootSupply(supplies, FreeDailySupply.EType.SecondChance, 1, 15, "icon_secondchance");
-			supplies.m_PopUpCrates = BootPopUp("PopUp Crates", root);
+			Supply(supplies, FreeDailySupply.EType.SmallCreditPack, 250, 40, "icon_credits_small");
+			Supply(supplies, FreeDailySupply.EType.BigCreditPack, 1000, 10, "icon_credits_big");
+			Supply(supplies, FreeDailySupply.EType.JewelPack, 2, 10, "icon_jewels");
+			Supply(supplies, FreeDailySupply.EType.HealthGel, 1, 25, "icon_healthgel");
+			Supply(supplies, FreeDailySupply.EType.SecondChance, 1, 15, "icon_secondchance");
+			supplies.m_PopUpCrates = PopUp("PopUp Crates", root);
 			SRC_PopUpCrates crates = Add<SRC_PopUpCrates>(supplies.m_PopUpCrates);
 			int iCrates = supplies.m_NumberOfSupplies;
 			crates.m_ItemSprites = new UISprite[iCrates];
@@ -181,70 +182,28 @@ namespace Host
 			{
 				GameObject crate = Obj("Crate" + (i + 1), supplies.m_PopUpCrates);
 				crates.m_ItemSprites[i] = Add<UISprite>(Obj("Icon", crate));
-				crates.m_QuantityLabels[i] = BootLabel("Quantity", crate);
-				crates.m_NameLabels[i] = BootLoc("Name", crate, "");
+				crates.m_QuantityLabels[i] = Label("Quantity", crate);
+				crates.m_NameLabels[i] = Loc("Name", crate);
 			}
 		}
 
-		static UILabel BootLabel(string strName, GameObject parent)
+		static GameObject MenuButton(string strName, GameObject parent, UIMainMenuButton.EType eType, GameObject show, GameObject hide)
 		{
-			return Add<UILabel>(Obj(strName, parent));
-		}
-
-		static UILocalize BootLoc(string strName, GameObject parent, string strKey)
-		{
-			UILocalize loc = Add<UILocalize>(BootLabel(strName, parent).gameObject);
-			loc.key = strKey;
-			return loc;
-		}
-
-		static GameObject BootButton(string strName, GameObject parent)
-		{
-			GameObject go = Obj(strName, parent);
-			Add<BoxCollider>(go);
-			Add<UISprite>(go);
-			Add<UIButton>(go);
-			return go;
-		}
-
-		static GameObject BootClick(string strName, GameObject parent, EUIButtonFunctions eFunction, string strParameter)
-		{
-			UIButtonOnClick click = Add<UIButtonOnClick>(BootButton(strName, parent));
-			click.function = eFunction;
-			click.parameter = strParameter;
-			return click.gameObject;
-		}
-
-		static void BootShowHide(GameObject button, GameObject show, GameObject hide)
-		{
-			SRC_ShowAndHide showHide = Add<SRC_ShowAndHide>(button);
-			showHide.ShowItems = new GameObject[] { show };
-			showHide.HideItems = new GameObject[] { hide };
-		}
-
-		static GameObject BootMenuButton(string strName, GameObject parent, UIMainMenuButton.EType eType, GameObject show, GameObject hide)
-		{
-			UIMainMenuButton button = Add<UIMainMenuButton>(BootButton(strName, parent));
+			UIMainMenuButton button = Add<UIMainMenuButton>(Button(strName, parent));
 			button.m_eType = eType;
 			button.ShowItems = show != null ? new GameObject[] { show } : new GameObject[0];
 			button.HideItems = hide != null ? new GameObject[] { hide } : new GameObject[0];
 			return button.gameObject;
 		}
 
-		static GameObject BootPopUp(string strName, GameObject parent)
+		static GameObject PopUp(string strName, GameObject parent)
 		{
-			GameObject popUp = Obj(strName, parent);
-			popUp.SetActive(false);
-			BootClick("OK", popUp, EUIButtonFunctions.Close, strName);
+			GameObject popUp = Hidden(strName, parent);
+			Click("OK", popUp, EUIButtonFunctions.Close, strName);
 			return popUp;
 		}
 
-		static UIFont BootFont(string strName)
-		{
-			return Add<UIFont>(Engine.NewPrefab(strName));
-		}
-
-		static void BootSupply(FreeDailySupplyManager manager, FreeDailySupply.EType eType, int iQuantity, int iChance, string strIcon)
+		static void Supply(FreeDailySupplyManager manager, FreeDailySupply.EType eType, int iQuantity, int iChance, string strIcon)
 		{
 			FreeDailySupply supply = Add<FreeDailySupply>(Obj(eType.ToString(), manager.gameObject));
 			supply.m_eType = eType;

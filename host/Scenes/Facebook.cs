@@ -26,7 +26,7 @@ namespace Host
 			FacebookData();
 			GameObject screen = parts.MainMenu.facebook;
 			FacebookMenuHandler handler = Add<FacebookMenuHandler>(screen);
-			handler.m_LeaderboardTitle = Add<UILabel>(Obj("Title", screen));
+			handler.m_LeaderboardTitle = Label("Title", screen);
 			GameObject table = Obj("Leaderboard", screen);
 			Add<UITable>(table);
 			handler.m_LeaderboardTable = table;
@@ -34,25 +34,16 @@ namespace Host
 			GameObject row = Engine.NewPrefab("Leaderboard Row");
 			foreach (string strLabel in new string[] { "Name", "Ranking", "Score" })
 			{
-				Add<UILabel>(Obj(strLabel, row));
+				Label(strLabel, row);
 			}
 			Add<UISprite>(Obj("Bg Pattern", row));
 			Add<UISprite>(Obj("Bg White", row));
 			Add<UITexture>(Obj("icon", row));
 			handler.m_LeaderboardRowPrefab = row;
 
-			GameObject left = Obj("Left Arrow", screen);
-			Add<LeaderboardLeftArrowPress>(left);
-			Add<BoxCollider>(left);
-			GameObject right = Obj("Right Arrow", screen);
-			Add<LeaderboardRightArrowPress>(right);
-			Add<BoxCollider>(right);
-
-			GameObject back = Obj("Back", screen);
-			Add<BoxCollider>(back);
-			SRC_ShowAndHide backAction = Add<SRC_ShowAndHide>(back);
-			backAction.ShowItems = new GameObject[] { parts.MainMenu.mainMenu };
-			backAction.HideItems = new GameObject[] { screen };
+			Add<LeaderboardLeftArrowPress>(Button("Left Arrow", screen));
+			Add<LeaderboardRightArrowPress>(Button("Right Arrow", screen));
+			ShowHide(Button("Back", screen), parts.MainMenu.mainMenu, screen);
 		}
 
 		/// <summary>
@@ -61,8 +52,7 @@ namespace Host
 		static partial void BuildTallyFacebook(GameObject uiRoot)
 		{
 			FacebookData();
-			GameObject button = Obj("Facebook", uiRoot);
-			Add<BoxCollider>(button);
+			GameObject button = Button("Facebook", uiRoot);
 			Add<Tally_FacebookLogin>(button);
 			Add<FacebookTallyManager>(button);
 		}

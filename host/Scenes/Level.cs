@@ -11,52 +11,6 @@ namespace Host
 	/// </summary>
 	public static partial class Scenes
 	{
-		static GameObject Button(string strName, GameObject parent)
-		{
-			GameObject go = Obj(strName, parent);
-			Add<BoxCollider>(go);
-			return go;
-		}
-
-		static GameObject FunctionButton(string strName, GameObject parent, EUIButtonFunctions eFunction, string strParam = "")
-		{
-			GameObject go = Button(strName, parent);
-			UIButtonOnClick click = Add<UIButtonOnClick>(go);
-			click.function = eFunction;
-			click.parameter = strParam;
-			return go;
-		}
-
-		static UILabel Label(string strName, GameObject parent, string strText = "")
-		{
-			UILabel label = Add<UILabel>(Obj(strName, parent));
-			label.text = strText;
-			return label;
-		}
-
-		static GameObject Hidden(string strName, GameObject parent)
-		{
-			GameObject go = Obj(strName, parent);
-			go.SetActive(false);
-			return go;
-		}
-
-		static Animation Anim(GameObject go)
-		{
-			return Add<Animation>(go);
-		}
-
-		static GameObject Prefab(string strPath, Action<GameObject> build = null)
-		{
-			GameObject go = Engine.NewPrefab(strPath.Split('/').Last());
-			if (build != null)
-			{
-				build(go);
-			}
-			Engine.RegisterResource(strPath, go);
-			return go;
-		}
-
 		static string[] ChunkNames(string strFolder, EChunkType eChunk)
 		{
 			TextAsset list = Resources.Load(strFolder + "/" + eChunk, typeof(TextAsset)) as TextAsset;
@@ -182,7 +136,7 @@ namespace Host
 
 			// The running HUD: pause, inventory, distance and coins, radar and health bar.
 			hud.guiHud = Obj("HUD", uiRoot);
-			GameObject pause = FunctionButton("Pause", hud.guiHud, EUIButtonFunctions.Pause);
+			GameObject pause = Click("Pause", hud.guiHud, EUIButtonFunctions.Pause);
 			GameObject inventoryPanel = Hidden("Inventory Panel", uiRoot);
 			foreach (Consumable.EType eType in Enum.GetValues(typeof(Consumable.EType)))
 			{
@@ -196,10 +150,10 @@ namespace Host
 			inventory.pauseButton = pause;
 			inventory.distanceBox = Label("Distance", hud.guiHud, "0").gameObject;
 			inventory.coinsBox = Label("Coins", hud.guiHud, "0").gameObject;
-			inventory.animInventory = Anim(inventoryButton);
+			inventory.animInventory = Add<Animation>(inventoryButton);
 			GameObject storeButton = Button("Store Button", hud.guiHud);
 			storeButton.SetActive(false);
-			inventory.animStore = Anim(storeButton);
+			inventory.animStore = Add<Animation>(storeButton);
 
 			RadarActivator radar = Add<RadarActivator>(Obj("Radar", hud.guiHud));
 			radar.m_RadarPanel = Obj("Radar Panel", radar.gameObject);
@@ -215,39 +169,39 @@ namespace Host
 
 			// The pause screen.
 			hud.guiPause = Hidden("Pause Menu", uiRoot);
-			FunctionButton("Resume", hud.guiPause, EUIButtonFunctions.Resume);
-			FunctionButton("Main Menu", hud.guiPause, EUIButtonFunctions.LoadLevel, "menu");
+			Click("Resume", hud.guiPause, EUIButtonFunctions.Resume);
+			Click("Main Menu", hud.guiPause, EUIButtonFunctions.LoadLevel, "menu");
 
 			// The countdown after a pause hides itself when done.
 			hud.countdown = Hidden("Countdown", uiRoot);
 			SRC_HUDCountdown countdown = Add<SRC_HUDCountdown>(hud.countdown);
 			countdown.countdown = hud.countdown;
-			countdown.anim = Anim(hud.countdown);
+			countdown.anim = Add<Animation>(hud.countdown);
 			countdown.count1 = Obj("1", hud.countdown);
 			countdown.count2 = Obj("2", hud.countdown);
 			countdown.count3 = Obj("3", hud.countdown);
 			countdown.blockCollider = Button("Block", hud.countdown);
 
 			hud.guiSecondChance = Hidden("Second Chance", uiRoot);
-			FunctionButton("Use", hud.guiSecondChance, EUIButtonFunctions.UseSecondChance);
-			FunctionButton("Cancel", hud.guiSecondChance, EUIButtonFunctions.CancelSecondChance);
+			Click("Use", hud.guiSecondChance, EUIButtonFunctions.UseSecondChance);
+			Click("Cancel", hud.guiSecondChance, EUIButtonFunctions.CancelSecondChance);
 
 			// The boss battle: names, the fill buttons and the cutlass slider.
 			hud.guiBossBattle = Hidden("Boss Battle", uiRoot);
 			Add<HudBossBattle>(hud.guiBossBattle);
 			SRC_HUDBossUpdateNames names = Add<SRC_HUDBossUpdateNames>(hud.guiBossBattle);
-			names.bossName = Add<UILocalize>(Label("Boss Name", hud.guiBossBattle).gameObject);
+			names.bossName = Loc("Boss Name", hud.guiBossBattle);
 			names.playerName = Label("Player Name", hud.guiBossBattle);
 			GameObject round = Button("Attack Button", hud.guiBossBattle);
 			SRC_FillRoundButton fillRound = Add<SRC_FillRoundButton>(round);
-			fillRound.anim = Anim(round);
+			fillRound.anim = Add<Animation>(round);
 			fillRound.attackCircle = Add<UIFilledSprite>(Obj("Attack Circle", round));
 			fillRound.defendCircle = Add<UIFilledSprite>(Obj("Defend Circle", round));
 			fillRound.delta = 0.1f;
 			fillRound.seconds = 0.05f;
 			GameObject swipe = Obj("Swipe Button", hud.guiBossBattle);
 			SRC_FillSwipeButton fillSwipe = Add<SRC_FillSwipeButton>(swipe);
-			fillSwipe.anim = Anim(swipe);
+			fillSwipe.anim = Add<Animation>(swipe);
 			fillSwipe.attackTexture = Add<UIFilledSprite>(Obj("Attack Texture", swipe));
 			fillSwipe.defendTexture = Add<UIFilledSprite>(Obj("Defend Texture", swipe));
 			fillSwipe.delta = 0.1f;
@@ -272,7 +226,7 @@ namespace Host
 			GameObject[] msgs = new[] { "Fight", "Intro", "Attack", "Defend", "Tap", "Tap2", "Swipe" }.Select(s => Hidden(s + " Msg", bossTutorial.gameObject)).ToArray();
 			foreach (GameObject msg in msgs)
 			{
-				Anim(msg);
+				Add<Animation>(msg);
 			}
 			bossTutorial.FightMsg = msgs[0];
 			bossTutorial.IntroMsg = msgs[1];
@@ -293,25 +247,24 @@ namespace Host
 			GameObject uiRoot = Obj("UI Root");
 			Add<DailyChallengesManager>(Obj("DailyChallengesManager"));
 			TallyHudManager tally = Add<TallyHudManager>(uiRoot);
-			GameObject retry = FunctionButton("Retry", uiRoot, EUIButtonFunctions.LoadLevel);
+			GameObject retry = Click("Retry", uiRoot, EUIButtonFunctions.LoadLevel);
 			Add<analyticsEndRetry>(retry);
 			GameObject next = Button("Continue", uiRoot);
 			Add<SRC_ContinueNextLevel>(next);
 			tally.m_Buttons = new[] { retry, next };
 
-			UILabel rank = Label("Rank", uiRoot);
-			tally.m_RankLabel = Add<UILocalize>(rank.gameObject);
-			Add<SRC_TallyAnimRankUp>(rank.gameObject);
+			tally.m_RankLabel = Loc("Rank", uiRoot);
+			Add<SRC_TallyAnimRankUp>(tally.m_RankLabel.gameObject);
 			GameObject rankUp = Button("Rank Up", uiRoot);
 			SRC_TallyRankUp tallyRankUp = Add<SRC_TallyRankUp>(rankUp);
-			tallyRankUp.logoRankUp = Anim(Obj("Rank Logo", rankUp));
-			tallyRankUp.blackTextRankUp = Anim(Obj("Rank Up Text", rankUp));
-			tallyRankUp.itemsRankUp = Anim(Hidden("Rank Items", rankUp));
+			tallyRankUp.logoRankUp = Add<Animation>(Obj("Rank Logo", rankUp));
+			tallyRankUp.blackTextRankUp = Add<Animation>(Obj("Rank Up Text", rankUp));
+			tallyRankUp.itemsRankUp = Add<Animation>(Hidden("Rank Items", rankUp));
 
 			GameObject daily = Obj("Daily Challenge", uiRoot);
 			SRC_DailyChallenges_ShowTally showTally = Add<SRC_DailyChallenges_ShowTally>(daily);
 			showTally.dailyChallenge = Label("Text", daily);
-			showTally.anim = Anim(daily);
+			showTally.anim = Add<Animation>(daily);
 
 			if (bTutorial)
 			{
@@ -319,11 +272,11 @@ namespace Host
 				GameObject popup = Obj("PopUp FTUE Store", uiRoot);
 				SRC_PopUpTallyFTUEStore ftue = Add<SRC_PopUpTallyFTUEStore>(popup);
 				ftue.m_CoinsQuantityLabel = Label("Coins", popup);
-				ftue.m_DescriptionLabel = Add<UILocalize>(Label("Description", popup).gameObject);
+				ftue.m_DescriptionLabel = Loc("Description", popup);
 				ftue.m_FTUE1_DescriptionLocalizerKey = "FTUE_Store_1";
 				ftue.m_FTUE2_DescriptionLocalizerKey = "FTUE_Store_2";
-				FunctionButton("Accept", popup, EUIButtonFunctions.AcceptFTUEStore);
-				FunctionButton("Cancel", popup, EUIButtonFunctions.CancelFTUEStore);
+				Click("Accept", popup, EUIButtonFunctions.AcceptFTUEStore);
+				Click("Cancel", popup, EUIButtonFunctions.CancelFTUEStore);
 			}
 			BuildTallyFacebook(uiRoot);
 		}

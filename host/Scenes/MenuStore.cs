@@ -22,10 +22,9 @@ namespace Host
 			shop.GemsPack_Panel = Add<UIDraggablePanel>(Obj("GemsPacks", store));
 			GameObject[] panels = { shop.Consumables_Panel.gameObject, shop.Upgrades_Panel.gameObject, shop.Premiums_Panel.gameObject, shop.GemsPack_Panel.gameObject };
 
-			GameObject itemPopUp = Obj("PopUp Item", store);
-			UILocalize[] info = { Add<UILocalize>(StoreLabel("Title", itemPopUp, "").gameObject), Add<UILocalize>(StoreLabel("Description", itemPopUp, "").gameObject) };
-			Add<SRC_StoreItemClose>(StoreButton("Close", itemPopUp)).HidePopUp = itemPopUp;
-			itemPopUp.SetActive(false);
+			GameObject itemPopUp = Hidden("PopUp Item", store);
+			UILocalize[] info = { Loc("Title", itemPopUp), Loc("Description", itemPopUp) };
+			Add<SRC_StoreItemClose>(Button("Close", itemPopUp)).HidePopUp = itemPopUp;
 
 			List<GameObject>[] cards = { new List<GameObject>(), new List<GameObject>(), new List<GameObject>(), new List<GameObject>() };
 			foreach (Consumable.EType eType in Enum.GetValues(typeof(Consumable.EType)))
@@ -56,14 +55,14 @@ namespace Host
 			GameObject[] badges = new GameObject[4];
 			for (int i = 0; i < 4; i++)
 			{
-				GameObject tab = StoreButton(panels[i].name, tabs);
+				GameObject tab = Button(panels[i].name, tabs);
 				Add<UIShopCategoryButton>(tab).m_Type = tabTypes[i];
 				SRC_ShowAndHide showAndHide = Add<SRC_ShowAndHide>(tab);
 				showAndHide.ShowItems = new GameObject[] { panels[i] };
 				showAndHide.HideItems = Array.FindAll(panels, p => p != panels[i]);
 				Add<SRC_StoreReset>(tab).items = cards[i].ToArray();
 				badges[i] = Obj("Discounts", tab);
-				StoreLabel("Label", badges[i], "0");
+				Label("Label", badges[i], "0");
 			}
 			shop.m_ConsumableDiscountsAmount = badges[0];
 			shop.m_UpgradesDiscountsAmount = badges[1];
@@ -71,28 +70,20 @@ namespace Host
 			shop.m_GemsPackDiscountsAmount = badges[3];
 
 			GameObject balance = Obj("Balance", store);
-			shop.Credits_Amount_Label = StoreLabel("Credits", balance, "");
+			shop.Credits_Amount_Label = Label("Credits", balance);
 			Add<SRC_PlayerBalance>(shop.Credits_Amount_Label.gameObject).m_Currency = SRC_PlayerBalance.ECurrency.Credits;
-			shop.Jewels_Amount_Label = StoreLabel("Gems", balance, "");
+			shop.Jewels_Amount_Label = Label("Gems", balance);
 			Add<SRC_PlayerBalance>(shop.Jewels_Amount_Label.gameObject).m_Currency = SRC_PlayerBalance.ECurrency.Jewels;
-			shop.labelStoreError = StoreLabel("Error", store, "");
+			shop.labelStoreError = Label("Error", store);
 
-			shop.m_BackButton = StoreButton("Back", store);
-			SRC_ShowAndHide back = Add<SRC_ShowAndHide>(shop.m_BackButton);
-			back.ShowItems = new GameObject[] { menu.mainMenu };
-			back.HideItems = new GameObject[] { store };
+			shop.m_BackButton = Button("Back", store);
+			ShowHide(shop.m_BackButton, menu.mainMenu, store);
 
-			GameObject purchase = Obj("PopUp Purchase", store);
+			GameObject purchase = Hidden("PopUp Purchase", store);
 			shop.m_PopUpPurchase = Add<SRC_PopUpPurchase>(purchase);
-			shop.m_PopUpPurchase.m_Text = StoreLabel("Text", purchase, "");
-			UIButtonOnClick ok = Add<UIButtonOnClick>(StoreButton("OK", purchase));
-			ok.function = EUIButtonFunctions.StorePopUpPurchaseOk;
-			ok.parameter = purchase.name;
-			shop.m_PopUpPurchase.m_CancelButton = StoreButton("Cancel", purchase);
-			UIButtonOnClick cancel = Add<UIButtonOnClick>(shop.m_PopUpPurchase.m_CancelButton);
-			cancel.function = EUIButtonFunctions.Close;
-			cancel.parameter = purchase.name;
-			purchase.SetActive(false);
+			shop.m_PopUpPurchase.m_Text = Label("Text", purchase);
+			Click("OK", purchase, EUIButtonFunctions.StorePopUpPurchaseOk, purchase.name);
+			shop.m_PopUpPurchase.m_CancelButton = Click("Cancel", purchase, EUIButtonFunctions.Close, purchase.name);
 
 			shop.popupWaiting = menu.m_PopUpWaiting;
 			shop.popupFailed = menu.m_PopUpServerDown;
@@ -113,31 +104,30 @@ namespace Host
 			if (oItem is Unlock.EType) element.m_UnlockType = (Unlock.EType)oItem;
 			if (oItem is Premium.EType) element.m_PremiumType = (Premium.EType)oItem;
 			if (oItem is GemsPack.EType) element.m_GemsPackType = (GemsPack.EType)oItem;
-			element.m_Quantity = StoreLabel("Quantity", go, "");
+			element.m_Quantity = Label("Quantity", go);
 			element.m_UpgradeLevel = new GameObject[iPips];
 			for (int i = 0; i < iPips; i++)
 			{
-				element.m_UpgradeLevel[i] = Obj("Level" + (i + 1), go);
-				element.m_UpgradeLevel[i].SetActive(false);
+				element.m_UpgradeLevel[i] = Hidden("Level" + (i + 1), go);
 			}
 
 			if (eType == EStoreElementType.GemsPack)
 			{
-				element.m_MoneyPriceLabel = StoreLabel("Price", StoreBuyButton(go, "Buy", UIShopButton.EType.BuyWithMoney), "");
-				element.m_DescriptionText = StoreLabel("Description", go, "");
+				element.m_MoneyPriceLabel = Label("Price", BuyButton(go, "Buy", UIShopButton.EType.BuyWithMoney));
+				element.m_DescriptionText = Label("Description", go);
 				element.m_LocalizerKey = "StorePack_Description";
 			}
 			else
 			{
-				element.m_CreditsPriceLabel = StoreLabel("Price", StoreBuyButton(go, "Credits", UIShopButton.EType.BuyWithCredits), "");
-				element.m_JewelsPriceLabel = StoreLabel("Price", StoreBuyButton(go, "Gems", UIShopButton.EType.BuyWithJewels), "");
+				element.m_CreditsPriceLabel = Label("Price", BuyButton(go, "Credits", UIShopButton.EType.BuyWithCredits));
+				element.m_JewelsPriceLabel = Label("Price", BuyButton(go, "Gems", UIShopButton.EType.BuyWithJewels));
 			}
 
 			element.m_Button = Obj("Background", go);
 			UIShopElementBackground background = Add<UIShopElementBackground>(element.m_Button);
 			Add<UISprite>(Obj("Sprite", element.m_Button));
 			background.m_Discount = Add<UISprite>(Obj("Discount", element.m_Button));
-			background.m_DiscountLabel = StoreLabel("Label", background.m_Discount.gameObject, "");
+			background.m_DiscountLabel = Label("Label", background.m_Discount.gameObject);
 
 			// The element opens the item popup; its card flips.
 			Add<BoxCollider>(go);
@@ -146,40 +136,24 @@ namespace Host
 			opener.localTitle = info[0];
 			opener.localDesc = info[1];
 
-			GameObject card = StoreButton("Card", go);
+			GameObject card = Button("Card", go);
 			SRC_FlipItemStore flip = Add<SRC_FlipItemStore>(card);
 			flip.shopElementScript = element;
 			flip.timeFlip = 1.0f;
 			flip.item = Obj("Item", card);
 			flip.itemHide = Obj("Front", flip.item);
-			flip.itemShow = Obj("Back", flip.item);
-			flip.itemShow.SetActive(false);
-			flip.discountShow = Obj("OnDiscount", card);
-			flip.discountShow.SetActive(false);
+			flip.itemShow = Hidden("Back", flip.item);
+			flip.discountShow = Hidden("OnDiscount", card);
 			flip.discountHide = Obj("NoDiscount", card);
 			cards.Add(card);
 		}
 
-		static GameObject StoreBuyButton(GameObject element, string strName, UIShopButton.EType eType)
+		static GameObject BuyButton(GameObject element, string strName, UIShopButton.EType eType)
 		{
-			GameObject go = StoreButton(strName, element);
+			GameObject go = Button(strName, element);
 			Add<UIButton>(go);
 			Add<UIShopButton>(go).m_Type = eType;
 			return go;
-		}
-
-		static GameObject StoreButton(string strName, GameObject parent)
-		{
-			GameObject go = Obj(strName, parent);
-			Add<BoxCollider>(go);
-			return go;
-		}
-
-		static UILabel StoreLabel(string strName, GameObject parent, string strText)
-		{
-			UILabel label = Add<UILabel>(Obj(strName, parent));
-			label.text = strText;
-			return label;
 		}
 	}
 }

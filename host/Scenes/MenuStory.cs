@@ -19,14 +19,13 @@ namespace Host
 
 			SRC_LevelSelRotate wheel = Add<SRC_LevelSelRotate>(Obj("Level Selection", story));
 			wheel.turnTime = 0.3f;
-			wheel.levelTitle = StoryLabel("Chapter Title", story);
-			wheel.levelBrief = StoryLabel("Briefing", story);
-			wheel.unlockLevel_Title = StoryLabel("Unlock Title", story);
-			wheel.unlockLevel = StoryLabel("Unlock Text", story);
-			wheel.unlockLevel_Boss = StoryLabel("Unlock Boss", story);
-			GameObject swipeArea = Obj("Swipe Area", story);
+			wheel.levelTitle = Loc("Chapter Title", story);
+			wheel.levelBrief = Loc("Briefing", story);
+			wheel.unlockLevel_Title = Loc("Unlock Title", story);
+			wheel.unlockLevel = Loc("Unlock Text", story);
+			wheel.unlockLevel_Boss = Loc("Unlock Boss", story);
+			GameObject swipeArea = Button("Swipe Area", story);
 			wheel.SwipeArea = Add<UIWidget>(swipeArea);
-			Add<BoxCollider>(swipeArea);
 
 			// The wheel: chapter 1 in the selected slot (315 degrees), each next chapter one downward step away.
 			float[] angles = { 315f, 0f, 45f, 90f, 270f };
@@ -34,12 +33,11 @@ namespace Host
 			wheel.buttons = new GameObject[5];
 			for (int i = 0; i < 5; i++)
 			{
-				GameObject button = Obj("Chapter " + (i + 1), wheelRoot);
+				GameObject button = Button("Chapter " + (i + 1), wheelRoot);
 				button.transform.rotation = Quaternion.Euler(0f, 0f, angles[i]);
-				Add<UILabel>(Obj("Number", button)).text = (i + 1).ToString();
+				Label("Number", button, (i + 1).ToString());
 				SRC_EnableChild states = Add<SRC_EnableChild>(Obj("States", button));
 				states.children = new GameObject[] { Obj("Selected", states.gameObject), Obj("Centre", states.gameObject), Obj("Side", states.gameObject) };
-				Add<BoxCollider>(button);
 				Add<UIChapterButton>(button).m_Type = (EChapters)i;
 				wheel.buttons[i] = button;
 			}
@@ -54,14 +52,13 @@ namespace Host
 				int iLevel = n < 5 ? n : 1;
 				foreach (string strState in new string[] { "Normal", "Selected" })
 				{
-					GameObject state = Obj(strState, lvl);
-					Add<BoxCollider>(state);
+					GameObject state = Button(strState, lvl);
 					GameObject font = Obj("Font_Resize1", state);
-					StoryLabel("Title", font).key = n < 5 ? (n < 4 ? "LevelSelection_But_Mission" + n : "LevelSelection_But_Secret") : "LevelSelection_But_Tutorial";
+					Loc("Title", font, n < 5 ? (n < 4 ? "LevelSelection_But_Mission" + n : "LevelSelection_But_Secret") : "LevelSelection_But_Tutorial");
 					if (n < 5)
 					{
 						string strField = "mission" + n + (strState == "Normal" ? "" : "_sel");
-						typeof(SRC_LevelSelRotate).GetField(strField).SetValue(wheel, StoryLabel("Chapter", font));
+						typeof(SRC_LevelSelRotate).GetField(strField).SetValue(wheel, Loc("Chapter", font));
 						typeof(SRC_LevelSelRotate).GetField("mission" + n + "Button" + (strState == "Normal" ? "" : "Sel")).SetValue(wheel, state);
 					}
 					Add<UIButton>(state);
@@ -87,17 +84,12 @@ namespace Host
 				select.ShowItems = show.ToArray();
 				select.HideItems = hide.ToArray();
 			}
-			GameObject back = Obj("Back", story);
-			Add<BoxCollider>(back);
-			SRC_ShowAndHide showAndHide = Add<SRC_ShowAndHide>(back);
-			showAndHide.ShowItems = new GameObject[] { parts.MainMenu.mainMenu };
-			showAndHide.HideItems = new GameObject[] { story };
+			ShowHide(Button("Back", story), parts.MainMenu.mainMenu, story);
 
 			GameObject endless = parts.MainMenu.endlessMode;
 			for (int n = 1; n <= 5; n++)
 			{
-				GameObject button = Obj("Marathon Lvl " + n, endless);
-				Add<BoxCollider>(button);
+				GameObject button = Button("Marathon Lvl " + n, endless);
 				UIMenuMarathonButton marathon = Add<UIMenuMarathonButton>(button);
 				marathon.m_Level = Unlock.EType.MarathonLvl1 + (n - 1);
 				marathon.m_LockedGUI = Obj("Locked", button);
@@ -111,15 +103,14 @@ namespace Host
 		/// </summary>
 		static SRC_PopUpMarathonUnlocked BuildUnlockLevelsPopUp(GameObject uiRoot)
 		{
-			GameObject pop = Obj("PopUp Unlock Levels", uiRoot);
+			GameObject pop = Hidden("PopUp Unlock Levels", uiRoot);
 			SRC_PopUpMarathonUnlocked popUp = Add<SRC_PopUpMarathonUnlocked>(pop);
-			popUp.m_ChapterName = StoryLabel("Chapter Name", pop);
+			popUp.m_ChapterName = Loc("Chapter Name", pop);
 			foreach (UIUnlockLevelButton.EType eType in new UIUnlockLevelButton.EType[] { UIUnlockLevelButton.EType.BuyWithCredits, UIUnlockLevelButton.EType.BuyWithJewels })
 			{
-				GameObject button = Obj(eType == UIUnlockLevelButton.EType.BuyWithCredits ? "Button Credits" : "Button Jewels", pop);
-				Add<BoxCollider>(button);
+				GameObject button = Button(eType == UIUnlockLevelButton.EType.BuyWithCredits ? "Button Credits" : "Button Jewels", pop);
 				Add<UIUnlockLevelButton>(button).m_Type = eType;
-				UILabel price = Add<UILabel>(Obj("Price", button));
+				UILabel price = Label("Price", button);
 				if (eType == UIUnlockLevelButton.EType.BuyWithCredits)
 				{
 					popUp.m_ButtonCredits = button;
@@ -131,20 +122,8 @@ namespace Host
 					popUp.m_JewelPriceLabel = price;
 				}
 			}
-			GameObject close = Obj("Close", pop);
-			Add<BoxCollider>(close);
-			UIButtonOnClick onClick = Add<UIButtonOnClick>(close);
-			onClick.function = EUIButtonFunctions.Close;
-			onClick.parameter = "PopUp Unlock Levels";
-			pop.SetActive(false);
+			Click("Close", pop, EUIButtonFunctions.Close, pop.name);
 			return popUp;
-		}
-
-		static UILocalize StoryLabel(string strName, GameObject parent)
-		{
-			GameObject go = Obj(strName, parent);
-			Add<UILabel>(go);
-			return Add<UILocalize>(go);
 		}
 	}
 }

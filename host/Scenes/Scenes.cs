@@ -56,6 +56,66 @@ namespace Host
 		}
 
 		/// <summary>
+		/// A tappable object: a tap needs an enabled collider.
+		/// </summary>
+		static GameObject Button(string strName, GameObject parent)
+		{
+			GameObject go = Obj(strName, parent);
+			Add<BoxCollider>(go);
+			return go;
+		}
+
+		static GameObject Click(string strName, GameObject parent, EUIButtonFunctions eFunction, string strParameter = "")
+		{
+			UIButtonOnClick click = Add<UIButtonOnClick>(Button(strName, parent));
+			click.function = eFunction;
+			click.parameter = strParameter;
+			return click.gameObject;
+		}
+
+		static void ShowHide(GameObject button, GameObject show, GameObject hide)
+		{
+			SRC_ShowAndHide showHide = Add<SRC_ShowAndHide>(button);
+			showHide.ShowItems = new GameObject[] { show };
+			showHide.HideItems = new GameObject[] { hide };
+		}
+
+		static UILabel Label(string strName, GameObject parent, string strText = "")
+		{
+			UILabel label = Add<UILabel>(Obj(strName, parent));
+			label.text = strText;
+			return label;
+		}
+
+		static UILocalize Loc(string strName, GameObject parent, string strKey = null)
+		{
+			UILocalize loc = Add<UILocalize>(Label(strName, parent).gameObject);
+			loc.key = strKey;
+			return loc;
+		}
+
+		static GameObject Hidden(string strName, GameObject parent)
+		{
+			GameObject go = Obj(strName, parent);
+			go.SetActive(false);
+			return go;
+		}
+
+		/// <summary>
+		/// A blank prefab registered for its resource path, built outside the scene.
+		/// </summary>
+		static GameObject Prefab(string strPath, System.Action<GameObject> build = null)
+		{
+			GameObject go = Engine.NewPrefab(strPath.Substring(strPath.LastIndexOf('/') + 1));
+			if (build != null)
+			{
+				build(go);
+			}
+			Engine.RegisterResource(strPath, go);
+			return go;
+		}
+
+		/// <summary>
 		/// The menu scene's screens, made here so that each part of the menu can hang its objects under them.
 		/// </summary>
 		public class MenuParts

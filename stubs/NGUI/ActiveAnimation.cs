@@ -9,7 +9,6 @@ public class ActiveAnimation : IgnoreTimeScale
 	public GameObject eventReceiver;
 
 	Animation mAnim;
-	Direction mLastDirection = Direction.Toggle;
 	bool mNotify;
 
 	public static ActiveAnimation Play(Animation anim, Direction playDirection)
@@ -36,8 +35,6 @@ public class ActiveAnimation : IgnoreTimeScale
 	{
 		enabled = true;
 		mAnim.enabled = false;
-		if (playDirection == Direction.Toggle)
-			playDirection = mLastDirection != Direction.Forward ? Direction.Forward : Direction.Reverse;
 		bool noName = string.IsNullOrEmpty(clipName);
 		if (noName)
 		{
@@ -58,7 +55,6 @@ public class ActiveAnimation : IgnoreTimeScale
 					state.time = 0f;
 			}
 		}
-		mLastDirection = playDirection;
 		mNotify = true;
 		mAnim.Sample();
 	}

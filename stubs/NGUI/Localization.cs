@@ -8,22 +8,18 @@ public class Localization : MonoBehaviour
 
 	Dictionary<string, string> mDictionary = new Dictionary<string, string>();
 	string mLanguage;
-	bool mStarted;
 
-	/// <summary>The scene's Localization, else a new one kept across scene loads.</summary>
+	/// <summary>Made on first use and kept across scene loads, in the language PlayerPrefs names.</summary>
 	public static Localization instance
 	{
 		get
 		{
 			if (mInst == null)
 			{
-				mInst = Object.FindObjectOfType(typeof(Localization)) as Localization;
-				if (mInst == null)
-				{
-					GameObject go = new GameObject("_Localization");
-					mInst = go.AddComponent<Localization>();
-				}
-				mInst.Init();
+				GameObject go = new GameObject("_Localization");
+				DontDestroyOnLoad(go);
+				mInst = go.AddComponent<Localization>();
+				mInst.currentLanguage = PlayerPrefs.GetString("Language", "English");
 			}
 			return mInst;
 		}
@@ -45,32 +41,6 @@ public class Localization : MonoBehaviour
 			foreach (UILocalize loc in Object.FindObjectsOfType(typeof(UILocalize)))
 				loc.OnLocalize(this);
 		}
-	}
-
-	void Awake()
-	{
-		if (mInst == null || mInst == this)
-		{
-			mInst = this;
-			Init();
-		}
-		else
-			Destroy(gameObject);
-	}
-
-	void OnDestroy()
-	{
-		if (mInst == this)
-			mInst = null;
-	}
-
-	void Init()
-	{
-		if (mStarted)
-			return;
-		mStarted = true;
-		DontDestroyOnLoad(gameObject);
-		currentLanguage = PlayerPrefs.GetString("Language", "English");
 	}
 
 	void Read(string text)

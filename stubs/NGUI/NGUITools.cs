@@ -44,14 +44,10 @@ public static class NGUITools
 		return go;
 	}
 
-	/// <summary>Outside the editor NGUI uses the regular, end-of-frame Destroy.</summary>
+	/// <summary>On a device NGUI uses the regular, end-of-frame Destroy.</summary>
 	public static void DestroyImmediate(Object obj)
 	{
-		if (obj == null)
-			return;
-		if (Application.isEditor)
-			Object.DestroyImmediate(obj);
-		else
+		if (obj != null)
 			Object.Destroy(obj);
 	}
 }

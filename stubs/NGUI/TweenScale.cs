@@ -1,12 +1,20 @@
-// Stands in for NGUI's TweenScale: tweens the local scale from one to `to`.
+// Stands in for NGUI's TweenScale: while enabled, tweens the local scale from one to `to` over one second of real time.
 using UnityEngine;
 
-public class TweenScale : UITweener
+public class TweenScale : IgnoreTimeScale
 {
 	public Vector3 to = Vector3.one;
 
-	protected override void OnUpdate(float factor)
+	float mFactor;
+
+	void Update()
 	{
-		transform.localScale = Vector3.one * (1f - factor) + to * factor;
+		mFactor += UpdateRealTimeDelta();
+		if (mFactor > 1f)
+		{
+			mFactor = 1f;
+			enabled = false;
+		}
+		transform.localScale = Vector3.Lerp(Vector3.one, to, mFactor);
 	}
 }

@@ -1,10 +1,8 @@
-// Stands in for NGUI's UIButton: a button whose target widget shows its normal or its disabled colour.
+// Stands in for NGUI's UIButton: a button whose widget shows its normal or its disabled colour.
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-	public GameObject tweenTarget;
-
 	Color mColor = Color.white;
 	bool mStarted;
 
@@ -18,18 +16,16 @@ public class UIButton : MonoBehaviour
 		if (mStarted)
 			return;
 		mStarted = true;
-		if (tweenTarget == null)
-			tweenTarget = gameObject;
-		UIWidget widget = tweenTarget.GetComponentInChildren<UIWidget>();
+		UIWidget widget = GetComponentInChildren<UIWidget>();
 		if (widget != null)
 			mColor = widget.color;
 	}
 
-	/// <summary>Colours the target widget; the tween NGUI runs when not immediate ends on the same colour.</summary>
+	/// <summary>Colours the widget; the tween NGUI runs when not immediate ends on the same colour.</summary>
 	public void UpdateColor(bool shouldBeEnabled, bool immediate)
 	{
 		Init();
-		UIWidget widget = tweenTarget.GetComponentInChildren<UIWidget>();
+		UIWidget widget = GetComponentInChildren<UIWidget>();
 		if (widget != null)
 			widget.color = shouldBeEnabled ? mColor : Color.grey;
 	}

@@ -1,4 +1,4 @@
-// Stands in for NGUI's UILocalize: shows the localized text of key on its object's label (or sprite).
+// Stands in for NGUI's UILocalize: shows the localized text of key on its object's label.
 using UnityEngine;
 
 public class UILocalize : MonoBehaviour
@@ -29,16 +29,13 @@ public class UILocalize : MonoBehaviour
 	public void Localize()
 	{
 		Localization loc = Localization.instance;
-		UIWidget w = GetComponent<UIWidget>();
-		UILabel lbl = w as UILabel;
-		UISprite sp = w as UISprite;
-		if (string.IsNullOrEmpty(mLanguage) && string.IsNullOrEmpty(key) && lbl != null)
-			key = lbl.text;
-		string val = string.IsNullOrEmpty(key) ? "" : loc.Get(key);
+		UILabel lbl = GetComponent<UILabel>();
 		if (lbl != null)
-			lbl.text = val;
-		else if (sp != null)
-			sp.spriteName = val;
+		{
+			if (string.IsNullOrEmpty(mLanguage) && string.IsNullOrEmpty(key))
+				key = lbl.text;
+			lbl.text = string.IsNullOrEmpty(key) ? "" : loc.Get(key);
+		}
 		mLanguage = loc.currentLanguage;
 	}
 }

@@ -17,35 +17,13 @@ public static class FacebookAndroid
 	public static void loginWithReadPermissions(string[] permissions)
 	{
 		Debug.Log("FacebookAndroid.loginWithReadPermissions " + string.Join(",", permissions));
-		PluginCallbackRunner.Later(() =>
-		{
-			string error = FacebookSession.OpenSession(permissions);
-			if (error == null)
-			{
-				FacebookManager.RaiseSessionOpened();
-			}
-			else
-			{
-				FacebookManager.RaiseLoginFailed(error);
-			}
-		});
+		PluginCallbackRunner.Later(() => FacebookManager.RaiseLogin(FacebookSession.OpenSession(permissions)));
 	}
 
 	public static void reauthorizeWithPublishPermissions(string[] permissions, FacebookSessionDefaultAudience defaultAudience)
 	{
 		Debug.Log("FacebookAndroid.reauthorizeWithPublishPermissions " + string.Join(",", permissions) + " " + defaultAudience);
-		PluginCallbackRunner.Later(() =>
-		{
-			string error = FacebookSession.AddPublishPermissions(permissions);
-			if (error == null)
-			{
-				FacebookManager.RaiseReauthorizationSucceeded();
-			}
-			else
-			{
-				FacebookManager.RaiseReauthorizationFailed(error);
-			}
-		});
+		PluginCallbackRunner.Later(() => FacebookManager.RaiseReauthorization(FacebookSession.AddPublishPermissions(permissions)));
 	}
 
 	public static bool isSessionValid()

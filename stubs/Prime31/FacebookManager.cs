@@ -8,35 +8,29 @@ public static class FacebookManager
 	public static event Action reauthorizationSucceededEvent;
 	public static event Action<string> reauthorizationFailedEvent;
 
-	internal static void RaiseSessionOpened()
+	/// <summary>sessionOpenedEvent when error is null, else loginFailedEvent.</summary>
+	internal static void RaiseLogin(string error)
 	{
-		if (sessionOpenedEvent != null)
+		if (error == null)
 		{
-			sessionOpenedEvent();
+			sessionOpenedEvent?.Invoke();
+		}
+		else
+		{
+			loginFailedEvent?.Invoke(error);
 		}
 	}
 
-	internal static void RaiseLoginFailed(string error)
+	/// <summary>reauthorizationSucceededEvent when error is null, else reauthorizationFailedEvent.</summary>
+	internal static void RaiseReauthorization(string error)
 	{
-		if (loginFailedEvent != null)
+		if (error == null)
 		{
-			loginFailedEvent(error);
+			reauthorizationSucceededEvent?.Invoke();
 		}
-	}
-
-	internal static void RaiseReauthorizationSucceeded()
-	{
-		if (reauthorizationSucceededEvent != null)
+		else
 		{
-			reauthorizationSucceededEvent();
-		}
-	}
-
-	internal static void RaiseReauthorizationFailed(string error)
-	{
-		if (reauthorizationFailedEvent != null)
-		{
-			reauthorizationFailedEvent(error);
+			reauthorizationFailedEvent?.Invoke(error);
 		}
 	}
 }

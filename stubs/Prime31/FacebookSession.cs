@@ -7,7 +7,7 @@ using RalletecMobileMiniJSON;
 
 public static class FacebookSession
 {
-	/// <summary>Path of the account file; when unset, Prime31/account.json next to the Stubs assembly, else the one in this source folder, else stubs/Prime31/account.json above the current directory.</summary>
+	/// <summary>Path of the account file; when unset, the account.json in this source folder, else stubs/Prime31/account.json above the current directory.</summary>
 	public static string AccountPath;
 	/// <summary>The user refuses the login dialog.</summary>
 	public static bool RefuseLogin;
@@ -98,7 +98,6 @@ public static class FacebookSession
 			return File.Exists(AccountPath) ? AccountPath : null;
 		}
 		List<string> candidates = new List<string>();
-		candidates.Add(Path.Combine(Path.GetDirectoryName(typeof(FacebookSession).Assembly.Location), "Prime31", "account.json"));
 		candidates.Add(Path.Combine(SourceFolder(), "account.json"));
 		for (DirectoryInfo dir = new DirectoryInfo(Directory.GetCurrentDirectory()); dir != null; dir = dir.Parent)
 		{
@@ -112,7 +111,7 @@ public static class FacebookSession
 		return Path.GetDirectoryName(sourceFile);
 	}
 
-	/// <summary>Answers a graph path: "me", "me/friends", "me/picture", each with an optional "?fields=..." list.</summary>
+	/// <summary>Answers the graph path "me", with an optional "?fields=..." list.</summary>
 	internal static object Answer(string graphPath, out string error)
 	{
 		error = null;
@@ -135,17 +134,12 @@ public static class FacebookSession
 				}
 			}
 		}
-		switch (node.Trim('/'))
+		if (node.Trim('/') != "me")
 		{
-			case "me":
-				return Select(s_account, fields ?? "id,name,first_name,last_name,email");
-			case "me/friends":
-				return Select(s_account, "friends.fields(" + (fields ?? "id,name") + ")")["friends"];
-			case "me/picture":
-				return Picture(s_account);
+			error = "Unsupported graph path: " + graphPath;
+			return null;
 		}
-		error = "Unsupported graph path: " + graphPath;
-		return null;
+		return Select(s_account, fields ?? "id,name,first_name,last_name,email");
 	}
 
 	static Dictionary<string, object> Select(Dictionary<string, object> person, string fields)
@@ -163,7 +157,8 @@ public static class FacebookSession
 			}
 			if (name == "picture")
 			{
-				result[name] = Picture(person);
+				Dictionary<string, object> data = new Dictionary<string, object> { { "url", person["picture"] }, { "is_silhouette", false } };
+				result[name] = new Dictionary<string, object> { { "data", data } };
 			}
 			else if (name == "friends" && person.ContainsKey("friends"))
 			{
@@ -180,12 +175,6 @@ public static class FacebookSession
 			}
 		}
 		return result;
-	}
-
-	static Dictionary<string, object> Picture(Dictionary<string, object> person)
-	{
-		Dictionary<string, object> data = new Dictionary<string, object> { { "url", person["picture"] }, { "is_silhouette", false } };
-		return new Dictionary<string, object> { { "data", data } };
 	}
 
 	static List<string> SplitFields(string fields)

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -171,9 +172,14 @@ public class ScoresServer
 		return JsonSerializer.Serialize(new Dictionary<string, object> { { "Status", answer } });
 	}
 
-	static string Key(Dictionary<string, object> request, string id)
+	static string Key(Dictionary<string, object> request, object id)
 	{
 		return request["GameId"] + "/" + id;
+	}
+
+	static string ScoreKey(Dictionary<string, object> request, object id)
+	{
+		return Key(request, request["ScoreType"] + "/" + id);
 	}
 
 	void SaveProfile(Dictionary<string, object> request)
@@ -234,17 +240,17 @@ public class ScoresServer
 	/// <summary>The given ids' best scores of the type, best first; ids without a score are left out.</summary>
 	List<object> Scores(Dictionary<string, object> request)
 	{
-		List<KeyValuePair<string, long>> found = new List<KeyValuePair<string, long>>();
+		Dictionary<string, long> found = new Dictionary<string, long>();
 		foreach (string id in Ids(request))
 		{
 			long score;
-			if (m_bestScores.TryGetValue(Key(request, request["ScoreType"] + "/" + id), out score) && !found.Exists(f => f.Key == id))
+			if (m_bestScores.TryGetValue(ScoreKey(request, id), out score))
 			{
-				found.Add(new KeyValuePair<string, long>(id, score));
+				found[id] = score;
 			}
 		}
 		List<object> scores = new List<object>();
-		foreach (KeyValuePair<string, long> f in System.Linq.Enumerable.OrderByDescending(found, f => f.Value))
+		foreach (KeyValuePair<string, long> f in found.OrderByDescending(f => f.Value))
 		{
 			scores.Add(new Dictionary<string, object> { { "FacebookId", f.Key }, { "Score", f.Value } });
 		}
@@ -253,7 +259,7 @@ public class ScoresServer
 
 	void SaveScore(Dictionary<string, object> request)
 	{
-		string key = Key(request, request["ScoreType"] + "/" + request["FacebookId"]);
+		string key = ScoreKey(request, request["FacebookId"]);
 		long score = Convert.ToInt64(request["Score"]);
 		long best;
 		if (!m_bestScores.TryGetValue(key, out best) || score > best)

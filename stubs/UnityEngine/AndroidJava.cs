@@ -1,6 +1,7 @@
 // Stands in for Unity's AndroidJavaClass and AndroidJavaObject: a stand-in device whose display metrics come from Engine.DisplayMetrics.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -17,16 +18,6 @@ namespace UnityEngine
 		public AndroidJavaObject(string className, params object[] args)
 		{
 			m_strClass = className;
-			if (className == "android.util.DisplayMetrics")
-			{
-				m_fields["density"] = 0f;
-				m_fields["densityDpi"] = 0;
-				m_fields["heightPixels"] = 0;
-				m_fields["widthPixels"] = 0;
-				m_fields["scaledDensity"] = 0f;
-				m_fields["xdpi"] = 0f;
-				m_fields["ydpi"] = 0f;
-			}
 		}
 
 		public T Get<T>(string fieldName)
@@ -56,15 +47,8 @@ namespace UnityEngine
 				case "android.view.WindowManager.getDefaultDisplay":
 					return new AndroidJavaObject("android.view.Display");
 				case "android.view.Display.getMetrics":
-					Engine.Metrics d = Engine.DisplayMetrics;
-					AndroidJavaObject m = (AndroidJavaObject)args[0];
-					m.m_fields["density"] = d.density;
-					m.m_fields["densityDpi"] = d.densityDpi;
-					m.m_fields["heightPixels"] = d.heightPixels;
-					m.m_fields["widthPixels"] = d.widthPixels;
-					m.m_fields["scaledDensity"] = d.scaledDensity;
-					m.m_fields["xdpi"] = d.xdpi;
-					m.m_fields["ydpi"] = d.ydpi;
+					foreach (FieldInfo f in typeof(Engine.Metrics).GetFields())
+						((AndroidJavaObject)args[0]).m_fields[f.Name] = f.GetValue(Engine.DisplayMetrics);
 					return null;
 			}
 			throw new AndroidJavaException("java.lang.NoSuchMethodError: no method " + methodName + " in " + m_strClass);

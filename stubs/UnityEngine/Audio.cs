@@ -9,9 +9,7 @@ namespace UnityEngine
 	public class AudioListener : Behaviour
 	{
 		internal static float s_fVolume = 1f;
-		internal static bool s_bPause;
 		public static float volume { get { return s_fVolume; } set { s_fVolume = value; } }
-		public static bool pause { get { return s_bPause; } set { s_bPause = value; } }
 	}
 
 	public class AudioSource : Behaviour
@@ -27,7 +25,7 @@ namespace UnityEngine
 		{
 			float now = Time.realtimeSinceStartup, dt = now - m_fClock;
 			m_fClock = now;
-			if (!m_bPlaying || dt <= 0f || AudioListener.pause || !enabled || !gameObject.activeInHierarchy)
+			if (!m_bPlaying || dt <= 0f || !enabled || !gameObject.activeInHierarchy)
 				return;
 			m_fTime += dt;
 			float len = clip != null ? clip.length : 0f;
@@ -49,12 +47,6 @@ namespace UnityEngine
 		{
 			Advance();
 			m_bPlaying = clip != null;
-		}
-
-		public void Pause()
-		{
-			Advance();
-			m_bPlaying = false;
 		}
 
 		public void Stop()

@@ -1,6 +1,5 @@
 // Part of the plain stand-in for the Unity engine: coroutines and what they wait on.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -20,8 +19,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
 	public class AsyncOperation : CustomYieldInstruction
 	{
 		internal bool m_done;
@@ -32,16 +29,16 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_owner;
-		internal List<IEnumerator> m_stack = new List<IEnumerator>();
-		internal bool m_done, m_endOfFrame;
-		internal Coroutine m_waitFor;
+		internal IEnumerator m_routine;
+		internal CustomYieldInstruction m_wait;
+		internal bool m_done;
 		internal double m_until;
 		internal int m_frame;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			m_owner = owner;
-			m_stack.Add(routine);
+			m_routine = routine;
 		}
 	}
 }

@@ -16,9 +16,9 @@ namespace UnityEngine
 		internal static List<Coroutine> s_coroutines = new List<Coroutine>();
 		internal static List<AsyncOperation> s_pendingOps = new List<AsyncOperation>();
 		internal static string s_level = "", s_pendingLevel;
-		static List<KeyValuePair<Object, double>> s_destroyQueue = new List<KeyValuePair<Object, double>>();
+		static List<Object> s_destroyQueue = new List<Object>();
 		static Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
-		static Dictionary<string, MethodInfo[]> s_methods = new Dictionary<string, MethodInfo[]>();
+		static Dictionary<(Type, string), MethodInfo[]> s_methods = new Dictionary<(Type, string), MethodInfo[]>();
 		static int s_building;
 		const double Epsilon = 1e-6;
 
@@ -32,12 +32,7 @@ namespace UnityEngine
 			// As when the game closes: the live objects get OnDisable and OnDestroy first.
 			foreach (GameObject go in s_objects.FindAll(g => !g.m_destroyed && g.m_transform.m_parent == null))
 				DestroyNow(go);
-			foreach (GameObject go in s_objects)
-			{
-				go.m_destroyed = true;
-				foreach (Component c in go.m_components)
-					c.m_destroyed = true;
-			}
+			MarkDestroyed(s_objects);
 			s_objects.Clear();
 			s_behaviours.Clear();
 			s_coroutines.Clear();
@@ -69,14 +64,6 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>Takes a scene object out of the scene as an asset (for Resources).</summary>
-		public static void MakeAsset(GameObject go)
-		{
-			go.transform.parent = null;
-			go.m_asset = true;
-			RefreshTree(go);
-		}
-
 		/// <summary>Runs build with Awake/OnEnable held back, then wakes the scene, as Unity does after loading a scene's objects and their values.</summary>
 		public static void Build(Action build)
 		{
@@ -105,7 +92,7 @@ namespace UnityEngine
 			return condition();
 		}
 
-		/// <summary>One frame: Start, Update, coroutines, FixedUpdate, LateUpdate, OnGUI, end of frame, destroy queue, Time, pending level load.</summary>
+		/// <summary>One frame: Start, Update, coroutines, FixedUpdate, LateUpdate, OnGUI, destroy queue, Time, pending level load.</summary>
 		public static void Step()
 		{
 			Time.BeginFrame();
@@ -117,17 +104,14 @@ namespace UnityEngine
 					Call(mb, "Start", null, false);
 				}
 			CallEnabled(mbs, "Update");
-			ResumeCoroutines(false);
+			ResumeCoroutines();
 			CallEnabled(mbs, "FixedUpdate");
 			CallEnabled(mbs, "LateUpdate");
 			CallEnabled(mbs, "OnGUI");
-			ResumeCoroutines(true);
-			foreach (KeyValuePair<Object, double> d in s_destroyQueue.ToArray())
-				if (d.Value <= Time.s_time + Epsilon)
-				{
-					s_destroyQueue.Remove(d);
-					DestroyNow(d.Key);
-				}
+			Object[] doomed = s_destroyQueue.ToArray();
+			s_destroyQueue.Clear();
+			foreach (Object obj in doomed)
+				DestroyNow(obj);
 			Time.EndFrame();
 			if (s_pendingLevel != null)
 				LoadPendingLevel();
@@ -166,15 +150,28 @@ namespace UnityEngine
 		internal static IEnumerable<GameObject> ActiveObjects()
 		{
 			foreach (GameObject go in s_objects.ToArray())
-				if (!go.m_destroyed && go.activeInHierarchy && go.InScene)
+				if (go.Live)
 					yield return go;
 		}
 
-		internal static void Tree(GameObject go, List<GameObject> into)
+		/// <summary>The object, and with tree its children depth first.</summary>
+		internal static List<GameObject> Objects(GameObject go, bool tree)
 		{
-			into.Add(go);
-			foreach (Transform c in go.m_transform.m_children)
-				Tree(c.m_gameObject, into);
+			List<GameObject> gos = new List<GameObject> { go };
+			if (tree)
+				foreach (Transform c in go.m_transform.m_children)
+					gos.AddRange(Objects(c.m_gameObject, true));
+			return gos;
+		}
+
+		static List<MonoBehaviour> Behaviours(List<GameObject> gos)
+		{
+			List<MonoBehaviour> mbs = new List<MonoBehaviour>();
+			foreach (GameObject g in gos)
+				foreach (Component c in g.m_components)
+					if (c is MonoBehaviour)
+						mbs.Add((MonoBehaviour)c);
+			return mbs;
 		}
 
 		internal static Component AddComponent(GameObject go, Type t)
@@ -199,34 +196,26 @@ namespace UnityEngine
 				s_behaviours.Add((MonoBehaviour)c);
 		}
 
-		internal static void QueueDestroy(Object obj, float t)
+		internal static void QueueDestroy(Object obj)
 		{
 			if (!Object.IsNull(obj))
-				s_destroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.s_time + t));
+				s_destroyQueue.Add(obj);
 		}
 
 		internal static void DestroyNow(Object obj)
 		{
 			if (Object.IsNull(obj))
 				return;
-			List<MonoBehaviour> mbs = new List<MonoBehaviour>();
-			List<GameObject> gos = new List<GameObject>();
 			GameObject go = obj as GameObject;
 			Component comp = obj as Component;
-			if (go != null)
-			{
-				Tree(go, gos);
-				foreach (GameObject g in gos)
-					foreach (Component c in g.m_components)
-						if (c is MonoBehaviour)
-							mbs.Add((MonoBehaviour)c);
-			}
-			else if (comp is Transform)
+			if (comp is Transform)
 			{
 				Debug.LogError("Destroying the transform component is not allowed.");
 				return;
 			}
-			else if (comp is MonoBehaviour)
+			List<GameObject> gos = go != null ? Objects(go, true) : new List<GameObject>();
+			List<MonoBehaviour> mbs = Behaviours(gos);
+			if (comp is MonoBehaviour)
 				mbs.Add((MonoBehaviour)comp);
 			foreach (MonoBehaviour mb in mbs)
 				if (mb.m_onEnabled && !mb.m_destroyed)
@@ -244,28 +233,29 @@ namespace UnityEngine
 				Transform p = go.m_transform.m_parent;
 				if ((object)p != null)
 					p.m_children.Remove(go.m_transform);
-				foreach (GameObject g in gos)
-				{
-					g.m_destroyed = true;
-					foreach (Component c in g.m_components)
-						c.m_destroyed = true;
-				}
+				MarkDestroyed(gos);
 			}
 			else if (comp != null)
 				comp.m_gameObject.m_components.Remove(comp);
 			obj.m_destroyed = true;
 		}
 
+		static void MarkDestroyed(List<GameObject> gos)
+		{
+			foreach (GameObject g in gos)
+			{
+				g.m_destroyed = true;
+				foreach (Component c in g.m_components)
+					c.m_destroyed = true;
+			}
+		}
+
 		// ---- life cycle ----
 
 		internal static void RefreshTree(GameObject go)
 		{
-			List<GameObject> gos = new List<GameObject>();
-			Tree(go, gos);
-			foreach (GameObject g in gos)
-				foreach (Component c in g.m_components.ToArray())
-					if (c is MonoBehaviour)
-						Refresh((MonoBehaviour)c);
+			foreach (MonoBehaviour mb in Behaviours(Objects(go, true)))
+				Refresh(mb);
 		}
 
 		/// <summary>Brings a behaviour's Awake/OnEnable/OnDisable up to date with its object's state.</summary>
@@ -273,7 +263,7 @@ namespace UnityEngine
 		{
 			if (mb.m_destroyed || s_building > 0)
 				return;
-			bool active = mb.m_gameObject.activeInHierarchy && mb.m_gameObject.InScene;
+			bool active = mb.m_gameObject.Live;
 			if (!active)
 				StopCoroutines(mb);
 			if (active && !mb.m_awoken)
@@ -282,7 +272,7 @@ namespace UnityEngine
 				Call(mb, "Awake", null, false);
 				if (mb.m_destroyed)
 					return;
-				active = mb.m_gameObject.activeInHierarchy && mb.m_gameObject.InScene;
+				active = mb.m_gameObject.Live;
 			}
 			bool on = active && mb.m_enabled && mb.m_awoken;
 			if (on != mb.m_onEnabled)
@@ -294,18 +284,12 @@ namespace UnityEngine
 
 		// ---- messages ----
 
-		internal static void Send(GameObject go, int mode, string name, object value, bool hasArg, SendMessageOptions options)
+		internal static void Send(GameObject go, bool broadcast, string name, object value, bool hasArg, SendMessageOptions options)
 		{
-			List<GameObject> gos = new List<GameObject>();
-			if (mode == 1)
-				Tree(go, gos);
-			else
-				for (Transform t = go.m_transform; t != null && (mode == 2 || gos.Count == 0); t = t.m_parent)
-					gos.Add(t.m_gameObject);
 			bool found = false;
-			foreach (GameObject g in gos)
+			foreach (GameObject g in Objects(go, broadcast))
 			{
-				if (g.m_destroyed || !g.activeInHierarchy || !g.InScene)
+				if (!g.Live)
 					continue;
 				foreach (Component c in g.m_components.ToArray())
 					if (c is MonoBehaviour && !c.m_destroyed && Call((MonoBehaviour)c, name, value, hasArg))
@@ -335,21 +319,19 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException ex)
 			{
-				LogException(ex.InnerException ?? ex);
+				Debug.LogException(ex.InnerException ?? ex);
 			}
 			catch (Exception ex)
 			{
-				LogException(ex);
+				Debug.LogException(ex);
 			}
 			return null;
 		}
 
-		internal static void LogException(Exception e) { Debug.LogException(e); }
-
 		internal static MethodInfo FindMethod(Type type, string name, object value, bool hasArg)
 		{
 			MethodInfo[] ms;
-			string key = type.AssemblyQualifiedName + ":" + name;
+			(Type, string) key = (type, name);
 			if (!s_methods.TryGetValue(key, out ms))
 			{
 				List<MethodInfo> l = new List<MethodInfo>();
@@ -374,74 +356,39 @@ namespace UnityEngine
 
 		// ---- coroutines ----
 
+		/// <summary>Runs a coroutine on to its next wait; a finished CustomYieldInstruction does not hold it.</summary>
 		internal static void Run(Coroutine c)
 		{
 			c.m_frame = Time.s_frameCount;
-			while (!c.m_done)
+			object y;
+			do
 			{
-				IEnumerator top = c.m_stack[c.m_stack.Count - 1];
-				bool more;
 				try
 				{
-					more = top.MoveNext();
+					if (!c.m_routine.MoveNext())
+					{
+						c.m_done = true;
+						return;
+					}
 				}
 				catch (Exception e)
 				{
-					LogException(e);
+					Debug.LogException(e);
 					c.m_done = true;
-					break;
+					return;
 				}
-				if (c.m_done)
-					break;
-				if (!more)
-				{
-					c.m_stack.RemoveAt(c.m_stack.Count - 1);
-					c.m_done = c.m_stack.Count == 0;
-					continue;
-				}
-				object y = top.Current;
-				if (y is WaitForSeconds)
-					c.m_until = Time.s_time + ((WaitForSeconds)y).m_Seconds;
-				else if (y is WaitForEndOfFrame)
-					c.m_endOfFrame = true;
-				else if (y is Coroutine && !((Coroutine)y).m_done)
-					c.m_waitFor = (Coroutine)y;
-				else if (y is Coroutine)
-					continue;
-				else if (y is IEnumerator)
-				{
-					c.m_stack.Add((IEnumerator)y);
-					continue;
-				}
-				break;
+				y = c.m_routine.Current;
 			}
-			if (c.m_done)
-				foreach (Coroutine w in s_coroutines.ToArray())
-					if (w.m_waitFor == c && !w.m_done && w.m_until <= Time.s_time + Epsilon)
-					{
-						w.m_waitFor = null;
-						Run(w);
-					}
+			while (!c.m_done && y is CustomYieldInstruction && !((CustomYieldInstruction)y).keepWaiting);
+			c.m_wait = y as CustomYieldInstruction;
+			c.m_until = y is WaitForSeconds ? Time.s_time + ((WaitForSeconds)y).m_Seconds : 0;
 		}
 
-		static void ResumeCoroutines(bool endOfFrame)
+		static void ResumeCoroutines()
 		{
 			foreach (Coroutine c in s_coroutines.ToArray())
-			{
-				if (c.m_done || c.m_endOfFrame != endOfFrame || (!endOfFrame && c.m_frame == Time.s_frameCount))
-					continue;
-				if ((c.m_waitFor != null && !c.m_waitFor.m_done) || c.m_until > Time.s_time + Epsilon)
-					continue;
-				if (Object.IsNull(c.m_owner))
-				{
-					c.m_done = true;
-					continue;
-				}
-				c.m_endOfFrame = false;
-				c.m_waitFor = null;
-				c.m_until = 0;
-				Run(c);
-			}
+				if (!c.m_done && c.m_frame != Time.s_frameCount && c.m_until <= Time.s_time + Epsilon && (c.m_wait == null || !c.m_wait.keepWaiting))
+					Run(c);
 			s_coroutines.RemoveAll(c => c.m_done);
 		}
 

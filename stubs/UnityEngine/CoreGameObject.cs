@@ -33,16 +33,8 @@ namespace UnityEngine
 		{
 			get { return m_activeSelf && (m_transform.m_parent == null || m_transform.m_parent.m_gameObject.activeInHierarchy); }
 		}
-		internal bool InScene
-		{
-			get
-			{
-				Transform t = m_transform;
-				while (t.m_parent != null)
-					t = t.m_parent;
-				return !m_destroyed && !t.m_gameObject.m_asset;
-			}
-		}
+		/// <summary>Active in the scene: not destroyed, active in the hierarchy, and not part of an asset.</summary>
+		internal bool Live { get { return !m_destroyed && activeInHierarchy && !m_transform.root.gameObject.m_asset; } }
 
 		public void SetActive(bool value)
 		{
@@ -63,29 +55,22 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public T[] GetComponents<T>() { return Collect<T>(typeof(T), 0, true, false).ToArray(); }
+		public T[] GetComponents<T>() { return Collect<T>(typeof(T), false, true, false).ToArray(); }
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
-			List<Component> l = Collect<Component>(type, 1, includeInactive, true);
+			List<Component> l = Collect<Component>(type, true, includeInactive, true);
 			return l.Count > 0 ? l[0] : null;
 		}
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-		public T[] GetComponentsInChildren<T>() { return Collect<T>(typeof(T), 1, false, false).ToArray(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Collect<T>(typeof(T), 1, includeInactive, false).ToArray(); }
+		public T[] GetComponentsInChildren<T>() { return Collect<T>(typeof(T), true, false, false).ToArray(); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Collect<T>(typeof(T), true, includeInactive, false).ToArray(); }
 
-		// mode 0: this object, 1: it and its children depth first, 2: it and its parents.
-		internal List<T> Collect<T>(Type type, int mode, bool includeInactive, bool firstOnly)
+		List<T> Collect<T>(Type type, bool children, bool includeInactive, bool firstOnly)
 		{
 			List<T> res = new List<T>();
-			List<GameObject> gos = new List<GameObject>();
-			if (mode == 1)
-				Engine.Tree(this, gos);
-			else
-				for (Transform t = m_transform; t != null && (mode == 2 || t == m_transform); t = t.m_parent)
-					gos.Add(t.m_gameObject);
-			foreach (GameObject go in gos)
+			foreach (GameObject go in Engine.Objects(this, children))
 			{
-				if (mode != 0 && !includeInactive && !go.activeInHierarchy)
+				if (children && !includeInactive && !go.activeInHierarchy)
 					continue;
 				foreach (Component c in go.m_components)
 				{
@@ -99,49 +84,37 @@ namespace UnityEngine
 			return res;
 		}
 
-		public void SendMessage(string methodName) { Engine.Send(this, 0, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { Engine.Send(this, 0, methodName, value, true, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, 0, methodName, value, true, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(this, 0, methodName, null, false, options); }
-		public void BroadcastMessage(string methodName) { Engine.Send(this, 1, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { Engine.Send(this, 1, methodName, null, false, options); }
+		public void SendMessage(string methodName) { Engine.Send(this, false, methodName, null, false, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value) { Engine.Send(this, false, methodName, value, true, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, false, methodName, value, true, options); }
+		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(this, false, methodName, null, false, options); }
+		public void BroadcastMessage(string methodName) { Engine.Send(this, true, methodName, null, false, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { Engine.Send(this, true, methodName, null, false, options); }
 
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 
+		/// <summary>An active object by name, or by a path of names below it ("/" first: from a root).</summary>
 		public static GameObject Find(string name)
 		{
-			if (name.Contains("/"))
-			{
-				bool rootOnly = name.StartsWith("/");
-				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (GameObject go in Engine.ActiveObjects())
-				{
-					if (go.name != parts[0] || (rootOnly && go.m_transform.m_parent != null))
-						continue;
-					Transform t = parts.Length > 1 ? go.m_transform.Find(parts[1]) : go.m_transform;
-					if (t != null && t.m_gameObject.activeInHierarchy)
-						return t.m_gameObject;
-				}
-				return null;
-			}
+			bool rootOnly = name.StartsWith("/");
+			string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
 			foreach (GameObject go in Engine.ActiveObjects())
-				if (go.name == name)
-					return go;
+			{
+				if (go.name != parts[0] || (rootOnly && go.m_transform.m_parent != null))
+					continue;
+				Transform t = parts.Length > 1 ? go.m_transform.Find(parts[1]) : go.m_transform;
+				if (t != null && t.m_gameObject.activeInHierarchy)
+					return t.m_gameObject;
+			}
 			return null;
 		}
 
 		public static GameObject FindWithTag(string tag)
 		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> res = new List<GameObject>();
 			foreach (GameObject go in Engine.ActiveObjects())
 				if (go.m_tag == tag)
-					res.Add(go);
-			return res.ToArray();
+					return go;
+			return null;
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public static partial class Engine
 	{
-		internal static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
+		internal static Object Clone(Object original)
 		{
 			if (Object.IsNull(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -21,9 +21,8 @@ namespace UnityEngine
 			List<Component> sources = new List<Component>();
 			GameObject copy = CopyTree(src, null, map, sources);
 			copy.name = src.name + "(Clone)";
-			copy.m_asset = true;
-			copy.m_transform.m_pos = place ? position : src.m_transform.position;
-			copy.m_transform.m_rot = place ? rotation : src.m_transform.rotation;
+			copy.m_transform.m_pos = src.m_transform.position;
+			copy.m_transform.m_rot = src.m_transform.rotation;
 			foreach (Component c in sources)
 			{
 				if (c is Behaviour)

@@ -10,26 +10,23 @@ namespace UnityEngine
 
 		public static void print(object message) { Debug.Log(message); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartNamed(methodName, null, false); }
-
-		Coroutine StartNamed(string methodName, object value, bool hasArg)
+		public Coroutine StartCoroutine(string methodName)
 		{
-			MethodInfo m = Engine.FindMethod(GetType(), methodName, value, hasArg);
-			IEnumerator e = m == null ? null : Engine.Invoke(this, m, value) as IEnumerator;
+			MethodInfo m = Engine.FindMethod(GetType(), methodName, null, false);
+			IEnumerator e = m == null ? null : Engine.Invoke(this, m, null) as IEnumerator;
 			if (e == null)
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			return StartCoroutine(e, methodName);
+			return StartCoroutine(e);
 		}
 
-		Coroutine StartCoroutine(IEnumerator routine, string methodName)
+		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null)
 				return null;
-			if (m_destroyed || !m_gameObject.activeInHierarchy || !m_gameObject.InScene)
+			if (m_destroyed || !m_gameObject.Live)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
 				return null;

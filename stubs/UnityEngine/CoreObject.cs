@@ -33,11 +33,11 @@ namespace UnityEngine
 			return o;
 		}
 
-		public static void Destroy(Object obj) { Engine.QueueDestroy(obj, 0f); }
-		public static void DestroyObject(Object obj) { Engine.QueueDestroy(obj, 0f); }
+		public static void Destroy(Object obj) { Engine.QueueDestroy(obj); }
+		public static void DestroyObject(Object obj) { Engine.QueueDestroy(obj); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
-		public static Object Instantiate(Object original) { return Engine.Clone(original, false, Vector3.zero, Quaternion.identity); }
+		public static Object Instantiate(Object original) { return Engine.Clone(original); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

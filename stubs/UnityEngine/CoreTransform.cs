@@ -12,30 +12,31 @@ namespace UnityEngine
 		internal Vector3 m_pos = Vector3.zero, m_scale = Vector3.one;
 		internal Quaternion m_rot = Quaternion.identity;
 
-		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-		public void SetParent(Transform p, bool worldPositionStays)
+		/// <summary>Setting it keeps the world position, rotation and scale, as Unity does.</summary>
+		public Transform parent
 		{
-			if (ReferenceEquals(p, m_parent))
-				return;
-			if (p != null && p.IsChildOf(this))
+			get { return m_parent; }
+			set
 			{
-				Debug.LogError("Cannot make '" + name + "' a child of its own descendant '" + p.name + "'.");
-				return;
-			}
-			Vector3 wp = position, ws = lossyScale;
-			Quaternion wr = rotation;
-			if (m_parent != null)
-				m_parent.m_children.Remove(this);
-			m_parent = p;
-			if (p != null)
-				p.m_children.Add(this);
-			if (worldPositionStays)
-			{
+				if (ReferenceEquals(value, m_parent))
+					return;
+				if (value != null && value.IsChildOf(this))
+				{
+					Debug.LogError("Cannot make '" + name + "' a child of its own descendant '" + value.name + "'.");
+					return;
+				}
+				Vector3 wp = position, ws = lossyScale;
+				Quaternion wr = rotation;
+				if (m_parent != null)
+					m_parent.m_children.Remove(this);
+				m_parent = value;
+				if (value != null)
+					value.m_children.Add(this);
 				position = wp;
 				rotation = wr;
-				m_scale = p == null ? ws : Div(ws, p.lossyScale);
+				m_scale = value == null ? ws : Div(ws, value.lossyScale);
+				Engine.RefreshTree(m_gameObject);
 			}
-			Engine.RefreshTree(m_gameObject);
 		}
 
 		public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }

@@ -30,8 +30,6 @@ namespace UnityEngine
 							string key = Uri.UnescapeDataString(p[1]), val = Uri.UnescapeDataString(p[2]);
 							if (p[0] == "i")
 								s_prefs[key] = int.Parse(val, CultureInfo.InvariantCulture);
-							else if (p[0] == "f")
-								s_prefs[key] = float.Parse(val, CultureInfo.InvariantCulture);
 							else
 								s_prefs[key] = val;
 						}
@@ -57,8 +55,8 @@ namespace UnityEngine
 			StringBuilder sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> kv in Prefs)
 			{
-				string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-				string val = kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+				string type = kv.Value is int ? "i" : "s";
+				string val = Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
 				sb.Append(type).Append('\t').Append(Uri.EscapeDataString(kv.Key)).Append('\t').Append(Uri.EscapeDataString(val)).Append('\n');
 			}
 			string dir = Path.GetDirectoryName(Path.GetFullPath(Engine.PlayerPrefsPath));

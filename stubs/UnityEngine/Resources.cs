@@ -9,11 +9,10 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly string[] s_textExt = { ".txt", ".json", ".xml", ".bytes", ".csv", ".html", ".htm", ".yaml", ".fnt" };
-		static readonly string[] s_imageExt = { ".png", ".jpg", ".jpeg", ".tga", ".psd", ".bmp", ".gif", ".tif", ".tiff", ".exr" };
 		internal static readonly Dictionary<string, Object> s_registered = new Dictionary<string, Object>();
 		internal static readonly Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
 
-		static string Norm(string path) { return path.Replace('\\', '/').Trim('/'); }
+		internal static string Norm(string path) { return path.Replace('\\', '/').Trim('/'); }
 
 		static Object Match(Object obj, Type type)
 		{
@@ -27,21 +26,11 @@ namespace UnityEngine
 		{
 			if (s_loaded.TryGetValue(path, out Object cached))
 				return cached;
-			string ext = Path.GetExtension(file).ToLowerInvariant();
-			Object obj = null;
-			if (s_textExt.Contains(ext))
-				obj = new TextAsset(File.ReadAllBytes(file));
-			else if (s_imageExt.Contains(ext))
-			{
-				Texture2D tex = new Texture2D(2, 2);
-				tex.LoadImage(File.ReadAllBytes(file));
-				obj = tex;
-			}
-			if (obj != null)
-			{
-				obj.name = Path.GetFileNameWithoutExtension(file);
-				s_loaded[path] = obj;
-			}
+			if (!s_textExt.Contains(Path.GetExtension(file).ToLowerInvariant()))
+				return null;
+			TextAsset obj = new TextAsset(File.ReadAllBytes(file));
+			obj.name = Path.GetFileNameWithoutExtension(file);
+			s_loaded[path] = obj;
 			return obj;
 		}
 
@@ -71,31 +60,23 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-
-		public static Object[] LoadAll(string path, Type type)
+		public static Object[] LoadAll(string path)
 		{
 			path = Norm(path);
 			List<Object> found = new List<Object>();
 			HashSet<string> seen = new HashSet<string>();
 			foreach (KeyValuePair<string, Object> kv in s_registered.OrderBy(kv => kv.Key, StringComparer.Ordinal))
 				if ((path == "" || kv.Key == path || kv.Key.StartsWith(path + "/")) && seen.Add(kv.Key))
-				{
-					Object m = Match(kv.Value, type);
-					if (m != null)
-						found.Add(m);
-				}
+					found.Add(kv.Value);
 			string root = Engine.ResourcesRoot, dir = root == null ? null : Path.Combine(root, path);
 			if (dir != null && Directory.Exists(dir))
 				foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
 				{
 					string rel = Norm(Path.GetRelativePath(root, file));
 					rel = rel.Substring(0, rel.Length - Path.GetExtension(rel).Length);
-					if (!seen.Add(rel))
-						continue;
-					Object m = Match(LoadFile(rel, file), type);
-					if (m != null)
-						found.Add(m);
+					Object obj = seen.Add(rel) ? LoadFile(rel, file) : null;
+					if (obj != null)
+						found.Add(obj);
 				}
 			return found.ToArray();
 		}
@@ -125,41 +106,12 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public int width { get; set; }
-		public int height { get; set; }
 	}
 
+	/// <summary>No pixels are kept: nothing here draws or reads them.</summary>
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-
-		/// <summary>Takes PNG or JPEG bytes; the size comes from the image header.</summary>
-		public bool LoadImage(byte[] data)
-		{
-			width = height = 8;
-			if (data == null || data.Length < 24)
-				return false;
-			if (data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
-			{
-				width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-				height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
-				return true;
-			}
-			for (int i = 2; data[0] == 0xFF && data[1] == 0xD8 && i + 9 < data.Length;)
-			{
-				if (data[i] != 0xFF)
-					break;
-				byte marker = data[i + 1];
-				if (marker >= 0xC0 && marker <= 0xC3)
-				{
-					height = (data[i + 5] << 8) | data[i + 6];
-					width = (data[i + 7] << 8) | data[i + 8];
-					return true;
-				}
-				i += 2 + ((data[i + 2] << 8) | data[i + 3]);
-			}
-			return false;
-		}
+		public Texture2D(int width, int height) { }
 	}
 
 	public class Shader : Object

@@ -18,11 +18,9 @@ namespace UnityEngine
 
 		public string url { get; private set; }
 
-		public WWW(string url) : this(url, null, (Dictionary<string, string>)null) { }
+		public WWW(string url) : this(url, null, null) { }
 
-		public WWW(string url, byte[] postData, Hashtable headers) : this(url, postData, ToDictionary(headers)) { }
-
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+		public WWW(string url, byte[] postData, Hashtable headers)
 		{
 			this.url = url;
 			Uri uri;
@@ -47,12 +45,13 @@ namespace UnityEngine
 			}
 			string contentType = "application/x-www-form-urlencoded";
 			if (headers != null)
-				foreach (KeyValuePair<string, string> h in headers)
+				foreach (DictionaryEntry h in headers)
 				{
-					if (string.Equals(h.Key, "Content-Type", StringComparison.OrdinalIgnoreCase))
-						contentType = h.Value;
+					string name = h.Key.ToString(), value = h.Value == null ? "" : h.Value.ToString();
+					if (string.Equals(name, "Content-Type", StringComparison.OrdinalIgnoreCase))
+						contentType = value;
 					else
-						req.Headers.TryAddWithoutValidation(h.Key, h.Value);
+						req.Headers.TryAddWithoutValidation(name, value);
 				}
 			if (postData != null)
 			{
@@ -60,16 +59,6 @@ namespace UnityEngine
 				req.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
 			}
 			m_task = Task.Run(() => Send(req));
-		}
-
-		static Dictionary<string, string> ToDictionary(Hashtable table)
-		{
-			if (table == null)
-				return null;
-			Dictionary<string, string> d = new Dictionary<string, string>();
-			foreach (DictionaryEntry e in table)
-				d[e.Key.ToString()] = e.Value == null ? "" : e.Value.ToString();
-			return d;
 		}
 
 		async Task Send(HttpRequestMessage req)
@@ -100,19 +89,10 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return !isDone; } }
 		public bool isDone { get { return m_task.IsCompleted; } }
 		public string error { get { return isDone ? m_error : null; } }
-		public byte[] bytes { get { return isDone ? m_bytes : new byte[0]; } }
-		public string text { get { return Engine.DecodeText(bytes); } }
+		public string text { get { return isDone ? Engine.DecodeText(m_bytes) : ""; } }
 		public Dictionary<string, string> responseHeaders { get { return isDone ? m_headers : new Dictionary<string, string>(); } }
 
-		/// <summary>A new texture from the downloaded image; 8 by 8 when the data is no image.</summary>
-		public Texture2D texture
-		{
-			get
-			{
-				Texture2D tex = new Texture2D(2, 2);
-				tex.LoadImage(bytes);
-				return tex;
-			}
-		}
+		/// <summary>A new texture each call, as Unity gives.</summary>
+		public Texture2D texture { get { return new Texture2D(2, 2); } }
 	}
 }

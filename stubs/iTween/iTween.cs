@@ -6,13 +6,11 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
 	public enum EaseType { linear }
-	public enum LoopType { loop }
 
 	Hashtable m_args;
 	string m_strMethod;
 	Vector3 m_vAmount;
 	float m_fTime = 1f;
-	float m_fDelay;
 	bool m_bLoop;
 	bool m_bRealTime;
 	bool m_bRunning;
@@ -34,13 +32,13 @@ public class iTween : MonoBehaviour
 		return h;
 	}
 
-	/// <summary>Turns by "x"/"y"/"z" (or "amount") in fractions of a whole turn.</summary>
+	/// <summary>Turns by "x"/"y"/"z" in fractions of a whole turn.</summary>
 	public static void RotateBy(GameObject target, Hashtable args)
 	{
 		Launch(target, args, "by", 360f);
 	}
 
-	/// <summary>Turns by "x"/"y"/"z" (or "amount") in degrees.</summary>
+	/// <summary>Turns by "x"/"y"/"z" in degrees.</summary>
 	public static void RotateAdd(GameObject target, Hashtable args)
 	{
 		Launch(target, args, "add", 1f);
@@ -51,7 +49,7 @@ public class iTween : MonoBehaviour
 		Hashtable a = new Hashtable();
 		foreach (DictionaryEntry e in args)
 			a[e.Key.ToString().ToLower()] = e.Value;
-		Vector3 amount = a.Contains("amount") ? (Vector3)a["amount"] : Vector3.zero;
+		Vector3 amount = Vector3.zero;
 		if (a.Contains("x")) amount.x = Convert.ToSingle(a["x"]);
 		if (a.Contains("y")) amount.y = Convert.ToSingle(a["y"]);
 		if (a.Contains("z")) amount.z = Convert.ToSingle(a["z"]);
@@ -65,13 +63,10 @@ public class iTween : MonoBehaviour
 			t.m_fTime = amount.magnitude / Convert.ToSingle(a["speed"]);
 		else if (a.Contains("time"))
 			t.m_fTime = Convert.ToSingle(a["time"]);
-		if (a.Contains("delay"))
-			t.m_fDelay = Convert.ToSingle(a["delay"]);
 		if (a.Contains("looptype"))
-			t.m_bLoop = a["looptype"].ToString() == LoopType.loop.ToString();
+			t.m_bLoop = a["looptype"].ToString() == "loop";
 		if (a.Contains("ignoretimescale"))
 			t.m_bRealTime = (bool)a["ignoretimescale"];
-		t.m_fElapsed = -t.m_fDelay;
 		t.m_fLastRealTime = Time.realtimeSinceStartup;
 	}
 
@@ -82,8 +77,6 @@ public class iTween : MonoBehaviour
 		float now = Time.realtimeSinceStartup;
 		m_fElapsed += m_bRealTime ? now - m_fLastRealTime : Time.deltaTime;
 		m_fLastRealTime = now;
-		if (m_fElapsed < 0f)
-			return;
 		if (!m_bRunning && !Begin())
 			return;
 
