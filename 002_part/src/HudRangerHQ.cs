@@ -13,6 +13,14 @@ public class HudRangerHQ : MonoSingleton<HudRangerHQ>
 	public UILabel m_DistanceLabel;
 	public UILabel m_TimeLabel;
 
+	/// <summary>
+	/// The rank's text key, as the main menu names it.
+	/// </summary>
+	public static string RankKey(ERangerRanks eRank)
+	{
+		return "Avatar_Title_Rank_" + RANK_KEYS[(int)eRank];
+	}
+
 	public void UpdateRangerInfo()
 	{
 		PlayerProfile profile = SaveGameManager.Instance.PlayerSlot;
@@ -23,7 +31,7 @@ public class HudRangerHQ : MonoSingleton<HudRangerHQ>
 		}
 		if (m_RankLabel != null)
 		{
-			m_RankLabel.key = "Avatar_Title_Rank_" + RANK_KEYS[(int)profile.Rank];
+			m_RankLabel.key = RankKey(profile.Rank);
 			m_RankLabel.Localize();
 		}
 		if (m_CreditsLabel != null)

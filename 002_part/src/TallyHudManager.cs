@@ -17,40 +17,11 @@ public class TallyHudManager : MonoSingleton<TallyHudManager>
 	}
 
 	/// <summary>
-	/// The same keys as the main menu's rank; an unknown rank keeps the previous key.
+	/// The same keys as the main menu's rank.
 	/// </summary>
 	public void SetRankText(ERangerRanks eRank)
 	{
-		switch (eRank)
-		{
-			case ERangerRanks.eRecruit:
-				m_RankLabel.key = "Avatar_Title_Rank_Recluit";
-				break;
-			case ERangerRanks.eCadet:
-				m_RankLabel.key = "Avatar_Title_Rank_Cadet";
-				break;
-			case ERangerRanks.eRanger1:
-				m_RankLabel.key = "Avatar_Title_Rank_Ranger1stClass";
-				break;
-			case ERangerRanks.eSergeant:
-				m_RankLabel.key = "Avatar_Title_Rank_Sergeant";
-				break;
-			case ERangerRanks.eLieutenant:
-				m_RankLabel.key = "Avatar_Title_Rank_Lieutenant";
-				break;
-			case ERangerRanks.eCaptain:
-				m_RankLabel.key = "Avatar_Title_Rank_Captain";
-				break;
-			case ERangerRanks.eColonel:
-				m_RankLabel.key = "Avatar_Title_Rank_Colonel";
-				break;
-			case ERangerRanks.eGeneral:
-				m_RankLabel.key = "Avatar_Title_Rank_General";
-				break;
-			case ERangerRanks.ePrimeCommander:
-				m_RankLabel.key = "Avatar_Title_Rank_PrimeCommander";
-				break;
-		}
+		m_RankLabel.key = HudRangerHQ.RankKey(eRank);
 		m_RankLabel.Localize();
 	}
 }
