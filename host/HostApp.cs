@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 
 namespace Host
@@ -54,12 +56,21 @@ namespace Host
 			}
 		}
 
+		/// <summary>
+		/// Frames keep pace with real time, as on a device, so that network replies come within the wait.
+		/// </summary>
 		public static void Wait(float fSeconds)
 		{
+			Stopwatch clock = Stopwatch.StartNew();
 			int iFrames = Mathf.CeilToInt(fSeconds / Engine.FrameTime);
 			for (int i = 0; i < iFrames; i++)
 			{
 				Engine.Step();
+				int iAhead = (int)((i + 1) * Engine.FrameTime * 1000.0f - clock.ElapsedMilliseconds);
+				if (iAhead > 0)
+				{
+					Thread.Sleep(iAhead);
+				}
 			}
 		}
 
