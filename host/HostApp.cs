@@ -99,6 +99,19 @@ namespace Host
 			return null;
 		}
 
+		/// <summary>
+		/// A finger's tap on an object with a collider: NGUI's OnPress and OnClick, and FingerGestures' tap.
+		/// </summary>
+		public static bool Click(GameObject go)
+		{
+			if (!UICamera.Tap(go))
+			{
+				return false;
+			}
+			FingerGestures.RaiseTap(go);
+			return true;
+		}
+
 		public static void Run(string strLine, TextWriter output)
 		{
 			string[] words = strLine.Trim().Split(new char[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -116,7 +129,7 @@ namespace Host
 				Wait(float.Parse(strArg, CultureInfo.InvariantCulture));
 				return;
 			case "click":
-				if (!UICamera.Tap(Require(strArg, output)))
+				if (!Click(Require(strArg, output)))
 				{
 					output.WriteLine("not clickable: " + strArg);
 				}

@@ -57,7 +57,7 @@ public abstract class EngineTest : IDisposable
 	/// </summary>
 	protected static void Tap(string strPath)
 	{
-		Assert.True(UICamera.Tap(Host.HostApp.Find(strPath)), strPath);
+		Assert.True(Host.HostApp.Click(Host.HostApp.Find(strPath)), strPath);
 		Frames(1);
 	}
 

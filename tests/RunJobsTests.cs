@@ -54,7 +54,7 @@ public class RunJobsTests : EngineTest
 	public void StoryTrack_FollowsTheChunkFileWithItsEnemiesTheBossFileOnceAndTheGem()
 	{
 		Load("NovaPrime_Ranger_L1", ELevels.eChapter1Level1);
-		Run(8);
+		Run(6);
 		PathType[] eTypes = { PathType.Straight, PathType.Straight, PathType.ObstacleJump, PathType.PathRobot, PathType.TurnRight, PathType.Straight, PathType.End };
 		Assert.Equal(eTypes, Enumerable.Range(0, 7).Select(i => Piece(i).GetPathType()));
 		Assert.Equal(new Vector3(5.0f, 0.0f, 90.0f), Piece(5).transform.position);
@@ -73,7 +73,7 @@ public class RunJobsTests : EngineTest
 		Assert.Equal(0, PlayerPrefs.GetInt("BossBattleDeath"));
 
 		Load("NovaPrime_Ranger_LBonus1", ELevels.eChapter1Level4);
-		Run(12);
+		Run(7);
 		Assert.Single(Object.FindObjectsOfType(typeof(BonusItem)) as BonusItem[], b => b.m_eType == BonusItem.BonusItemType.kBonusItemGem);
 	}
 
@@ -122,7 +122,8 @@ public class RunJobsTests : EngineTest
 		rules.m_eRuleCategories = new[] { EPathCategory.Sideview };
 		rules.m_fRuleDistances = new[] { 100.0f };
 		Assert.Equal(PathType.None, rules.ProcessRules(EPathCategory.Plain));
-		// The distance grows while the player passes no piece, so only this test asks the rules.
+		// The distance grows while the player (started) passes no piece, so only this test asks the rules.
+		Frames(1);
 		MonoSingleton<Player>.Instance.m_fRunSpeed = 10.0f / Engine.FrameTime;
 		MonoSingleton<Player>.Instance.enabled = false;
 		Frames(11);

@@ -130,6 +130,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
             if (MonoSingleton<TutorialTryAgain>.Instance != null)
             {
                 MonoSingleton<TutorialTryAgain>.Instance.DeactivateDefaultTutorialMessages();
+                MonoSingleton<TutorialTryAgain>.Instance.BossBattleDeath = true;
             }
         }
         else

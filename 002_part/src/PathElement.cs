@@ -110,6 +110,39 @@ public class PathElement : MonoBehaviour
 		m_Enemies.Add(enemy);
 	}
 
+	/// <summary>
+	/// A tapped enemy of the piece goes, and counts for the daily challenge of kills.
+	/// </summary>
+	public void CutDown(GameObject enemy)
+	{
+		if (m_Enemies.Remove(enemy))
+		{
+			Destroy(enemy);
+			if (DailyChallengesManager.Instance != null)
+			{
+				DailyChallengesManager.Instance.UpdateChallenge(EDailyChallengeType.KillNumberOfEnemy, 1);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The player passes the piece: it picks up the coins on it, and an enemy still standing costs a health point.
+	/// </summary>
+	public void Pass()
+	{
+		List<GameObject> coins = m_Items.FindAll(item => item.GetComponent<BonusItem>().m_eType == BonusItem.BonusItemType.kBonusItemCoin);
+		foreach (GameObject coin in coins)
+		{
+			m_Items.Remove(coin);
+			BonusPool.Instance.Release(coin);
+		}
+		MonoSingleton<PlayerProgressionManager>.Instance.PickedCoins += coins.Count;
+		if (m_Enemies.Exists(enemy => enemy))
+		{
+			MonoSingleton<PlayerHealth>.Instance.Hurt();
+		}
+	}
+
 	private float RandomLane()
 	{
 		PathInfo info = GetComponent<PathInfo>();

@@ -47,8 +47,22 @@ public class Player : MonoSingleton<Player>
 
 	void Start()
 	{
+		StartRunning();
+	}
+
+	public void StartRunning()
+	{
 		m_playerStates.SetState("Run");
 		PlayFootStepAudio();
+	}
+
+	/// <summary>
+	/// The run stops (health out, or the end of the track): no distance, no pieces passed, no footsteps.
+	/// </summary>
+	public void StopRunning()
+	{
+		StopFootStepAudio();
+		m_playerStates.SetState("Stopped");
 	}
 
 	void OnEnable()
@@ -62,28 +76,60 @@ public class Player : MonoSingleton<Player>
 	}
 
 	/// <summary>
-	/// The run passes the piece it is on once its distance reaches the piece's exit, if a next piece is there.
+	/// The run passes the piece it is on once its distance reaches the piece's exit: the piece's coins are
+	/// picked up and an enemy still standing hurts. The player then takes the next piece's place, or at a
+	/// story level's End the boss battle starts (a chapter's third level, the boss retry) or the run is won.
 	/// </summary>
 	void Update()
 	{
 		GameObject piece = TerrainPool.Instance.CurrentUsedPiece;
-		if (!piece)
+		if (!piece || !CanDoActions)
 		{
 			return;
 		}
 		PathElement element = piece.GetComponent<PathElement>();
-		if (element.nextChunk && MonoSingleton<PlayerProgressionManager>.Instance.Distance >= m_fPieceEnd + element.bounds.magnitude)
+		if ((!element.nextChunk && element.GetPathType() != PathType.End) || MonoSingleton<PlayerProgressionManager>.Instance.Distance < m_fPieceEnd + element.bounds.magnitude)
 		{
-			m_fPieceEnd += element.bounds.magnitude;
+			return;
+		}
+		m_fPieceEnd += element.bounds.magnitude;
+		element.Pass();
+		if (element.nextChunk)
+		{
 			TerrainPool.Instance.SetNextPiecePath();
+			transform.position = element.nextChunk.transform.position;
+			transform.rotation = element.nextChunk.transform.rotation;
+		}
+		else if (CanDoActions)
+		{
+			StopRunning();
+			int iChapter, iMission;
+			AnalyticsHelper.SetChapterAndMission(out iChapter, out iMission);
+			if (iMission == 3 || MonoSingleton<TutorialTryAgain>.Instance.BossBattleDeath)
+			{
+				MonoSingleton<HudManager>.Instance.guiBossBattle.GetComponent<HudBossBattle>().StartBattle();
+			}
+			else
+			{
+				MonoSingleton<GameLogic>.Instance.EndRun(true);
+			}
 		}
 	}
 
 	/// <summary>
-	/// A left or right swipe picks the exit of the T-split the track waits on.
+	/// A left or right swipe picks the exit of the T-split the track waits on; a tap on an enemy of a
+	/// piece cuts it down.
 	/// </summary>
 	private void OnGesture(Gesture gesture)
 	{
+		if (gesture is TapGesture && CanDoActions && gesture.Selection != null && gesture.Selection.transform.parent != null)
+		{
+			PathElement element = gesture.Selection.transform.parent.GetComponent<PathElement>();
+			if (element != null)
+			{
+				element.CutDown(gesture.Selection);
+			}
+		}
 		SwipeGesture swipe = gesture as SwipeGesture;
 		LevelGenerator generator = LevelGenerator.Instance;
 		if (swipe != null && generator != null && generator.WaitOnTSplit && (swipe.Direction == FingerGestures.SwipeDirection.Left || swipe.Direction == FingerGestures.SwipeDirection.Right))

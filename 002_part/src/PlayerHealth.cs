@@ -14,6 +14,18 @@ public class PlayerHealth : MonoSingleton<PlayerHealth>
 		m_iHealth = m_iMaxHealth;
 	}
 
+	/// <summary>
+	/// Takes one health point; at 0 GameLogic stops the run and offers the second chance.
+	/// </summary>
+	public void Hurt()
+	{
+		m_iHealth--;
+		if (m_iHealth == 0)
+		{
+			MonoSingleton<GameLogic>.Instance.OnHealthOut();
+		}
+	}
+
 	public int Health
 	{
 		set

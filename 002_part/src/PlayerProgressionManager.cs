@@ -51,12 +51,12 @@ public class PlayerProgressionManager : MonoSingleton<PlayerProgressionManager>
 	}
 
 	/// <summary>
-	/// The distance grows with the player's speed while it is alive (a pause stops the time, and so the
+	/// The distance grows with the player's speed while it runs (a pause stops the time, and so the
 	/// distance), and counts for the daily challenges of distance.
 	/// </summary>
 	void Update()
 	{
-		if (MonoSingleton<PlayerHealth>.Instance.Health > 0)
+		if (MonoSingleton<Player>.Instance.CanDoActions)
 		{
 			float fStep = MonoSingleton<Player>.Instance.m_fRunSpeed * Time.deltaTime;
 			m_fDistance += fStep;

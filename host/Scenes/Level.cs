@@ -22,7 +22,8 @@ namespace Host
 		/// </summary>
 		static void RegisterTrackPrefabs()
 		{
-			GameObject robot = Prefab("Enemies/Robot");
+			// An enemy is tapped to cut it down: a tap needs a collider.
+			GameObject robot = Prefab("Enemies/Robot", go => Add<BoxCollider>(go));
 			foreach (string strBonus in new[] { "Coin", "Card", "Gem", "Magnet", "Shield", "Wings" })
 			{
 				Prefab("Bonus/" + strBonus, go => Add<BonusItem>(go));
@@ -126,10 +127,12 @@ namespace Host
 			}
 			generator.chunkTypeDistanceForMarathonMode = 1000;
 
+			// The main camera rides on the player.
 			GameObject player = Obj("Player");
 			player.tag = "Player";
 			Add<Player>(player);
 			Add<PlayerHealth>(player);
+			GameObject.FindWithTag("MainCamera").transform.parent = player.transform;
 
 			GameObject uiRoot = Obj("UI Root");
 			HudManager hud = Add<HudManager>(uiRoot);
@@ -160,12 +163,7 @@ namespace Host
 			radar.m_Radar = Obj("Radar Screen", radar.gameObject);
 			radar._AlertTextObj = Hidden("Alert Text", radar.gameObject);
 
-			GameObject healthBar = Obj("Health Bar", hud.guiHud);
-			Add<UIHealthBar>(healthBar);
-			for (int i = 1; i <= 3; i++)
-			{
-				Obj("slot", Add<UISprite>(Obj("hp0" + i, healthBar)).gameObject);
-			}
+			UIHealthBar healthBar = HealthBar("Health Bar", hud.guiHud);
 
 			// The pause screen.
 			hud.guiPause = Hidden("Pause Menu", uiRoot);
@@ -186,9 +184,11 @@ namespace Host
 			Click("Use", hud.guiSecondChance, EUIButtonFunctions.UseSecondChance);
 			Click("Cancel", hud.guiSecondChance, EUIButtonFunctions.CancelSecondChance);
 
-			// The boss battle: names, the fill buttons and the cutlass slider.
+			// The boss battle: names, the boss's health, the fill buttons, the cutlasses and the slider.
 			hud.guiBossBattle = Hidden("Boss Battle", uiRoot);
-			Add<HudBossBattle>(hud.guiBossBattle);
+			HudBossBattle battle = Add<HudBossBattle>(hud.guiBossBattle);
+			battle.m_PlayerHealthBar = healthBar;
+			battle.m_BossHealthBar = HealthBar("Boss Health Bar", hud.guiBossBattle);
 			SRC_HUDBossUpdateNames names = Add<SRC_HUDBossUpdateNames>(hud.guiBossBattle);
 			names.bossName = Loc("Boss Name", hud.guiBossBattle);
 			names.playerName = Label("Player Name", hud.guiBossBattle);
@@ -198,23 +198,27 @@ namespace Host
 			fillRound.attackCircle = Add<UIFilledSprite>(Obj("Attack Circle", round));
 			fillRound.defendCircle = Add<UIFilledSprite>(Obj("Defend Circle", round));
 			fillRound.delta = 0.1f;
-			fillRound.seconds = 0.05f;
+			fillRound.seconds = 0.2f;
+			battle.m_RoundButton = fillRound;
 			GameObject swipe = Obj("Swipe Button", hud.guiBossBattle);
 			SRC_FillSwipeButton fillSwipe = Add<SRC_FillSwipeButton>(swipe);
 			fillSwipe.anim = Add<Animation>(swipe);
 			fillSwipe.attackTexture = Add<UIFilledSprite>(Obj("Attack Texture", swipe));
 			fillSwipe.defendTexture = Add<UIFilledSprite>(Obj("Defend Texture", swipe));
 			fillSwipe.delta = 0.1f;
-			fillSwipe.seconds = 0.05f;
+			fillSwipe.seconds = 0.2f;
+			battle.m_SwipeButton = fillSwipe;
 			GameObject slider = Obj("Cutlass Slider", hud.guiBossBattle);
 			Add<UICutlassElement>(slider).m_Type = UICutlassElement.EElementType.eSlider;
 			UIWidget swipeBase = Add<UIWidget>(slider);
 			Button("Handle", slider);
+			battle.m_Cutlasses = new UICutlassElement[3];
 			for (int i = 0; i < 3; i++)
 			{
 				UICutlassElement cutlass = Add<UICutlassElement>(Button("Cutlass " + i, hud.guiBossBattle));
 				cutlass.m_Type = UICutlassElement.EElementType.eButton;
 				cutlass.Index = i;
+				battle.m_Cutlasses[i] = cutlass;
 			}
 
 			// The tutorial messages.
@@ -240,6 +244,19 @@ namespace Host
 			GameObject trigger = Obj("Tutorial_triggerObj");
 			Add<BoxCollider>(trigger).isTrigger = true;
 			Add<Tutorial_triggerObj>(trigger).Tutorial_obj = new[] { tryAgain.defaultTutorialMessages };
+		}
+
+		/// <summary>
+		/// A health bar of three points: sprites hp01 to hp03, each with its slot.
+		/// </summary>
+		static UIHealthBar HealthBar(string strName, GameObject parent)
+		{
+			UIHealthBar bar = Add<UIHealthBar>(Obj(strName, parent));
+			for (int i = 1; i <= 3; i++)
+			{
+				Obj("slot", Add<UISprite>(Obj("hp0" + i, bar.gameObject)).gameObject);
+			}
+			return bar;
 		}
 
 		static partial void BuildTally(bool bTutorial)

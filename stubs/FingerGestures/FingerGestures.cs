@@ -1,4 +1,4 @@
-// Stands in for the FingerGestures plug-in: gesture events, raised here by the host (swipes) instead of touches.
+// Stands in for the FingerGestures plug-in: gesture events, raised here by the host (swipes and taps) instead of touches.
 using System;
 using UnityEngine;
 
@@ -20,6 +20,17 @@ public static class FingerGestures
 		SwipeGesture gesture = new SwipeGesture();
 		gesture.Direction = direction;
 		gesture.Selection = startObject;
+		if (OnGestureEvent != null)
+		{
+			OnGestureEvent(gesture);
+		}
+	}
+
+	/// <summary>Raises a tap on the object under the finger.</summary>
+	public static void RaiseTap(GameObject selection)
+	{
+		TapGesture gesture = new TapGesture();
+		gesture.Selection = selection;
 		if (OnGestureEvent != null)
 		{
 			OnGestureEvent(gesture);
