@@ -171,7 +171,7 @@ public class StoreJobsTests : EngineTest
 		OpenStore();
 		HudShop.Instance.ShowAlreadyBoughtPopUp();
 		Assert.False(Go("PopUp ServerDown/Title").activeSelf);
-		Assert.Equal("StorePack_Already_Bought", Text("PopUp ServerDown/Description"));
+		Assert.Equal(Localization.Localize("StorePack_Already_Bought"), Text("PopUp ServerDown/Description"));
 		Tap("UI Root/PopUp ServerDown/OK");
 		Assert.False(Active("PopUp ServerDown"));
 
@@ -181,7 +181,7 @@ public class StoreJobsTests : EngineTest
 		Frames(3);
 		Assert.False(Active("PopUp Waiting"));
 		Assert.True(Active("PopUp ServerDown/Title"));
-		Assert.Equal("PopUp_Title_ServerDown", Text("PopUp ServerDown/Description"));
+		Assert.Equal(Localization.Localize("PopUp_Title_ServerDown"), Text("PopUp ServerDown/Description"));
 		Assert.Equal("NotPaid", Text("Store/Error"));
 		Assert.Equal(200f, Profile.JewelsAmount);
 
@@ -213,8 +213,8 @@ public class StoreJobsTests : EngineTest
 		Assert.True(Active(strCard + "/Item/Front") && !Active(strCard + "/Item/Back"));
 
 		Tap("UI Root/Store/Consumables/FenixShield");
-		Assert.Equal("StoreItem_Cons_FenixShield_Title", Text("Store/PopUp Item/Title"));
-		Assert.Equal("StoreItem_Cons_FenixShield_Description", Text("Store/PopUp Item/Description"));
+		Assert.Equal(Localization.Localize("StoreItem_Cons_FenixShield_Title"), Text("Store/PopUp Item/Title"));
+		Assert.Equal(Localization.Localize("StoreItem_Cons_FenixShield_Description"), Text("Store/PopUp Item/Description"));
 		Tap("UI Root/Store/PopUp Item/Close");
 		Assert.False(Active("Store/PopUp Item"));
 	}
@@ -227,14 +227,14 @@ public class StoreJobsTests : EngineTest
 		PlayerPrefs.SetInt("FTUEStore", (int)eStage);
 		OpenStore();
 		Wait(0.6f);
-		Assert.Equal("Tutorial_Store_" + strNumber + "_Welcome", PopUp.m_Text.text);
+		Assert.Equal(Localization.Localize("Tutorial_Store_" + strNumber + "_Welcome"), PopUp.m_Text.text);
 		Tap("UI Root/Store/PopUp Purchase/OK");
 		Assert.False(Enabled("Store/Tabs/Upgrades") || Enabled("Store/Back"));
 		Assert.True(Active("Store/" + strOther + " Locked") && !Active("Store/" + strOther));
 		Assert.False(Enabled("Store/" + strItem + "/Gems"));
 
 		Tap("UI Root/Store/" + strItem + "/Credits");
-		Assert.Equal("Tutorial_Store_" + strNumber + "_Bought", PopUp.m_Text.text);
+		Assert.Equal(Localization.Localize("Tutorial_Store_" + strNumber + "_Bought"), PopUp.m_Text.text);
 		Assert.Equal(99, PlayerPrefs.GetInt("FTUEStore"));
 		Assert.True(Enabled("Store/Tabs/Upgrades") && Enabled("Store/Back"));
 		Tap("UI Root/Store/PopUp Purchase/OK");

@@ -60,7 +60,7 @@ public class StoryJobsTests : EngineTest
 	{
 		OpenMenu(ELevels.eChapter3Level1, ERangerRanks.eRanger1);
 		Tap("UI Root/Main Menu/Career Button");
-		for (int i = 0; i < 30 && Text("UI Root/Story Mode/Chapter Title") != "LevelSelection_Chapter_Title_2"; i++)
+		for (int i = 0; i < 30 && Text("UI Root/Story Mode/Chapter Title") != Localization.Localize("LevelSelection_Chapter_Title_2"); i++)
 		{
 			Frames(1);
 		}
@@ -69,9 +69,9 @@ public class StoryJobsTests : EngineTest
 		Wait(2f);
 		Assert.InRange(Angle(3), 314f, 316f);
 		Assert.Equal(3, SRC_LevelSectionLoadLevel.selectedChapter);
-		Assert.Equal("LevelSelection_Chapter_Title_3", Text("UI Root/Story Mode/Chapter Title"));
-		Assert.Equal("LevelSelection_Box_Briefing_30", Text("UI Root/Story Mode/Briefing"));
-		Assert.Equal("LevelSelection_Chapter_Title_3", Text(MISSIONS + "01 Button Lvl/Normal/Font_Resize1/Chapter"));
+		Assert.Equal(Localization.Localize("LevelSelection_Chapter_Title_3"), Text("UI Root/Story Mode/Chapter Title"));
+		Assert.Equal(Localization.Localize("LevelSelection_Box_Briefing_30"), Text("UI Root/Story Mode/Briefing"));
+		Assert.Equal(Localization.Localize("LevelSelection_Chapter_Title_3"), Text(MISSIONS + "01 Button Lvl/Normal/Font_Resize1/Chapter"));
 		Assert.True(HostApp.Find(MISSIONS + "01 Button Lvl").activeSelf);
 		Assert.False(HostApp.Find(MISSIONS + "05 Button Lvl").activeSelf);
 		Assert.Equal(new[] { true, false, false, true }, new[] { Open(1), Open(2), Open(3), Open(4) });
@@ -82,7 +82,7 @@ public class StoryJobsTests : EngineTest
 	public void OpenStory_RankTooLowLocksTheChapter_CheatsOpenAll()
 	{
 		OpenStory(ELevels.eChapter2Level1, ERangerRanks.eRecruit);
-		Assert.Equal("LevelSelection_Unlock_Ch2", Text("UI Root/Story Mode/Unlock Text"));
+		Assert.Equal(Localization.Localize("LevelSelection_Unlock_Ch2"), Text("UI Root/Story Mode/Unlock Text"));
 		Assert.Equal(new[] { false, false, false, true }, new[] { Open(1), Open(2), Open(3), Open(4) });
 
 		Tap("UI Root/Story Mode/Back");
@@ -97,12 +97,12 @@ public class StoryJobsTests : EngineTest
 		OpenStory(ELevels.eChapter1Level1, ERangerRanks.eRecruit);
 		Assert.False(HostApp.Find(MISSIONS + "01 Button Lvl").activeSelf);
 		Assert.True(HostApp.Find(MISSIONS + "05 Button Lvl").activeSelf);
-		Assert.Equal("LevelSelection_But_Mission1", Text(MISSIONS + "02 Button Lvl/Selected/Font_Resize1/Title"));
-		Assert.Equal("LevelSelection_But_Mission2", Text(MISSIONS + "03 Button Lvl/Normal/Font_Resize1/Title"));
+		Assert.Equal(Localization.Localize("LevelSelection_But_Mission1"), Text(MISSIONS + "02 Button Lvl/Selected/Font_Resize1/Title"));
+		Assert.Equal(Localization.Localize("LevelSelection_But_Mission2"), Text(MISSIONS + "03 Button Lvl/Normal/Font_Resize1/Title"));
 		Assert.Equal(new[] { true, true, false }, new[] { Open(1), Open(2), Open(3) });
 		// ClickButtonDelayed: eChapter1Level1 names "02 Button Lvl", which is open, so it is selected and briefed.
 		Assert.True(HostApp.Find(MISSIONS + "02 Button Lvl/Selected").activeSelf);
-		Assert.Equal("LevelSelection_Box_Briefing_12", Text("UI Root/Story Mode/Briefing"));
+		Assert.Equal(Localization.Localize("LevelSelection_Box_Briefing_12"), Text("UI Root/Story Mode/Briefing"));
 	}
 
 	[Fact]
@@ -129,7 +129,7 @@ public class StoryJobsTests : EngineTest
 		Assert.Equal(4, SRC_LevelSectionLoadLevel.selectedChapter);
 		Wait(2f);
 		Assert.InRange(Angle(4), 314f, 316f);
-		Assert.Equal("LevelSelection_Unlock_Ch4", Text("UI Root/Story Mode/Unlock Text"));
+		Assert.Equal(Localization.Localize("LevelSelection_Unlock_Ch4"), Text("UI Root/Story Mode/Unlock Text"));
 	}
 
 	[Fact]
@@ -137,8 +137,8 @@ public class StoryJobsTests : EngineTest
 	{
 		OpenStory(ELevels.eChapter1Level2, ERangerRanks.eRecruit);
 		Tap(MISSIONS + "02 Button Lvl/Normal");
-		Assert.Equal("LevelSelection_Box_Briefing_12", Text("UI Root/Story Mode/Briefing"));
-		Assert.Equal("LevelSelection_Chapter_Title_1", Text("UI Root/Story Mode/Chapter Title"));
+		Assert.Equal(Localization.Localize("LevelSelection_Box_Briefing_12"), Text("UI Root/Story Mode/Briefing"));
+		Assert.Equal(Localization.Localize("LevelSelection_Chapter_Title_1"), Text("UI Root/Story Mode/Chapter Title"));
 		Assert.True(HostApp.Find(MISSIONS + "02 Button Lvl/Selected").activeSelf);
 		Assert.False(HostApp.Find(MISSIONS + "03 Button Lvl/Selected").activeSelf);
 	}
@@ -164,7 +164,7 @@ public class StoryJobsTests : EngineTest
 		Assert.True(HostApp.Find(POPUP.TrimEnd('/')).activeSelf);
 		Assert.Equal("10000", Text(POPUP + "Button Credits/Price"));
 		Assert.Equal("30", Text(POPUP + "Button Jewels/Price"));
-		Assert.Equal("StoreItem_Unlo_NaviBandLvl3_Title", Text(POPUP + "Chapter Name"));
+		Assert.Equal(Localization.Localize("StoreItem_Unlo_NaviBandLvl3_Title"), Text(POPUP + "Chapter Name"));
 		Assert.False(HostApp.Find(POPUP + "Button Credits").GetComponent<BoxCollider>().enabled);
 		Assert.True(SRC_PopUpMarathonUnlocked.Instance.bHasGems);
 		Assert.True(LastEvent("Level_Play", "C_3_Mission_4"));
@@ -221,7 +221,7 @@ public class StoryJobsTests : EngineTest
 		OpenMenu(ELevels.eChapter1Level1, ERangerRanks.eRecruit, 0, 40);
 		Tap("UI Root/Main Menu/Marathon Button");
 		Tap("UI Root/Endless Mode/Marathon Lvl 2");
-		Assert.Equal("StoreItem_Unlo_MarathonLvl2_Title", Text(POPUP + "Chapter Name"));
+		Assert.Equal(Localization.Localize("StoreItem_Unlo_MarathonLvl2_Title"), Text(POPUP + "Chapter Name"));
 		Assert.Equal(30f, SRC_PopUpMarathonUnlocked.Instance.GetGemPrice());
 		Tap(POPUP + "Button Jewels");
 		Assert.Equal(10f, Profile.JewelsAmount);
