@@ -366,6 +366,23 @@ public class BootMenuJobsTests : EngineTest
 	}
 
 	[Fact]
+	public void ChosenLanguageAndItsTextsStayAfterARestart()
+	{
+		Ranger(true);
+		Menu();
+		Assert.Equal("Recruit", Go("Main Menu/Ranger Card/Rank").GetComponent<UILabel>().text);
+		Tap("UI Root/Main Menu/Configuration Button");
+		Go("Configuration/Language").GetComponent<UIPopupList>().selection = "French";
+		HostApp.Stop();
+		HostApp.Start(m_strPrefsPath, false);
+		Menu();
+		Tap("UI Root/Main Menu/Configuration Button");
+		Assert.Equal("French", Go("Configuration/Language").GetComponent<UIPopupList>().selection);
+		Tap("UI Root/Configuration/Back");
+		Assert.Equal("Recrue", Go("Main Menu/Ranger Card/Rank").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
 	public void MoreGamesWebsiteAndNotificationsButtons()
 	{
 		Ranger(true);

@@ -9,10 +9,6 @@ public class SRC_Language : MonoBehaviour {
 
 		string sLang = PlayerPrefs.GetString ("Language", "None");
 
-		// This overwrites the stored preference, so the device language is always used and the
-		// None fallback below never triggers.
-		sLang = Application.systemLanguage.ToString ();
-
 		if (sLang.Equals("None"))
 		{
 			sLang = Application.systemLanguage.ToString ();
