@@ -86,6 +86,8 @@ public class StoreJobsTests : EngineTest
 		Profile.SetConsumableAmount(Consumable.EType.HealthGel, 99);
 		Profile.SetUpgradeLevel(Upgrade.EType.CutlassDamage, 2);
 		Profile.SetUnlockAmount(Unlock.EType.NaviBandLvl1, 1);
+		// The discounted unlock is owned: the Premiums badge counts the premium on discount.
+		Profile.SetUnlockAmount(Unlock.EType.NaviBandLvl3, 1);
 		OpenStore();
 
 		Assert.Equal("20000", Text("Store/Balance/Credits"));
@@ -211,6 +213,7 @@ public class StoreJobsTests : EngineTest
 		Assert.False(InputManager.Instance.IsInputDisabled);
 		Tap("UI Root/Store/Tabs/Consumables");
 		Assert.True(Active(strCard + "/Item/Front") && !Active(strCard + "/Item/Back"));
+		Assert.True(Active(strCard + "/NoDiscount") && !Active(strCard + "/OnDiscount"));
 
 		Tap("UI Root/Store/Consumables/FenixShield");
 		Assert.Equal("StoreItem_Cons_FenixShield_Title", Text("Store/PopUp Item/Title"));

@@ -1282,9 +1282,7 @@ public class HudShop : MonoSingleton<HudShop>
 
         UpdateDiscountCountLabel(EStoreElementType.Consumable, m_ConsumableDiscountsAmount);
         UpdateDiscountCountLabel(EStoreElementType.Upgrade, m_UpgradesDiscountsAmount);
-        // The premium discount badge is filled from the Unlock discount count, not from
-        // EStoreElementType.Premium.
-        UpdateDiscountCountLabel(EStoreElementType.Unlock, m_PremiumDiscountsAmount);
+        UpdateDiscountCountLabel(EStoreElementType.Premium, m_PremiumDiscountsAmount);
         UpdateDiscountCountLabel(EStoreElementType.GemsPack, m_GemsPackDiscountsAmount);
     }
 

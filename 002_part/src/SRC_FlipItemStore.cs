@@ -95,12 +95,11 @@ public class SRC_FlipItemStore : MonoBehaviour {
 		NGUITools.SetActive(itemHide, true);
         NGUITools.SetActive(itemShow, false);
 
-		// Discount icons are only turned on here, never turned off, so an earlier discount display
-		// stays.
+		// The discount icons go back to their unflipped state, as the faces do.
 		if (m_bHasDiscount)
 		{
-			if(discountShow){NGUITools.SetActive(discountShow, true);}
-			if(discountHide){NGUITools.SetActive(discountHide, false);}
+			if(discountShow){NGUITools.SetActive(discountShow, false);}
+			if(discountHide){NGUITools.SetActive(discountHide, true);}
 		}
 	}
 }
