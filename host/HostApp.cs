@@ -203,6 +203,11 @@ namespace Host
 			{
 				strLine += ": " + guiText.text;
 			}
+			AudioSource sound = t.GetComponent<AudioSource>();
+			if (sound != null && sound.isPlaying)
+			{
+				strLine += " (playing)";
+			}
 			output.WriteLine(strLine.Replace("\n", "\\n"));
 			foreach (Transform child in t)
 			{

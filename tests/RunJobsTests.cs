@@ -262,13 +262,16 @@ public class RunJobsTests : EngineTest
 	[Fact]
 	public void Inventory_OpensPausedUsesAConsumableAndClosesThroughTheCountdown()
 	{
+		Engine.RegisterResource("Audio/ePlayerPlayFootStep", new AudioClip());
 		Make<StoreManager>("StoreManager");
 		Profile.SetConsumableAmount(Consumable.EType.DropZone, 2);
 		Load("Nova Prime_Ranger_T", ELevels.eMarathonChapter1);
 		Frames(2);
+		AudioSource footsteps = GameObject.Find("CookeryLibrary").transform.Find("Player").GetComponent<AudioSource>();
 
 		Tap("UI Root/HUD/Inventory");
 		Assert.True(GameLogic.Instance.Paused);
+		Assert.False(footsteps.isPlaying);
 		Assert.Equal("2", HostApp.Find("UI Root/Inventory Panel/DropZone/Amount").GetComponent<UILabel>().text);
 		Tap("UI Root/Inventory Panel/DropZone");
 		Assert.Equal(1, Profile.GetConsumableAmount(Consumable.EType.DropZone));
@@ -282,6 +285,7 @@ public class RunJobsTests : EngineTest
 		Tap("UI Root/HUD/Inventory");
 		Assert.False(HostApp.Find("UI Root/Inventory Panel").activeSelf);
 		Assert.True(HostApp.Find("UI Root/Countdown").activeSelf);
+		Assert.True(footsteps.isPlaying);
 		Wait(18.1f);
 		Assert.False(LevelRulesManager.Instance.DropZoneActive);
 	}

@@ -29,8 +29,8 @@ public class SRC_Inventory : MonoBehaviour {
 
 			//Play Close Animations
 			inventory.SetActive(false);
-			// Cleared here so the next press takes the open branch; the countdown above resumes
-			// play, not this method.
+			// Cleared here so the next press takes the open branch; the countdown above restores
+			// time and volume, not the sounds LoadInventory stopped.
 			opened = false;
 			pauseButton.SetActive(true);
 			distanceBox.SetActive(true);
@@ -38,6 +38,19 @@ public class SRC_Inventory : MonoBehaviour {
 			
 			ActiveAnimation.Play(animInventory, "HUD_But_Inventory", AnimationOrTween.Direction.Reverse);
 			ActiveAnimation.Play(animStore, "HUD_But_Store", AnimationOrTween.Direction.Reverse);
+
+			// The sounds LoadInventory stopped start again by the player's state, as
+			// UIButtonManager.Resume does.
+			Player p = GameObject.FindWithTag("Player").GetComponent<Player>();
+			if(p)
+			{
+				if(p.m_playerStates.IsInState("Run"))
+					p.PlayFootStepAudio();
+				if(p.m_playerStates.IsInState("Freefall") || p.m_playerStates.IsInState("FreeFall_Damage") || p.m_playerStates.IsInState("FreeFall_Dead"))
+					p.PlayFreeFallAudio();
+				if(p.m_playerStates.IsInState("ZipLine"))
+					p.PlayZipLineAudio();
+			}
 		}
 		//If the menu is closed when pressed then
 		else if (MonoSingleton<PlayerHealth>.Instance.Health > 0 && MonoSingleton<Player>.Instance.CanDoActions){

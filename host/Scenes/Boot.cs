@@ -12,6 +12,7 @@ namespace Host
 		static partial void BuildSplash()
 		{
 			Engine.RegisterResource("Audio/MenuMusic", new AudioClip { name = "MenuMusic" });
+			Engine.RegisterResource("Audio/ePlayerPlayFootStep", new AudioClip { name = "ePlayerPlayFootStep" });
 			GameObject splash = Obj("Splash");
 			Add<SplashScreen>(splash);
 			Click("Play", splash, EUIButtonFunctions.LoadLevelWithoutLoading, "menu");
