@@ -70,12 +70,53 @@ public class StoryJobsTests : EngineTest
 		Assert.InRange(Angle(3), 314f, 316f);
 		Assert.Equal(3, SRC_LevelSectionLoadLevel.selectedChapter);
 		Assert.Equal("LevelSelection_Chapter_Title_3", Text("UI Root/Story Mode/Chapter Title"));
-		Assert.Equal("LevelSelection_Box_Briefing_30", Text("UI Root/Story Mode/Briefing"));
+		Assert.Equal("LevelSelection_Box_Briefing_32", Text("UI Root/Story Mode/Briefing"));
 		Assert.Equal("LevelSelection_Chapter_Title_3", Text(MISSIONS + "01 Button Lvl/Normal/Font_Resize1/Chapter"));
 		Assert.True(HostApp.Find(MISSIONS + "01 Button Lvl").activeSelf);
 		Assert.False(HostApp.Find(MISSIONS + "05 Button Lvl").activeSelf);
-		Assert.Equal(new[] { true, false, false, true }, new[] { Open(1), Open(2), Open(3), Open(4) });
+		Assert.Equal(new[] { true, true, false, true }, new[] { Open(1), Open(2), Open(3), Open(4) });
 		Assert.False(HostApp.Find("UI Root/Story Mode/Unlock Text").activeSelf);
+	}
+
+	[Theory]
+	[InlineData(ELevels.eNoLevel, 1, "05")]
+	[InlineData(ELevels.eChapter1Level3, 2, "01")]
+	[InlineData(ELevels.eChapter4Level2, 4, "03")]
+	[InlineData(ELevels.eChapter5Level3, 5, "01")]
+	public void OpenStory_ShowsTheChapterAfterTheLastLevelWon_AndSelectsItsNextMission(ELevels eWon, int iChapter, string strButton)
+	{
+		Assert.DoesNotContain("[Error]", CaptureLog(() => OpenStory(eWon, ERangerRanks.eLieutenant)));
+		Assert.Equal("LevelSelection_Chapter_Title_" + iChapter, Text("UI Root/Story Mode/Chapter Title"));
+		Assert.True(HostApp.Find(MISSIONS + strButton + " Button Lvl/Selected").activeSelf);
+	}
+
+	[Theory]
+	[InlineData(ELevels.eChapter1Level1, 1)]
+	[InlineData(ELevels.eChapter1Level3, 2)]
+	public void OpenStory_Again_TurnsFromTheChapterShown(ELevels eWon, int iChapter)
+	{
+		OpenStory(eWon, ERangerRanks.eCadet);
+		FingerGestures.RaiseSwipe(HostApp.Find("UI Root/Story Mode/Swipe Area"), FingerGestures.SwipeDirection.Down);
+		Wait(1f);
+		Tap("UI Root/Story Mode/Back");
+		Tap("UI Root/Main Menu/Career Button");
+		Wait(3f);
+		Assert.Equal(iChapter, SRC_LevelSectionLoadLevel.selectedChapter);
+		Assert.InRange(Angle(iChapter), 314f, 316f);
+	}
+
+	[Theory]
+	[InlineData(ELevels.eChapter2Level3, ERangerRanks.eRanger1)]
+	[InlineData(ELevels.eChapter3Level3, ERangerRanks.eSergeant)]
+	public void Swipe_BackFromARankLockedChapterToAnOpenOne_HidesTheUnlockTexts(ELevels eWon, ERangerRanks eRank)
+	{
+		OpenStory(eWon, eRank);
+		FingerGestures.RaiseSwipe(HostApp.Find("UI Root/Story Mode/Swipe Area"), FingerGestures.SwipeDirection.Down);
+		Wait(1f);
+		Assert.True(HostApp.Find("UI Root/Story Mode/Unlock Boss").activeSelf);
+		FingerGestures.RaiseSwipe(HostApp.Find("UI Root/Story Mode/Swipe Area"), FingerGestures.SwipeDirection.Up);
+		Wait(1f);
+		Assert.False(HostApp.Find("UI Root/Story Mode/Unlock Boss").activeSelf || HostApp.Find("UI Root/Story Mode/Unlock Title").activeSelf);
 	}
 
 	[Fact]

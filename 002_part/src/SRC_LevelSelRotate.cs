@@ -59,8 +59,8 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
 
     void Start()
     {
-        // The reset to 0 means no chapter guard in SetLastChapterUnlocked matches on first show,
-        // so the wheel always moves to the last unlocked chapter.
+        // The reset to 0 lets SetLastChapterUnlocked apply chapter 1's state on first show, when
+        // the wheel needs no turn.
         SRC_LevelSectionLoadLevel.selectedChapter = 0;
         InputManager.Instance.AddListener(this);
         InputManager.Instance.EnableAreaGesture(true);
@@ -212,20 +212,33 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
 
     /// <summary>
     /// Reaching level 3 of a chapter already counts as being in the next chapter. For example,
-    /// eChapter1Level3 turns the wheel one step to chapter 2, and eChapter4Level3 turns it four
-    /// steps to chapter 5.
+    /// eChapter1Level3 turns the wheel from chapter 1 one step to chapter 2, and eChapter4Level3
+    /// turns it four steps to chapter 5. The steps count from the chapter the wheel shows.
     /// </summary>
     public void SetLastChapterUnlocked()
     {
+        int iShown = 1;
+        foreach (GameObject button in buttons)
+        {
+            if (button.transform.rotation.eulerAngles.z > 314 && button.transform.rotation.eulerAngles.z < 316)
+            {
+                iShown = int.Parse(button.transform.GetComponentInChildren<UILabel>().text);
+            }
+        }
         switch(SaveGameManager.Instance.PlayerSlot.LastLevelUnlocked)
         {
             case ELevels.eNoLevel:
             case ELevels.eChapter1Level1:
             case ELevels.eChapter1Level2:
             case ELevels.eChapter1Level4:
-            // For chapter 1 nothing rotates. Calling ChangeButtons on every button applies the
-            // state for the current positions directly.
-            if (SRC_LevelSectionLoadLevel.selectedChapter != 1)
+            if (iShown != 1)
+            {
+                m_iRotNumber = (6 - iShown) % 5;
+                Rotate(ERotDirection.DirectionDown);
+            }
+            // When the wheel shows chapter 1 nothing rotates. Calling ChangeButtons on every
+            // button applies the state for the current positions directly.
+            else if (SRC_LevelSectionLoadLevel.selectedChapter != 1)
             {
             	ChangeButtons(buttons[0]);
             	ChangeButtons(buttons[1]);
@@ -240,10 +253,10 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
             case ELevels.eChapter2Level2:
             case ELevels.eChapter2Level4:
             // This check skips the rotation when the wheel already shows the target chapter.
-            if (SRC_LevelSectionLoadLevel.selectedChapter != 2)
+            if (iShown != 2)
             {
                 // Rotate takes the first step, and Update runs the remaining m_iRotNumber steps.
-                m_iRotNumber = 1;
+                m_iRotNumber = (7 - iShown) % 5;
                 Rotate(ERotDirection.DirectionDown);
             }
             break;
@@ -252,9 +265,9 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
             case ELevels.eChapter3Level1:
             case ELevels.eChapter3Level2:
             case ELevels.eChapter3Level4:
-            if (SRC_LevelSectionLoadLevel.selectedChapter != 3)
+            if (iShown != 3)
             {
-                m_iRotNumber = 2;
+                m_iRotNumber = (8 - iShown) % 5;
                 Rotate(ERotDirection.DirectionDown);
             }
             break;
@@ -263,9 +276,9 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
             case ELevels.eChapter4Level1:
             case ELevels.eChapter4Level2:
             case ELevels.eChapter4Level4:
-            if (SRC_LevelSectionLoadLevel.selectedChapter != 4)
+            if (iShown != 4)
             {
-                m_iRotNumber = 3;
+                m_iRotNumber = (9 - iShown) % 5;
                 Rotate(ERotDirection.DirectionDown);
             }
             break;
@@ -273,10 +286,11 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
             case ELevels.eChapter4Level3:
             case ELevels.eChapter5Level1:
             case ELevels.eChapter5Level2:
+            case ELevels.eChapter5Level3:
             case ELevels.eChapter5Level4:
-            if (SRC_LevelSectionLoadLevel.selectedChapter != 5)
+            if (iShown != 5)
             {
-                m_iRotNumber = 4;
+                m_iRotNumber = (10 - iShown) % 5;
                 Rotate(ERotDirection.DirectionDown);
             }
             break;
@@ -518,9 +532,9 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
             if(profile.Rank >= ERangerRanks.eCadet)
             {
                 // When the rank is high enough, the unlock text is greyed out and hidden once the
-                // chapter's first level is reached.
+                // previous chapter's third level is won.
                 unlockLevel.gameObject.GetComponent<UILabel>().color = new Color(0.38f, 0.38f, 0.38f);
-                if((int)lastLevel >= (int)ELevels.eChapter2Level1)
+                if((int)lastLevel >= (int)ELevels.eChapter1Level3)
                 {
                     unlockLevel.gameObject.SetActive(false);
                     unlockLevel_Boss.gameObject.SetActive(false);
@@ -533,10 +547,10 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
                     unlockLevel_Title.gameObject.SetActive(true);
                 }
 
-                // In chapters 2 to 5, the second mission opens at level 3 of the chapter and the
-                // third at level 4.
-                EnableChapter((int)lastLevel >= (int)ELevels.eChapter2Level1, (int)lastLevel >= (int)ELevels.eChapter2Level3, 
-                              (int)lastLevel >= (int)ELevels.eChapter2Level4);
+                // As in chapter 1, mission 1 opens then, mission 2 once the chapter's level 1 is
+                // won and mission 3 once its level 2 is won.
+                EnableChapter((int)lastLevel >= (int)ELevels.eChapter1Level3, (int)lastLevel >= (int)ELevels.eChapter2Level1, 
+                              (int)lastLevel >= (int)ELevels.eChapter2Level2);
             }
             else
             {
@@ -559,16 +573,18 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
             if(profile.Rank >= ERangerRanks.eRanger1)
             {
                 unlockLevel.gameObject.GetComponent<UILabel>().color = new Color(0.38f, 0.38f, 0.38f);
-                if((int)lastLevel >= (int)ELevels.eChapter3Level1)
+                if((int)lastLevel >= (int)ELevels.eChapter2Level3)
                 {
                     unlockLevel.gameObject.SetActive(false);
+                    unlockLevel_Boss.gameObject.SetActive(false);
+                    unlockLevel_Title.gameObject.SetActive(false);
                 }
                 else
                 {
                     unlockLevel.gameObject.SetActive(true);
                 }
-                EnableChapter((int)lastLevel >= (int)ELevels.eChapter3Level1, (int)lastLevel >= (int)ELevels.eChapter3Level3, 
-                              (int)lastLevel >= (int)ELevels.eChapter3Level4);
+                EnableChapter((int)lastLevel >= (int)ELevels.eChapter2Level3, (int)lastLevel >= (int)ELevels.eChapter3Level1, 
+                              (int)lastLevel >= (int)ELevels.eChapter3Level2);
             }
             else
             {
@@ -591,16 +607,18 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
             if(profile.Rank >= ERangerRanks.eSergeant)
             {
                 unlockLevel.gameObject.GetComponent<UILabel>().color = new Color(0.38f, 0.38f, 0.38f);
-                if((int)lastLevel >= (int)ELevels.eChapter4Level1)
+                if((int)lastLevel >= (int)ELevels.eChapter3Level3)
                 {
                     unlockLevel.gameObject.SetActive(false);
+                    unlockLevel_Boss.gameObject.SetActive(false);
+                    unlockLevel_Title.gameObject.SetActive(false);
                 }
                 else
                 {
                     unlockLevel.gameObject.SetActive(true);
                 }
-                EnableChapter((int)lastLevel >= (int)ELevels.eChapter4Level1, (int)lastLevel >= (int)ELevels.eChapter4Level3,
-                              (int)lastLevel >= (int)ELevels.eChapter4Level4);
+                EnableChapter((int)lastLevel >= (int)ELevels.eChapter3Level3, (int)lastLevel >= (int)ELevels.eChapter4Level1,
+                              (int)lastLevel >= (int)ELevels.eChapter4Level2);
             }
             else
             {
@@ -623,16 +641,18 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
             if(profile.Rank >= ERangerRanks.eLieutenant)
             {
                 unlockLevel.gameObject.GetComponent<UILabel>().color = new Color(0.38f, 0.38f, 0.38f);
-                if((int)lastLevel >= (int)ELevels.eChapter5Level1)
+                if((int)lastLevel >= (int)ELevels.eChapter4Level3)
                 {
                     unlockLevel.gameObject.SetActive(false);
+                    unlockLevel_Boss.gameObject.SetActive(false);
+                    unlockLevel_Title.gameObject.SetActive(false);
                 }
                 else
                 {
                     unlockLevel.gameObject.SetActive(true);
                 }
-                EnableChapter((int)lastLevel >= (int)ELevels.eChapter5Level1, (int)lastLevel >= (int)ELevels.eChapter5Level3,
-                              (int)lastLevel >= (int)ELevels.eChapter5Level4);
+                EnableChapter((int)lastLevel >= (int)ELevels.eChapter4Level3, (int)lastLevel >= (int)ELevels.eChapter5Level1,
+                              (int)lastLevel >= (int)ELevels.eChapter5Level2);
             }
             else
             {

@@ -66,16 +66,18 @@ public class SRC_MainMenu : MonoSingleton<SRC_MainMenu>
     {
         yield return new WaitForSeconds(0.5f);
 
-        // Picks the button for the last unlocked level, wrapped into 1 to 4: a value of 5 gives 5
-        // % 4 = 1, then 2, so "02 Button Lvl"; a value of 3 gives "04 Button Lvl".
+        // Picks the mission after the last level won, as SRC_LevelSelRotate reads it: after a
+        // chapter's level 1 "02 Button Lvl", after its level 2 "03"; before any level, after its
+        // third level (the wheel then shows the next chapter) or its bonus level, mission 1.
         int lastLevel = (int)SaveGameManager.Instance.PlayerSlot.LastLevelUnlocked;
-        lastLevel %= 4;
+        lastLevel = lastLevel % 4 % 3;
         lastLevel++;
 
-        string btnName = "0" + lastLevel + " Button Lvl";
+        // In chapter 1, where "01 Button Lvl" is hidden, "05 Button Lvl" stands for mission 1.
+        string btnName = "0" + (lastLevel == 1 && SRC_LevelSectionLoadLevel.selectedChapter == 1 ? 5 : lastLevel) + " Button Lvl";
         Debug.Log(btnName);
         // GameObject.Find returns only active objects, so this relies on the story screen being
-        // active and the button existing; otherwise it throws.
+        // active; otherwise it throws.
         GameObject btn = GameObject.Find(btnName).transform.FindChild("Normal").gameObject;
         // A disabled collider marks a locked level, in which case nothing is opened.
         if (btn.GetComponent<BoxCollider>().enabled)
