@@ -359,13 +359,16 @@ public class RunJobsTests : EngineTest
 		Application.LoadLevel("tally");
 		Frames(2);
 
-		HostApp.Find("UI Root/Rank").SendMessage("AnimUpdateRankText");
-		Assert.Equal("Avatar_Title_Rank_Sergeant", HostApp.Find("UI Root/Rank").GetComponent<UILocalize>().key);
 		Tap("UI Root/Rank Up");
 		Animation items = HostApp.Find("UI Root/Rank Up/Rank Items").GetComponent<Animation>();
 		Assert.True(items.IsPlaying("PopUp_DailySupplyCrate_Items") && HostApp.Find("UI Root/Rank Up/Rank Logo").GetComponent<Animation>().IsPlaying("Tally_RankUp_Logo"));
-		Assert.True(HostApp.Find("UI Root/Rank Up/Rank Up Text").GetComponent<Animation>().IsPlaying("Tally_RankUp"));
-		Wait(2.8f);
+		// The rank text's clip sets its pivot and rank halfway, through its events.
+		UILabel rank = HostApp.Find("UI Root/Rank").GetComponent<UILabel>();
+		Assert.Equal("", rank.text);
+		Wait(0.6f);
+		Assert.Equal("Avatar_Title_Rank_Sergeant", rank.GetComponent<UILocalize>().key);
+		Assert.Equal(UIWidget.Pivot.Left, rank.pivot);
+		Wait(2.2f);
 		Assert.True(items.gameObject.activeSelf);
 		Wait(0.3f);
 		Assert.False(items.gameObject.activeSelf);

@@ -258,7 +258,7 @@ namespace Host
 			GameObject rankUp = Button("Rank Up", uiRoot);
 			SRC_TallyRankUp tallyRankUp = Add<SRC_TallyRankUp>(rankUp);
 			tallyRankUp.logoRankUp = Add<Animation>(Obj("Rank Logo", rankUp));
-			tallyRankUp.blackTextRankUp = Add<Animation>(Obj("Rank Up Text", rankUp));
+			tallyRankUp.blackTextRankUp = RankUpText(tally.m_RankLabel);
 			tallyRankUp.itemsRankUp = Add<Animation>(Hidden("Rank Items", rankUp));
 
 			GameObject daily = Obj("Daily Challenge", uiRoot);

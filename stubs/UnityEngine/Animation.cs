@@ -1,12 +1,22 @@
-// Stands in for Unity's legacy Animation, AnimationClip and AnimationState: clips only keep time (Time.time), nothing moves.
+// Stands in for Unity's legacy Animation, AnimationClip, AnimationState and AnimationEvent: clips only keep time (Time.time), nothing moves;
+// a clip's events are sent to the animation's object as its time passes them.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	public class AnimationEvent
+	{
+		public float time;
+		public string functionName;
+	}
+
 	public class AnimationClip : Object
 	{
 		public float length = 1f;
+		internal readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
+
+		public void AddEvent(AnimationEvent evt) { m_events.Add(evt); }
 	}
 
 	public class AnimationState
@@ -16,6 +26,7 @@ namespace UnityEngine
 		float m_fTime;
 		float m_fSpeed = 1f;
 		float m_fClock;
+		float m_fEventTime;
 
 		internal AnimationState(Animation anim, AnimationClip clip, string name)
 		{
@@ -41,17 +52,31 @@ namespace UnityEngine
 			if (!m_bEnabled || dt <= 0f || !m_anim || !m_anim.enabled || !m_anim.gameObject.activeInHierarchy)
 				return;
 			m_fTime += dt * m_fSpeed;
-			if (m_fSpeed >= 0f ? m_fTime >= length : m_fTime <= 0f)
+			bool bEnd = m_fSpeed >= 0f ? m_fTime >= length : m_fTime <= 0f;
+			m_fTime = Mathf.Clamp(m_fTime, 0f, length);
+			SendEvents();
+			if (bEnd)
 			{
 				m_bEnabled = false;
-				m_fTime = 0f;
+				m_fTime = m_fEventTime = 0f;
 			}
+		}
+
+		/// <summary>Sends the events the clip's time passed, in its direction, since the last look; a jump against it sends none.</summary>
+		internal void SendEvents()
+		{
+			float fFrom = m_fEventTime;
+			m_fEventTime = m_fTime;
+			foreach (AnimationEvent e in clip.m_events.ToArray())
+				if (m_fSpeed >= 0f ? fFrom < e.time && e.time <= m_fTime : m_fTime <= e.time && e.time < fFrom)
+					m_anim.gameObject.SendMessage(e.functionName);
 		}
 
 		internal void Start()
 		{
 			Advance();
 			m_bEnabled = true;
+			m_fEventTime = -1f;
 		}
 
 		internal void Halt()
@@ -92,7 +117,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void Sample() { foreach (AnimationState s in m_states) s.Advance(); }
+		public void Sample() { foreach (AnimationState s in m_states) { s.Advance(); if (s.enabled) s.SendEvents(); } }
 
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(m_states).GetEnumerator(); }
 	}
