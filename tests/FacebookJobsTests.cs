@@ -206,15 +206,27 @@ public class FacebookJobsTests : EngineTest, IDisposable
 		data.SubmitScore(eRalletecLeaderboardItemType.Distance, 400);
 		data.SubmitScore(eRalletecLeaderboardItemType.Credits, 50);
 		Assert.True(Until(() => ServerScores("Credits", "100001").Contains("50")));
+		string[] distance = { "1 Robin Hale 500", "2 Sam Carter 400", "3 Kim Okafor 300", "4 Lena Voss 200" };
+		string[] credits = { "1 Kim Okafor 90", "2 Sam Carter 50", "3 Robin Hale 10" };
 		FacebookMenuHandler handler = OpenFacebookMenu();
+		Assert.True(Until(() => handler.m_LeaderboardTitle.text == "Distance"));
+		Assert.Equal(distance, Rows(handler.m_LeaderboardTable));
 
 		Tap("UI Root/Facebook/Right Arrow");
 		Assert.True(Until(() => handler.m_LeaderboardTitle.text == "Credits"));
-		Assert.Equal(new[] { "1 Kim Okafor 90", "2 Sam Carter 50", "3 Robin Hale 10" }, Rows(handler.m_LeaderboardTable));
+		Assert.Equal(credits, Rows(handler.m_LeaderboardTable));
 
 		Tap("UI Root/Facebook/Left Arrow");
 		Assert.True(Until(() => handler.m_LeaderboardTitle.text == "Distance"));
-		Assert.Equal(new[] { "1 Robin Hale 500", "2 Sam Carter 400", "3 Kim Okafor 300", "4 Lena Voss 200" }, Rows(handler.m_LeaderboardTable));
+
+		// Right then Left before a board is back: the title is always the one of the rows.
+		handler.m_LeaderboardTitle.text = "";
+		UICamera.Tap(HostApp.Find("UI Root/Facebook/Right Arrow"));
+		UICamera.Tap(HostApp.Find("UI Root/Facebook/Left Arrow"));
+		Assert.True(Until(() => handler.m_LeaderboardTitle.text != ""));
+		Assert.Equal(handler.m_LeaderboardTitle.text == "Credits" ? credits : distance, Rows(handler.m_LeaderboardTable));
+		Assert.True(Until(() => handler.m_LeaderboardTitle.text == "Distance"));
+		Assert.Equal(distance, Rows(handler.m_LeaderboardTable));
 		Transform table = handler.m_LeaderboardTable.transform;
 		Assert.Equal(4, table.childCount);
 		Assert.Equal(new[] { 0f, -1f, -2f, -3f }, table.Cast<Transform>().OrderBy(t => t.name).Select(t => t.localPosition.y));
@@ -243,9 +255,7 @@ public class FacebookJobsTests : EngineTest, IDisposable
 			FetchFacebookData data = Scenes.FacebookData();
 			data.GetFriendList();
 			FacebookMenuHandler handler = OpenFacebookMenu();
-			bool bLoaded = false;
-			data.LoadHighScore(eRalletecLeaderboardItemType.Distance, handler.m_LeaderboardTable, handler.m_LeaderboardRowPrefab, () => bLoaded = true);
-			Assert.True(Until(() => bLoaded));
+			Assert.True(Until(() => handler.m_LeaderboardTitle.text == "Distance"));
 			// No score of yours counts as 0, last: sixth, with nobody below.
 			Assert.Equal(new[] { "1 F6 L 600", "2 F5 L 500", "5 F2 L 200", "6 Sam Carter 0" }, Rows(handler.m_LeaderboardTable));
 		}
@@ -269,16 +279,14 @@ public class FacebookJobsTests : EngineTest, IDisposable
 		Assert.True(Until(() => ServerScores("Distance", "100001").Contains("400")));
 
 		FacebookMenuHandler handler = OpenFacebookMenu();
-		bool bLoaded = false;
-		data.LoadHighScore(eRalletecLeaderboardItemType.Distance, handler.m_LeaderboardTable, handler.m_LeaderboardRowPrefab, () => bLoaded = true);
-		Assert.True(Until(() => bLoaded));
+		Assert.True(Until(() => handler.m_LeaderboardTitle.text == "Distance"));
 		// Lena has a score but no profile: she does not play, so the board leaves her out.
 		Assert.Equal(new[] { "1 Robin Hale 500", "2 Sam Carter 400" }, Rows(handler.m_LeaderboardTable));
 
 		data.SubmitScore(eRalletecLeaderboardItemType.Distance, 600);
 		Assert.True(Until(() => ServerScores("Distance", "100001").Contains("600")));
 		data.RestFetchedScore();
-		bLoaded = false;
+		bool bLoaded = false;
 		data.LoadHighScore(eRalletecLeaderboardItemType.Distance, handler.m_LeaderboardTable, handler.m_LeaderboardRowPrefab, () => bLoaded = true);
 		Assert.True(Until(() => bLoaded));
 		Assert.Equal(new[] { "1 Sam Carter 600", "2 Robin Hale 500" }, Rows(handler.m_LeaderboardTable));

@@ -137,7 +137,7 @@ namespace Host
 			parts.MainMenu.rangerHQ = Obj("Ranger HQ", parts.UIRoot);
 			parts.MainMenu.store = Obj("Store", parts.UIRoot);
 			parts.MainMenu.configuration = Obj("Configuration", parts.UIRoot);
-			parts.MainMenu.facebook = Obj("Facebook", parts.UIRoot);
+			parts.MainMenu.facebook = Hidden("Facebook", parts.UIRoot);
 			parts.Menus = Add<MenusGOHelper>(Obj("MenusGOHelper", parts.UIRoot));
 			parts.Menus.MarathonModeMenu = parts.MainMenu.endlessMode;
 			parts.Menus.StoreMenu = parts.MainMenu.store;
