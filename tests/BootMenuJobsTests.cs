@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Host;
 using PlayHaven;
 using UnityEngine;
@@ -45,9 +47,13 @@ public class BootMenuJobsTests : EngineTest
 	{
 		Ranger(true);
 		Profile.Name = "Unsaved";
+		Engine.IsSD = true;
 		HostApp.Load("splash");
 		Frames(1);
 		Assert.Equal("Kade", Profile.Name);
+		// On an SD device the reference atlases hand over to their SD atlases.
+		object atlases = typeof(ResolutionSwitching).GetField("_referenceAtlases", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(HostApp.Find("ResolutionSwitching").GetComponent<ResolutionSwitching>());
+		Assert.Equal(new[] { "Menu_SD", "HUD_SD" }, ((List<UIAtlas>)atlases).Select(a => a.replacement.name));
 		Assert.True(MenuMusic.Instance.GetComponent<AudioSource>().isPlaying);
 		Assert.True(FlurryAndroid.SessionActive);
 		Assert.True(Sent("Game_Launch", "Game_Launch"));

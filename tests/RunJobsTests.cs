@@ -286,6 +286,43 @@ public class RunJobsTests : EngineTest
 		Assert.False(LevelRulesManager.Instance.DropZoneActive);
 	}
 
+	private static string Text(string strPath)
+	{
+		return HostApp.Find(strPath).GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void InventoryStoreButton_OpensTheInRunShop_BuyingShowsInTheInventory_BackReturnsToIt()
+	{
+		Make<StoreManager>("StoreManager");
+		Profile.CreditsAmount = 2000;
+		Load("Nova Prime_Ranger_T", ELevels.eMarathonChapter1);
+		Frames(2);
+		Tap("UI Root/HUD/Inventory");
+		Assert.Equal("2000", Text("UI Root/Inventory Panel/Credits"));
+		Tap("UI Root/HUD/Store Button");
+		Assert.Equal(HudShopsManager.EShopType.HudInGameShop, HudShopsManager.Instance.CurrentShop);
+		Assert.True(HostApp.Find("UI Root/Store/Consumables").activeInHierarchy && !HostApp.Find("UI Root/Inventory Panel").activeSelf);
+		Assert.False(HostApp.Find("UI Root/HUD/Inventory").GetComponent<BoxCollider>().enabled);
+		Assert.Equal("2000", Text("UI Root/Store/Balance/Credits"));
+		// The wait popup's spinner turns while the run is paused.
+		HudShopsManager.Instance.ShowWaitPopup();
+		Wait(0.25f);
+		Assert.InRange(HostApp.Find("UI Root/PopUp Waiting/Spinner").transform.eulerAngles.z, 250f, 290f);
+		HudShopsManager.Instance.HideWaitPopup();
+
+		Tap("UI Root/Store/Consumables/HealthGel/Credits");
+		Assert.Equal("1500", Text("UI Root/Store/Balance/Credits"));
+		Tap("UI Root/Store/PopUp Purchase/OK");
+		Tap("UI Root/Store/Back");
+		Assert.False(HostApp.Find("UI Root/Store").activeSelf);
+		Assert.Equal("1500", Text("UI Root/Inventory Panel/Credits"));
+		Assert.Equal("1", Text("UI Root/Inventory Panel/HealthGel/Amount"));
+		Assert.True(HostApp.Find("UI Root/HUD/Inventory").GetComponent<BoxCollider>().enabled);
+		SaveGameManager.Instance.Load();
+		Assert.Equal(1500f, Profile.CreditsAmount);
+	}
+
 	[Theory]
 	[InlineData("Use", GameLogic.ESecondChanceResult.Used)]
 	[InlineData("Cancel", GameLogic.ESecondChanceResult.Canceled)]

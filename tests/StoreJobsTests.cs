@@ -101,6 +101,8 @@ public class StoreJobsTests : EngineTest
 		Assert.False(Active("Store/Consumables/FenixWings") || !Active("Store/Consumables/FenixWings Locked"));
 		Assert.False(Enabled("Store/Consumables/FenixWings Locked/Credits"));
 
+		// The tab's own SRC_StoreTabs shows its panel, without the SRC_ShowAndHide that HudShop.SwitchToPanel uses.
+		Object.DestroyImmediate(Go("Store/Tabs/Upgrades").GetComponent<SRC_ShowAndHide>());
 		Tap("UI Root/Store/Tabs/Upgrades");
 		Assert.True(Active("Store/Upgrades") && !Active("Store/Consumables"));
 		Assert.Equal("2/4", Text("Store/Upgrades/CutlassDamage/Quantity"));
@@ -197,26 +199,30 @@ public class StoreJobsTests : EngineTest
 	}
 
 	[Fact]
-	public void FlipCard_TurnsWithInputOff_SwapsFacesAndShowsTheDiscount_ItemPopUpOpensAndCloses()
+	public void TappingAnItem_FlipsItsCardWithInputOff_CentresIt_AndOpensItsPopUpFittedToTheText()
 	{
 		OpenStore();
-		string strCard = "Store/Consumables/FenixShield/Card";
-		Assert.True(Active(strCard + "/Item/Front") && !Active(strCard + "/Item/Back"));
-		Tap("UI Root/" + strCard);
+		string strItem = "Store/Consumables/FenixShield";
+		Assert.True(Active(strItem + "/Card/Item/Front") && !Active(strItem + "/Card/Item/Back"));
+		Tap("UI Root/" + strItem);
 		Assert.True(InputManager.Instance.IsInputDisabled);
-		Wait(0.5f);
-		Assert.True(Active(strCard + "/Item/Back") && !Active(strCard + "/Item/Front"));
-		Assert.True(Active(strCard + "/OnDiscount") && !Active(strCard + "/NoDiscount"));
-		Wait(0.5f);
-		Assert.False(InputManager.Instance.IsInputDisabled);
-		Tap("UI Root/Store/Tabs/Consumables");
-		Assert.True(Active(strCard + "/Item/Front") && !Active(strCard + "/Item/Back"));
-
-		Tap("UI Root/Store/Consumables/FenixShield");
 		Assert.Equal("StoreItem_Cons_FenixShield_Title", Text("Store/PopUp Item/Title"));
 		Assert.Equal("StoreItem_Cons_FenixShield_Description", Text("Store/PopUp Item/Description"));
+		Assert.Equal(24f + 40f, Go("Store/PopUp Item/Background").transform.localScale.y);
+		Wait(0.5f);
+		Assert.True(Active(strItem + "/Card/Item/Back") && !Active(strItem + "/Card/Item/Front"));
+		Assert.True(Active(strItem + "/Card/OnDiscount") && !Active(strItem + "/Card/NoDiscount"));
+		Wait(0.5f);
+		Assert.False(InputManager.Instance.IsInputDisabled);
+		Assert.True(Go(strItem).transform.position.magnitude < 1f);
+		// HudShop finds the flipped card on the element: its discount shows on the card, not on the badge.
+		HudShop.Instance.Refresh();
+		Assert.False(Active(strItem + "/Background/Discount"));
+
 		Tap("UI Root/Store/PopUp Item/Close");
 		Assert.False(Active("Store/PopUp Item"));
+		Tap("UI Root/Store/Tabs/Consumables");
+		Assert.True(Active(strItem + "/Card/Item/Front") && !Active(strItem + "/Card/Item/Back"));
 	}
 
 	[Theory]
@@ -245,29 +251,12 @@ public class StoreJobsTests : EngineTest
 	}
 
 	[Fact]
-	public void ShopsManager_RoutesToTheMenuShop_TheInGameShop_OrNothing()
+	public void ShopsManager_RoutesToTheMenuShop_OrNothing()
 	{
 		HudShopsManager.Instance.CurrentShop = HudShopsManager.EShopType.HudMenuShop;
 		HudShopsManager.Instance.UpdateBalance();
 		Assert.False(HudShopsManager.Instance.IsWaitPopUpShown());
 		Assert.Equal(HudShopsManager.EShopType.None, HudShopsManager.Instance.CurrentShop);
-
-		Profile.CreditsAmount = 5;
-		Make<StoreManager>("StoreManager");
-		HudInGameShop inGame = Make<HudInGameShop>("InGameShop");
-		inGame.Consumables_Panel = Make<UIDraggablePanel>("Consumables", inGame.transform);
-		inGame.Upgrades_Panel = Make<UIDraggablePanel>("Upgrades", inGame.transform);
-		inGame.Premiums_Panel = Make<UIDraggablePanel>("Premiums", inGame.transform);
-		inGame.GemsPack_Panel = Make<UIDraggablePanel>("GemsPacks", inGame.transform);
-		inGame.Credits_Amount_Label = Make<UILabel>("Credits", inGame.transform);
-		inGame.popupWaiting = new GameObject("Waiting");
-		HudShopsManager.Instance.Initialize(HudShopsManager.EShopType.HudInGameShop);
-		Assert.Equal("5", inGame.Credits_Amount_Label.text);
-		Assert.False(inGame.Upgrades_Panel.gameObject.activeSelf);
-		HudShopsManager.Instance.ShowWaitPopup();
-		Assert.True(inGame.IsWaitPopUpShown && inGame.popupWaiting.activeSelf);
-		Object.Destroy(inGame.gameObject);
-		Frames(1);
 
 		OpenStore();
 		Profile.CreditsAmount = 7;

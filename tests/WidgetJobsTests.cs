@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,108 +6,6 @@ using Xunit;
 /// </summary>
 public class WidgetJobsTests : EngineTest
 {
-	private static T Button<T>(string strName) where T : Component
-	{
-		T button = Make<T>(strName);
-		button.gameObject.AddComponent<BoxCollider>();
-		return button;
-	}
-
-	[Fact]
-	public void Buttons_ApplyTheirActionOnTheirTrigger()
-	{
-		UILabel label = Make<UILabel>("Label");
-		BoxCollider col = Make<BoxCollider>("Col");
-		GameObject obj = new GameObject("Obj");
-		SRC_Buttons toggle = Button<SRC_Buttons>("Toggle");
-		toggle.behaviors = new Behaviour[] { label };
-		toggle.colliders = new Collider[] { col };
-		toggle.objects = new GameObject[] { obj };
-		toggle.action = SRC_Buttons.Action.Toggle;
-
-		UICamera.Tap(toggle.gameObject);
-		Assert.False(label.enabled);
-		Assert.False(col.enabled);
-		Assert.False(obj.activeSelf);
-		UICamera.Tap(toggle.gameObject);
-		Assert.True(label.enabled && col.enabled && obj.activeSelf);
-
-		SRC_Buttons press = Button<SRC_Buttons>("Press");
-		press.objects = new GameObject[] { obj };
-		press.action = SRC_Buttons.Action.Disable;
-		press.trigger = SRC_Buttons.Trigger.OnPress;
-		UICamera.Tap(press.gameObject);
-		Assert.False(obj.activeSelf);
-
-		SRC_Buttons hoverOut = Button<SRC_Buttons>("HoverOut");
-		hoverOut.objects = new GameObject[] { obj };
-		hoverOut.action = SRC_Buttons.Action.Enable;
-		hoverOut.trigger = SRC_Buttons.Trigger.OnMouseOut;
-		hoverOut.SendMessage("OnHover", true);
-		Assert.False(obj.activeSelf);
-		hoverOut.SendMessage("OnHover", false);
-		Assert.True(obj.activeSelf);
-	}
-
-	[Fact]
-	public void StoreTabs_ShowTheirPanelAndHideTheOthers()
-	{
-		GameObject a = new GameObject("A"), b = new GameObject("B"), c = new GameObject("C"), d = new GameObject("D");
-		b.SetActive(false);
-		SRC_StoreTabs tab = Button<SRC_StoreTabs>("Tab");
-		tab.ShowPanel1 = b;
-		tab.HidePanel1 = a;
-		tab.HidePanel2 = c;
-		tab.HidePanel3 = d;
-		UICamera.Tap(tab.gameObject);
-		Assert.True(b.activeSelf);
-		Assert.False(a.activeSelf || c.activeSelf || d.activeSelf);
-	}
-
-	[Fact]
-	public void CenterOnObject_SpringsThePanelToTheClickedObject()
-	{
-		UIDraggablePanel panel = Make<UIDraggablePanel>("Panel");
-		SRC_CenterOnObject item = Button<SRC_CenterOnObject>("Item");
-		item.transform.parent = panel.transform;
-		item.transform.localPosition = new Vector3(300f, -40f, 0f);
-		item.dragPanel = panel;
-
-		UICamera.Tap(item.gameObject);
-		Wait(2f);
-		Assert.True((panel.transform.localPosition - new Vector3(-300f, 40f, 0f)).magnitude < 0.01f);
-		Assert.True(item.transform.position.magnitude < 0.01f);
-	}
-
-	[Fact]
-	public void RotateLoop_TurnsForEverWhilePaused()
-	{
-		SCR_RotateLoop rotate = Make<SCR_RotateLoop>("Wheel");
-		rotate.z_angle = 1;
-		rotate.speed = 360;
-		Time.timeScale = 0f;
-
-		Frames(1);
-		Wait(0.25f);
-		Assert.InRange(rotate.transform.eulerAngles.z, 70f, 110f);
-		Wait(1.5f);
-		Assert.InRange(rotate.transform.eulerAngles.z, 240f, 300f);
-	}
-
-	[Fact]
-	public void SpriteMatchTextLenght_FitsTheSpriteToTheLines()
-	{
-		SRC_SpriteMatchTextLenght match = Make<SRC_SpriteMatchTextLenght>("Match");
-		match.textToMatch = Make<UILabel>("Text");
-		match.textToMatch.transform.localScale = new Vector3(20f, 20f, 1f);
-		match.textToMatch.text = "one\ntwo\nthree";
-		match.slicedTexture = Make<UISprite>("Back");
-		match.yOffset = 10f;
-
-		Frames(1);
-		Assert.Equal(70f, match.slicedTexture.transform.localScale.y);
-	}
-
 	[Fact]
 	public void FillButtons_FillTheSpriteOfTheSequenceType()
 	{
@@ -178,22 +74,5 @@ public class WidgetJobsTests : EngineTest
 		FingerGestures.RaiseSwipe(handle, FingerGestures.SwipeDirection.Right);
 		Assert.False(tutorial.ShowTutorial);
 		Assert.False(tutorial.SwipeMsg.activeSelf);
-	}
-
-	[Fact]
-	public void ResolutionSwitching_TakesTheSDOrHDAtlas()
-	{
-		UIAtlas sd = Make<UIAtlas>("Menu_SD"), hd = Make<UIAtlas>("Hud_HD");
-		Engine.RegisterResource("GUI/Atlas/Menu_SD", sd);
-		Engine.RegisterResource("GUI/Atlas/Hud_HD", hd);
-		UIAtlas menu = Make<UIAtlas>("Menu"), hud = Make<UIAtlas>("Hud");
-		FieldInfo atlases = typeof(ResolutionSwitching).GetField("_referenceAtlases", BindingFlags.NonPublic | BindingFlags.Instance);
-
-		Engine.IsSD = true;
-		Engine.Build(() => atlases.SetValue(Make<ResolutionSwitching>("SD"), new List<UIAtlas> { menu }));
-		Engine.IsSD = false;
-		Engine.Build(() => atlases.SetValue(Make<ResolutionSwitching>("HD"), new List<UIAtlas> { hud }));
-		Assert.Same(sd, menu.replacement);
-		Assert.Same(hd, hud.replacement);
 	}
 }

@@ -13,4 +13,23 @@ public class HudInGameShop : HudShop
 			return HudShop.Instance as HudInGameShop;
 		}
 	}
+
+	/// <summary>
+	/// Shown from the inventory's Store Button, it opens through the shops manager, as the menu's Store button opens the menu shop.
+	/// </summary>
+	void OnEnable()
+	{
+		HudShopsManager.Instance.Initialize(HudShopsManager.EShopType.HudInGameShop);
+	}
+
+	/// <summary>
+	/// Back to the inventory: its amounts show what was bought.
+	/// </summary>
+	void OnDisable()
+	{
+		if (MonoSingleton<PlayerConsumablesManager>.Instance != null)
+		{
+			MonoSingleton<PlayerConsumablesManager>.Instance.PopulateInventoryHUD();
+		}
+	}
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace Host
@@ -22,6 +24,16 @@ namespace Host
 				Add<FlurryHandler>(Obj("Flurry")).m_apiKeyAndroid = "flurry-android-key";
 			}
 			Add<CharBoostScripts>(Obj("ChartBoost"));
+
+			// The reference atlases the widgets use, each handed over to its SD or HD atlas at start.
+			List<UIAtlas> atlases = new List<UIAtlas>();
+			foreach (string strAtlas in new[] { "Menu", "HUD" })
+			{
+				atlases.Add(Add<UIAtlas>(Engine.NewPrefab(strAtlas)));
+				Prefab("GUI/Atlas/" + strAtlas + "_SD", go => Add<UIAtlas>(go));
+				Prefab("GUI/Atlas/" + strAtlas + "_HD", go => Add<UIAtlas>(go));
+			}
+			typeof(ResolutionSwitching).GetField("_referenceAtlases", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Add<ResolutionSwitching>(Obj("ResolutionSwitching")), atlases);
 		}
 
 		static partial void BuildLoading()
@@ -160,11 +172,7 @@ namespace Host
 			// Managers and popups.
 			Add<DailyChallengesManager>(Obj("DailyChallengesManager", root));
 			Add<CheatsManager>(Obj("CheatsManager", root));
-			mm.m_PopUpServerDown = PopUp("PopUp ServerDown", root);
-			Loc("Title", mm.m_PopUpServerDown, "PopUp_Title_Error");
-			Loc("Description", mm.m_PopUpServerDown, "PopUp_Title_ServerDown");
-			mm.m_PopUpWaiting = PopUp("PopUp Waiting", root);
-			Loc("Description", mm.m_PopUpWaiting, "PopUp_Waiting");
+			ShopPopUps(root, out mm.m_PopUpServerDown, out mm.m_PopUpWaiting);
 
 			FreeDailySupplyManager supplies = Add<FreeDailySupplyManager>(Obj("FreeDailySupplyManager", root));
 			Supply(supplies, FreeDailySupply.EType.SmallCreditPack, 250, 40, "icon_credits_small");

@@ -154,6 +154,7 @@ namespace Host
 			GameObject storeButton = Button("Store Button", hud.guiHud);
 			storeButton.SetActive(false);
 			inventory.animStore = Add<Animation>(storeButton);
+			BuildLevelShop(uiRoot, inventoryPanel, inventoryButton, storeButton);
 
 			RadarActivator radar = Add<RadarActivator>(Obj("Radar", hud.guiHud));
 			radar.m_RadarPanel = Obj("Radar Panel", radar.gameObject);
