@@ -157,6 +157,7 @@ namespace Host
 			GameObject storeButton = Button("Store Button", hud.guiHud);
 			storeButton.SetActive(false);
 			inventory.animStore = Add<Animation>(storeButton);
+			BuildLevelShop(uiRoot, inventoryPanel, inventoryButton, storeButton);
 
 			RadarActivator radar = Add<RadarActivator>(Obj("Radar", hud.guiHud));
 			radar.m_RadarPanel = Obj("Radar Panel", radar.gameObject);
@@ -275,7 +276,7 @@ namespace Host
 			GameObject rankUp = Button("Rank Up", uiRoot);
 			SRC_TallyRankUp tallyRankUp = Add<SRC_TallyRankUp>(rankUp);
 			tallyRankUp.logoRankUp = Add<Animation>(Obj("Rank Logo", rankUp));
-			tallyRankUp.blackTextRankUp = Add<Animation>(Obj("Rank Up Text", rankUp));
+			tallyRankUp.blackTextRankUp = RankUpText(tally.m_RankLabel);
 			tallyRankUp.itemsRankUp = Add<Animation>(Hidden("Rank Items", rankUp));
 
 			GameObject daily = Obj("Daily Challenge", uiRoot);
