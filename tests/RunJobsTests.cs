@@ -328,17 +328,139 @@ public class RunJobsTests : EngineTest
 		Assert.Equal(1500f, Profile.CreditsAmount);
 	}
 
-	[Theory]
-	[InlineData("Use", GameLogic.ESecondChanceResult.Used)]
-	[InlineData("Cancel", GameLogic.ESecondChanceResult.Canceled)]
-	public void SecondChance_SetsTheResultAndHides(string strButton, GameLogic.ESecondChanceResult eResult)
+	[Fact]
+	public void StoryRun_CoinsAndAKillThenWonAtTheEnd_UnlocksTheLevelAndGoesToTheTutorialTally()
 	{
-		Load("Nova Prime_Ranger_T", ELevels.eMarathonChapter1);
-		Frames(2);
-		HudManager.Instance.guiSecondChance.SetActive(true);
-		Tap("UI Root/Second Chance/" + strButton);
-		Assert.Equal(eResult, GameLogic.Instance.SecondChanceResult);
-		Assert.False(HudManager.Instance.guiSecondChance.activeSelf);
+		Profile.DailyChallengeType = EDailyChallengeType.KillNumberOfEnemy;
+		Profile.SetDailyChallengeValueToBeat(EDailyChallengeType.KillNumberOfEnemy, 1);
+		Load("NovaPrime_Ranger_L1", ELevels.eChapter1Level1);
+		Frames(5);
+		Tap("__ActivePreloadedPieces/Path3/Enemy");
+		Assert.Null(HostApp.Find("__ActivePreloadedPieces/Path3/Enemy"));
+		Assert.True(Profile.IsDailyChallengeCompleted());
+
+		Run(6);
+		// The camera rides on the player, which takes the place of the piece it reaches: the skybox turns with the track.
+		Transform piece = TerrainPool.Instance.CurrentUsedPiece.transform;
+		Assert.Equal(90f, piece.eulerAngles.y, 1);
+		Assert.Equal(piece.position, Camera.main.transform.position);
+		Assert.True(piece.rotation == GameObject.Find("Skybox_HUD").transform.rotation);
+
+		Run(6);
+		Frames(3);
+		Assert.Equal("tally_tutorial", Application.loadedLevelName);
+		SaveGameManager.Instance.Load();
+		Assert.Equal(ELevels.eChapter1Level1, Profile.LastLevelUnlocked);
+		Assert.Equal(35f, Profile.CreditsAmount);
+		Assert.Equal(35, PlayerPrefs.GetInt("RunCredits"));
+		Assert.Equal(1, PlayerPrefs.GetInt("WonLevel"));
+	}
+
+	[Fact]
+	public void StoryRun_HealthOut_SecondChanceUsedThenCancelled_IsLostAndRetrySendsLevelLost()
+	{
+		RalletecMobileAnalyticsManager.Initialize("1", "game", "id");
+		Profile.IsUserNotFirstTime = true;
+		Profile.SetConsumableAmount(Consumable.EType.SecondChance, 2);
+		Load("NovaPrime_Ranger_L3", ELevels.eChapter1Level3);
+		PlayerHealth.Instance.m_iMaxHealth = PlayerHealth.Instance.Health = 1;
+		for (int i = 0; i < 20 && !HudManager.Instance.guiSecondChance.activeSelf; i++)
+		{
+			Run(1);
+		}
+		float fDistance = PlayerProgressionManager.Instance.Distance;
+		Frames(3);
+		Assert.Equal(fDistance, PlayerProgressionManager.Instance.Distance);
+		Tap("UI Root/Second Chance/Use");
+		Assert.Equal(1, Profile.GetConsumableAmount(Consumable.EType.SecondChance));
+		Assert.Equal(1, PlayerHealth.Instance.Health);
+		Assert.True(Player.Instance.CanDoActions);
+
+		for (int i = 0; i < 20 && !HudManager.Instance.guiSecondChance.activeSelf; i++)
+		{
+			Run(1);
+		}
+		Tap("UI Root/Second Chance/Cancel");
+		Frames(3);
+		Assert.Equal("tally", Application.loadedLevelName);
+		Assert.Equal(0, PlayerPrefs.GetInt("WonLevel"));
+		Assert.Equal(0, PlayerPrefs.GetInt("BossBattleDeath"));
+		Tap("UI Root/Retry");
+		Assert.Contains(RalletecMobileAnalyticsManager.SentEvents, e => e[0] == "Level_Lost" && e[1] == "C_1_Mission_3;Retry");
+	}
+
+	private static void RunToTheBoss()
+	{
+		for (int i = 0; i < 30 && !HudManager.Instance.guiBossBattle.activeSelf; i++)
+		{
+			Run(1);
+		}
+	}
+
+	[Fact]
+	public void BossBattle_CutlassesInOrderAndBlocks_BeatTheBoss_TheLevelIsWonWithTheChapterRank()
+	{
+		Profile.IsUserNotFirstTime = true;
+		Profile.Name = "Kai";
+		Load("NovaPrime_Ranger_L3", ELevels.eChapter1Level3);
+		RunToTheBoss();
+		Assert.False(Player.Instance.CanDoActions);
+		Assert.Equal(Localization.Localize("BossName_Chapter1"), Text("UI Root/Boss Battle/Boss Name"));
+		Assert.Equal("Kai", Text("UI Root/Boss Battle/Player Name"));
+		Assert.True(HostApp.Find("UI Root/Tutorials/Boss Tutorial/Fight Msg").activeSelf);
+		Assert.True(HostApp.Find("UI Root/Tutorials/Boss Tutorial/Tap Msg").activeSelf);
+		for (int iAttack = 0; iAttack < 3; iAttack++)
+		{
+			if (iAttack > 0)
+			{
+				Wait(2f);
+				FingerGestures.RaiseSwipe(HostApp.Find("UI Root/Boss Battle/Cutlass Slider/Handle"), FingerGestures.SwipeDirection.Right);
+				Wait(2f);
+				Assert.Equal(1, PlayerHealth.Instance.Health);
+				Assert.False(TutorialBossBattle.Instance.ShowTutorial);
+			}
+			Tap("UI Root/Boss Battle/Cutlass 1");
+			Assert.False(HostApp.Find("UI Root/Boss Battle/Cutlass 1").GetComponent<UICutlassElement>().AlreadySelected);
+			for (int i = 0; i < 3; i++)
+			{
+				Tap("UI Root/Boss Battle/Cutlass " + i);
+			}
+			Assert.True(iAttack == 2 || !HostApp.Find("UI Root/Boss Battle/Boss Health Bar/hp0" + (3 - iAttack) + "/slot").activeSelf);
+		}
+		Frames(3);
+		Assert.Equal("tally", Application.loadedLevelName);
+		SaveGameManager.Instance.Load();
+		Assert.Equal(ERangerRanks.eCadet, Profile.Rank);
+		Assert.Equal(ELevels.eChapter1Level3, Profile.LastLevelUnlocked);
+	}
+
+	[Fact]
+	public void BossBattle_DefencesNotBlockedCostHealth_SecondChanceThenLost_RetryStartsAtTheBoss()
+	{
+		Profile.IsUserNotFirstTime = true;
+		Profile.SetConsumableAmount(Consumable.EType.SecondChance, 1);
+		PlayerPrefs.SetString("CurrentScene", "NovaPrime_Ranger_L3");
+		Load("NovaPrime_Ranger_L3", ELevels.eChapter1Level3);
+		RunToTheBoss();
+		Assert.Equal(1, PlayerHealth.Instance.Health);
+		Wait(2f);
+		// A swipe the wrong way, or one that does not start on the slider's handle, does not block.
+		FingerGestures.RaiseSwipe(HostApp.Find("UI Root/Boss Battle/Cutlass Slider/Handle"), FingerGestures.SwipeDirection.Left);
+		FingerGestures.RaiseSwipe(HostApp.Find("UI Root/Boss Battle/Cutlass 0"), FingerGestures.SwipeDirection.Right);
+		Wait(2f);
+		Assert.False(HostApp.Find("UI Root/HUD/Health Bar/hp01/slot").activeSelf);
+		Tap("UI Root/Second Chance/Use");
+		Assert.Equal(3, PlayerHealth.Instance.Health);
+		Wait(12f);
+		Frames(3);
+		Assert.Equal("tally", Application.loadedLevelName);
+		Assert.Equal(1, PlayerPrefs.GetInt("BossBattleDeath"));
+
+		Tap("UI Root/Retry");
+		Frames(3);
+		Assert.Equal("NovaPrime_Ranger_L3", Application.loadedLevelName);
+		RunToTheBoss();
+		Assert.True(HostApp.Find("UI Root/Tutorials/Try Again").activeSelf);
 	}
 
 	[Fact]
@@ -360,15 +482,11 @@ public class RunJobsTests : EngineTest
 	}
 
 	[Fact]
-	public void BossHud_NamesTheChapterBossAndPlayerWithItsHealthBarAndTutorialTrigger()
+	public void HealthBarAndTutorialTrigger()
 	{
 		Engine.RegisterResource("Audio/ePlayerPlayFootStep", new AudioClip());
-		Profile.Name = "Kai";
 		Load("NovaPrime_City_L3", ELevels.eChapter2Level3);
 		Frames(2);
-		HudManager.Instance.guiBossBattle.SetActive(true);
-		Assert.Equal("BossName_Chapter2", HostApp.Find("UI Root/Boss Battle/Boss Name").GetComponent<UILocalize>().key);
-		Assert.Equal("Kai", HostApp.Find("UI Root/Boss Battle/Player Name").GetComponent<UILabel>().text);
 
 		UIHealthBar bar = HostApp.Find("UI Root/HUD/Health Bar").GetComponent<UIHealthBar>();
 		bar.InitHP(2);

@@ -16,6 +16,24 @@ public class RunRulesTests : EngineTest
 		Assert.Equal(bStory, logic.IsStoryMode());
 	}
 
+	[Theory]
+	[InlineData(ELevels.eChapter2Level2, ELevels.eChapter2Level1, ERangerRanks.eCadet, ELevels.eChapter2Level2, 0, ERangerRanks.eCadet)]
+	[InlineData(ELevels.eChapter1Level2, ELevels.eChapter2Level1, ERangerRanks.eCadet, ELevels.eChapter2Level1, 0, ERangerRanks.eCadet)]
+	[InlineData(ELevels.eChapter2Level4, ELevels.eChapter2Level2, ERangerRanks.eCadet, ELevels.eChapter2Level2, 1, ERangerRanks.eCadet)]
+	[InlineData(ELevels.eChapter3Level3, ELevels.eChapter3Level2, ERangerRanks.eRanger1, ELevels.eChapter3Level3, 0, ERangerRanks.eSergeant)]
+	[InlineData(ELevels.eChapter1Level3, ELevels.eChapter1Level2, ERangerRanks.eSergeant, ELevels.eChapter1Level3, 0, ERangerRanks.eSergeant)]
+	public void WonRun_UnlocksALaterRegularMission_RecordsABonusGem_RaisesTheRankAtAThirdLevel(ELevels ePlayed, ELevels eUnlocked, ERangerRanks eRank, ELevels eUnlockedAfter, int iGem, ERangerRanks eRankAfter)
+	{
+		Profile.LastLevelPlayed = ePlayed;
+		Profile.LastLevelUnlocked = eUnlocked;
+		Profile.Rank = eRank;
+		Make<GameLogic>("GameLogic").EndRun(true);
+		Assert.Equal(eUnlockedAfter, Profile.LastLevelUnlocked);
+		Assert.Equal(iGem, Profile.GetLevelsGemReward(ePlayed));
+		Assert.Equal(eRankAfter, Profile.Rank);
+		Assert.Equal("yes", PlayerPrefs.GetString("LoadingFromLevel"));
+	}
+
 	[Fact]
 	public void ConsumableSelected_WithNoneOwnedDoesNothing()
 	{

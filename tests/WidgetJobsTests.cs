@@ -6,34 +6,6 @@ using Xunit;
 /// </summary>
 public class WidgetJobsTests : EngineTest
 {
-	[Fact]
-	public void FillButtons_FillTheSpriteOfTheSequenceType()
-	{
-		SRC_FillRoundButton round = Make<SRC_FillRoundButton>("Round");
-		round.attackCircle = Make<UIFilledSprite>("Attack", round.transform);
-		round.defendCircle = Make<UIFilledSprite>("Defend", round.transform);
-		round.delta = 0.25f;
-		round.seconds = 0.1f;
-		round.SetSequenceType(HudBossBattle.ESequenceType.eAttacking);
-		SRC_FillSwipeButton swipe = Make<SRC_FillSwipeButton>("Swipe");
-		swipe.attackTexture = Make<UIFilledSprite>("Attack", swipe.transform);
-		swipe.defendTexture = Make<UIFilledSprite>("Defend", swipe.transform);
-		swipe.delta = 0.25f;
-		swipe.seconds = 0.1f;
-		swipe.SetSequenceType(HudBossBattle.ESequenceType.eDefense);
-
-		round.FillButton();
-		swipe.FillButton();
-		Frames(1);
-		Assert.InRange(round.attackCircle.fillAmount, 0.2f, 0.6f);
-		Assert.Equal(0f, round.defendCircle.fillAmount);
-		Wait(1f);
-		Assert.Equal(1f, round.attackCircle.fillAmount);
-		Assert.Equal(0f, round.defendCircle.fillAmount);
-		Assert.Equal(1f, swipe.defendTexture.fillAmount);
-		Assert.Equal(0f, swipe.attackTexture.fillAmount);
-	}
-
 	private static GameObject Message(string strName)
 	{
 		Animation anim = Make<Animation>(strName);

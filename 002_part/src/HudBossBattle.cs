@@ -97,6 +97,9 @@ public class HudBossBattle : MonoBehaviour
 		{
 			cutlass.AlreadySelected = false;
 		}
+		// A fill still running from the last sequence would go on filling the new one.
+		m_RoundButton.StopAllCoroutines();
+		m_SwipeButton.StopAllCoroutines();
 		m_RoundButton.SetSequenceType(m_eSequence);
 		m_SwipeButton.SetSequenceType(m_eSequence);
 		m_RoundButton.FillButton();

@@ -295,8 +295,10 @@ public class HudShop : MonoSingleton<HudShop>
                 break;
         }
         MonoSingleton<StoreManager>.Instance.OnPremiumBought(element.m_PremiumType, (int)fPrice, sCurrency);
-        // Premium items can change the ranger shown in the main menu, so that view is refreshed.
-        MonoSingleton<SRC_MainMenu>.Instance.UpdateRangerInfo();
+        // Premium items can change the ranger shown in the main menu, so that view is refreshed
+        // (the in-run shop has no main menu).
+        if (MonoSingleton<SRC_MainMenu>.Instance != null)
+            MonoSingleton<SRC_MainMenu>.Instance.UpdateRangerInfo();
     }
     
     private void BuyGemsPack(UIShopButton button, UIShopElement element)

@@ -36,5 +36,7 @@ namespace UnityEngine
 			Engine.Run(c);
 			return c;
 		}
+
+		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}
 }
