@@ -395,6 +395,7 @@ public class RunJobsTests : EngineTest
 		{
 			Run(1);
 		}
+		Frames(1);
 	}
 
 	[Fact]
@@ -409,6 +410,13 @@ public class RunJobsTests : EngineTest
 		Assert.Equal("Kai", Text("UI Root/Boss Battle/Player Name"));
 		Assert.True(HostApp.Find("UI Root/Tutorials/Boss Tutorial/Fight Msg").activeSelf);
 		Assert.True(HostApp.Find("UI Root/Tutorials/Boss Tutorial/Tap Msg").activeSelf);
+		// A pause keeps the battle going once resumed.
+		Assert.DoesNotContain("[Error]", CaptureLog(() =>
+		{
+			Tap("UI Root/HUD/Pause");
+			Tap("UI Root/Pause Menu/Resume");
+			Wait(3.1f);
+		}));
 		for (int iAttack = 0; iAttack < 3; iAttack++)
 		{
 			if (iAttack > 0)

@@ -65,6 +65,8 @@ public class HudBossBattle : MonoBehaviour
 
 	private IEnumerator Battle()
 	{
+		// Shown again after a pause, it waits a frame for the tutorials that the resume shows after it.
+		yield return null;
 		while (true)
 		{
 			StartSequence();

@@ -231,7 +231,7 @@ namespace Host
 			GameObject[] msgs = new[] { "Fight", "Intro", "Attack", "Defend", "Tap", "Tap2", "Swipe" }.Select(s => Hidden(s + " Msg", bossTutorial.gameObject)).ToArray();
 			foreach (GameObject msg in msgs)
 			{
-				Add<Animation>(msg);
+				Add<Animation>(msg).clip = new AnimationClip { name = msg.name };
 			}
 			bossTutorial.FightMsg = msgs[0];
 			bossTutorial.IntroMsg = msgs[1];
