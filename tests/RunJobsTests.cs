@@ -364,10 +364,7 @@ public class RunJobsTests : EngineTest
 		Profile.SetConsumableAmount(Consumable.EType.SecondChance, 2);
 		Load("NovaPrime_Ranger_L3", ELevels.eChapter1Level3);
 		PlayerHealth.Instance.m_iMaxHealth = PlayerHealth.Instance.Health = 1;
-		for (int i = 0; i < 20 && !HudManager.Instance.guiSecondChance.activeSelf; i++)
-		{
-			Run(1);
-		}
+		RunUntilShown(HudManager.Instance.guiSecondChance);
 		float fDistance = PlayerProgressionManager.Instance.Distance;
 		Frames(3);
 		Assert.Equal(fDistance, PlayerProgressionManager.Instance.Distance);
@@ -376,10 +373,7 @@ public class RunJobsTests : EngineTest
 		Assert.Equal(1, PlayerHealth.Instance.Health);
 		Assert.True(Player.Instance.CanDoActions);
 
-		for (int i = 0; i < 20 && !HudManager.Instance.guiSecondChance.activeSelf; i++)
-		{
-			Run(1);
-		}
+		RunUntilShown(HudManager.Instance.guiSecondChance);
 		Tap("UI Root/Second Chance/Cancel");
 		Frames(3);
 		Assert.Equal("tally", Application.loadedLevelName);
@@ -389,9 +383,12 @@ public class RunJobsTests : EngineTest
 		Assert.Contains(RalletecMobileAnalyticsManager.SentEvents, e => e[0] == "Level_Lost" && e[1] == "C_1_Mission_3;Retry");
 	}
 
-	private static void RunToTheBoss()
+	/// <summary>
+	/// The run goes on, a piece a frame, until that screen shows; then a frame more.
+	/// </summary>
+	private static void RunUntilShown(GameObject screen)
 	{
-		for (int i = 0; i < 30 && !HudManager.Instance.guiBossBattle.activeSelf; i++)
+		for (int i = 0; i < 30 && !screen.activeSelf; i++)
 		{
 			Run(1);
 		}
@@ -404,7 +401,7 @@ public class RunJobsTests : EngineTest
 		Profile.IsUserNotFirstTime = true;
 		Profile.Name = "Kai";
 		Load("NovaPrime_Ranger_L3", ELevels.eChapter1Level3);
-		RunToTheBoss();
+		RunUntilShown(HudManager.Instance.guiBossBattle);
 		Assert.False(Player.Instance.CanDoActions);
 		Assert.Equal(Localization.Localize("BossName_Chapter1"), Text("UI Root/Boss Battle/Boss Name"));
 		Assert.Equal("Kai", Text("UI Root/Boss Battle/Player Name"));
@@ -449,7 +446,7 @@ public class RunJobsTests : EngineTest
 		Profile.SetConsumableAmount(Consumable.EType.SecondChance, 1);
 		PlayerPrefs.SetString("CurrentScene", "NovaPrime_Ranger_L3");
 		Load("NovaPrime_Ranger_L3", ELevels.eChapter1Level3);
-		RunToTheBoss();
+		RunUntilShown(HudManager.Instance.guiBossBattle);
 		Assert.Equal(1, PlayerHealth.Instance.Health);
 		Wait(2f);
 		// A swipe the wrong way, or one that does not start on the slider's handle, does not block.
@@ -467,7 +464,7 @@ public class RunJobsTests : EngineTest
 		Tap("UI Root/Retry");
 		Frames(3);
 		Assert.Equal("NovaPrime_Ranger_L3", Application.loadedLevelName);
-		RunToTheBoss();
+		RunUntilShown(HudManager.Instance.guiBossBattle);
 		Assert.True(HostApp.Find("UI Root/Tutorials/Try Again").activeSelf);
 	}
 
