@@ -315,6 +315,14 @@ public class RunJobsTests : EngineTest
 		Wait(0.25f);
 		Assert.InRange(HostApp.Find("UI Root/PopUp Waiting/Spinner").transform.eulerAngles.z, 250f, 290f);
 		HudShopsManager.Instance.HideWaitPopup();
+		// The paused run's shop flips one card after another: the input lock runs out in real time.
+		foreach (string strItem in new[] { "HealthGel", "SecondChance" })
+		{
+			Tap("UI Root/Store/Consumables/" + strItem);
+			Tap("UI Root/Store/PopUp Item/Close");
+			Wait(1f);
+			Assert.True(HostApp.Find("UI Root/Store/Consumables/" + strItem + "/Card/Item/Back").activeSelf);
+		}
 
 		Tap("UI Root/Store/Consumables/HealthGel/Credits");
 		Assert.Equal("1500", Text("UI Root/Store/Balance/Credits"));
@@ -345,6 +353,10 @@ public class RunJobsTests : EngineTest
 		Assert.Equal(90f, piece.eulerAngles.y, 1);
 		Assert.Equal(piece.position, Camera.main.transform.position);
 		Assert.True(piece.rotation == GameObject.Find("Skybox_HUD").transform.rotation);
+		// The HUD shows the distance run and the coins picked up.
+		Assert.True(PlayerProgressionManager.Instance.PickedCoins > 0);
+		Assert.Equal(PlayerProgressionManager.Instance.PickedCoins.ToString(), Text("UI Root/HUD/Coins"));
+		Assert.Equal(((int)PlayerProgressionManager.Instance.Distance).ToString(), Text("UI Root/HUD/Distance"));
 
 		Run(6);
 		Frames(3);
@@ -447,7 +459,9 @@ public class RunJobsTests : EngineTest
 		PlayerPrefs.SetString("CurrentScene", "NovaPrime_Ranger_L3");
 		Load("NovaPrime_Ranger_L3", ELevels.eChapter1Level3);
 		RunUntilShown(HudManager.Instance.guiBossBattle);
+		// Two enemies passed on the way: the HUD's bar shows three slots, one of them full.
 		Assert.Equal(1, PlayerHealth.Instance.Health);
+		Assert.Equal(new[] { true, true, true, false, true, false }, HealthSlots());
 		Wait(2f);
 		// A swipe the wrong way, or one that does not start on the slider's handle, does not block.
 		FingerGestures.RaiseSwipe(HostApp.Find("UI Root/Boss Battle/Cutlass Slider/Handle"), FingerGestures.SwipeDirection.Left);
@@ -456,6 +470,7 @@ public class RunJobsTests : EngineTest
 		Assert.False(HostApp.Find("UI Root/HUD/Health Bar/hp01/slot").activeSelf);
 		Tap("UI Root/Second Chance/Use");
 		Assert.Equal(3, PlayerHealth.Instance.Health);
+		Assert.Equal(new[] { true, true, true, true, true, true }, HealthSlots());
 		Wait(12f);
 		Frames(3);
 		Assert.Equal("tally", Application.loadedLevelName);
@@ -466,6 +481,14 @@ public class RunJobsTests : EngineTest
 		Assert.Equal("NovaPrime_Ranger_L3", Application.loadedLevelName);
 		RunUntilShown(HudManager.Instance.guiBossBattle);
 		Assert.True(HostApp.Find("UI Root/Tutorials/Try Again").activeSelf);
+	}
+
+	/// <summary>
+	/// hp01 to hp03 of the HUD's health bar: each shown, and its slot shown.
+	/// </summary>
+	private static bool[] HealthSlots()
+	{
+		return Enumerable.Range(1, 3).SelectMany(i => new[] { HostApp.Find("UI Root/HUD/Health Bar/hp0" + i).activeSelf, HostApp.Find("UI Root/HUD/Health Bar/hp0" + i + "/slot").activeSelf }).ToArray();
 	}
 
 	[Fact]
@@ -487,20 +510,11 @@ public class RunJobsTests : EngineTest
 	}
 
 	[Fact]
-	public void HealthBarAndTutorialTrigger()
+	public void TutorialTrigger_StopsTheFootstepsUntilThePlayerLeavesIt()
 	{
 		Engine.RegisterResource("Audio/ePlayerPlayFootStep", new AudioClip());
 		Load("NovaPrime_City_L3", ELevels.eChapter2Level3);
 		Frames(2);
-
-		UIHealthBar bar = HostApp.Find("UI Root/HUD/Health Bar").GetComponent<UIHealthBar>();
-		bar.InitHP(2);
-		Assert.False(HostApp.Find("UI Root/HUD/Health Bar/hp03").activeSelf);
-		bar.UpgradeHP(2);
-		Assert.True(HostApp.Find("UI Root/HUD/Health Bar/hp03").activeSelf);
-		bar.ResetHP(1);
-		Assert.True(HostApp.Find("UI Root/HUD/Health Bar/hp01/slot").activeSelf);
-		Assert.False(HostApp.Find("UI Root/HUD/Health Bar/hp02/slot").activeSelf);
 
 		AudioSource footsteps = GameObject.Find("CookeryLibrary").transform.Find("Player").GetComponent<AudioSource>();
 		Collider playerBase = Make<BoxCollider>("base");

@@ -16,7 +16,6 @@ public class HudBossBattle : MonoBehaviour
 
 	public int m_iBossHealth = 3;
 	public UIHealthBar m_BossHealthBar;
-	public UIHealthBar m_PlayerHealthBar;
 	public SRC_FillRoundButton m_RoundButton;
 	public SRC_FillSwipeButton m_SwipeButton;
 	public UICutlassElement[] m_Cutlasses;
@@ -27,7 +26,7 @@ public class HudBossBattle : MonoBehaviour
 	private bool m_bBlocked = false;
 
 	/// <summary>
-	/// The run has stopped at the End piece: the battle shows, with both health bars full.
+	/// The run has stopped at the End piece: the battle shows, with the boss's health bar full.
 	/// </summary>
 	public void StartBattle()
 	{
@@ -35,7 +34,6 @@ public class HudBossBattle : MonoBehaviour
 		m_eSequence = ESequenceType.eAttacking;
 		NGUITools.SetActive(gameObject, true);
 		m_BossHealthBar.InitHP(m_iBossHP);
-		m_PlayerHealthBar.InitHP(MonoSingleton<PlayerHealth>.Instance.Health);
 		if (MonoSingleton<TutorialBossBattle>.Instance.ShowTutorial)
 		{
 			MonoSingleton<TutorialBossBattle>.Instance.PlayMsg(MonoSingleton<TutorialBossBattle>.Instance.FightMsg);
@@ -79,13 +77,11 @@ public class HudBossBattle : MonoBehaviour
 			{
 				PlayerHealth health = MonoSingleton<PlayerHealth>.Instance;
 				health.Hurt();
-				m_PlayerHealthBar.ResetHP(health.Health);
 				// At 0 the second chance is asked; used, health is full again.
 				while (health.Health <= 0)
 				{
 					yield return null;
 				}
-				m_PlayerHealthBar.ResetHP(health.Health);
 			}
 			m_eSequence = m_eSequence == ESequenceType.eAttacking ? ESequenceType.eDefense : ESequenceType.eAttacking;
 		}

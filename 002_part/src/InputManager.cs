@@ -12,13 +12,13 @@ namespace com.sellaria
 		private List<IInputListener> m_lstListeners = new List<IInputListener>();
 		private List<UIWidget> m_lstAreaWidgets = new List<UIWidget>();
 		private bool m_bAreaGestureEnabled = false;
-		private float m_fInputDisabledTime = 0.0f;
+		private float m_fInputEnabledTime = 0.0f;
 
 		public bool IsInputDisabled
 		{
 			get
 			{
-				return m_fInputDisabledTime > 0.0f;
+				return Time.realtimeSinceStartup < m_fInputEnabledTime;
 			}
 		}
 
@@ -30,14 +30,6 @@ namespace com.sellaria
 		void OnDisable()
 		{
 			FingerGestures.OnGestureEvent -= OnGesture;
-		}
-
-		void Update()
-		{
-			if (m_fInputDisabledTime > 0.0f)
-			{
-				m_fInputDisabledTime -= Time.deltaTime;
-			}
 		}
 
 		public void AddListener(IInputListener listener)
@@ -62,11 +54,11 @@ namespace com.sellaria
 		}
 
 		/// <summary>
-		/// Input stays off for that many seconds of game time.
+		/// Input stays off for that many seconds of real time, also while the game is paused.
 		/// </summary>
 		public void DisableInput(float fSeconds)
 		{
-			m_fInputDisabledTime = fSeconds;
+			m_fInputEnabledTime = Time.realtimeSinceStartup + fSeconds;
 		}
 
 		private void OnGesture(Gesture gesture)

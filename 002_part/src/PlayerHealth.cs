@@ -1,17 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// The player's health points, from full at the start of the run down to 0.
+/// The player's health points, from full at the start of the run down to 0, shown by the HUD's
+/// health bar.
 /// </summary>
 public class PlayerHealth : MonoSingleton<PlayerHealth>
 {
 	public int m_iMaxHealth = 3;
+	public UIHealthBar m_HealthBar;
 
 	private int m_iHealth = 0;
 
 	void Start()
 	{
 		m_iHealth = m_iMaxHealth;
+		m_HealthBar.InitHP(m_iMaxHealth);
 	}
 
 	/// <summary>
@@ -20,6 +23,7 @@ public class PlayerHealth : MonoSingleton<PlayerHealth>
 	public void Hurt()
 	{
 		m_iHealth--;
+		m_HealthBar.ResetHP(m_iHealth);
 		if (m_iHealth == 0)
 		{
 			MonoSingleton<GameLogic>.Instance.OnHealthOut();
@@ -31,6 +35,7 @@ public class PlayerHealth : MonoSingleton<PlayerHealth>
 		set
 		{
 			m_iHealth = value;
+			m_HealthBar.ResetHP(m_iHealth);
 		}
 
 		get

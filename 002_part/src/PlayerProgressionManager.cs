@@ -1,10 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// What the run has gained so far: the coins picked up and the distance run.
+/// What the run has gained so far: the coins picked up and the distance run, shown by the HUD's
+/// labels.
 /// </summary>
 public class PlayerProgressionManager : MonoSingleton<PlayerProgressionManager>
 {
+	public UILabel m_DistanceLabel;
+	public UILabel m_CoinsLabel;
+
 	private int m_iPickedCoins = 0;
 	private float m_fDistance = 0.0f;
 	private bool m_bHasActionSequence = false;
@@ -21,6 +25,7 @@ public class PlayerProgressionManager : MonoSingleton<PlayerProgressionManager>
 				DailyChallengesManager.Instance.ResetChallenge(EDailyChallengeType.RunDistanceWithoutCollectingCredits);
 			}
 			m_iPickedCoins = value;
+			m_CoinsLabel.text = m_iPickedCoins.ToString();
 		}
 
 		get
@@ -60,6 +65,7 @@ public class PlayerProgressionManager : MonoSingleton<PlayerProgressionManager>
 		{
 			float fStep = MonoSingleton<Player>.Instance.m_fRunSpeed * Time.deltaTime;
 			m_fDistance += fStep;
+			m_DistanceLabel.text = ((int)m_fDistance).ToString();
 			if (LevelGenerator.Instance != null)
 			{
 				LevelGenerator.Instance.currentEnvDistance += fStep;

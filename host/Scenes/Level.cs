@@ -103,7 +103,7 @@ namespace Host
 
 			GameObject logic = Obj("GameLogic");
 			Add<GameLogic>(logic);
-			Add<PlayerProgressionManager>(logic);
+			PlayerProgressionManager progression = Add<PlayerProgressionManager>(logic);
 			Add<PlayerConsumablesManager>(logic);
 			Add<EventProcessManager>(logic);
 			Add<LevelRulesManager>(logic);
@@ -131,7 +131,7 @@ namespace Host
 			GameObject player = Obj("Player");
 			player.tag = "Player";
 			Add<Player>(player);
-			Add<PlayerHealth>(player);
+			PlayerHealth health = Add<PlayerHealth>(player);
 			GameObject.FindWithTag("MainCamera").transform.parent = player.transform;
 
 			GameObject uiRoot = Obj("UI Root");
@@ -151,8 +151,10 @@ namespace Host
 			SRC_Inventory inventory = Add<SRC_Inventory>(inventoryButton);
 			inventory.inventory = inventoryPanel;
 			inventory.pauseButton = pause;
-			inventory.distanceBox = Label("Distance", hud.guiHud, "0").gameObject;
-			inventory.coinsBox = Label("Coins", hud.guiHud, "0").gameObject;
+			progression.m_DistanceLabel = Label("Distance", hud.guiHud, "0");
+			progression.m_CoinsLabel = Label("Coins", hud.guiHud, "0");
+			inventory.distanceBox = progression.m_DistanceLabel.gameObject;
+			inventory.coinsBox = progression.m_CoinsLabel.gameObject;
 			inventory.animInventory = Add<Animation>(inventoryButton);
 			GameObject storeButton = Button("Store Button", hud.guiHud);
 			storeButton.SetActive(false);
@@ -164,7 +166,7 @@ namespace Host
 			radar.m_Radar = Obj("Radar Screen", radar.gameObject);
 			radar._AlertTextObj = Hidden("Alert Text", radar.gameObject);
 
-			UIHealthBar healthBar = HealthBar("Health Bar", hud.guiHud);
+			health.m_HealthBar = HealthBar("Health Bar", hud.guiHud);
 
 			// The pause screen.
 			hud.guiPause = Hidden("Pause Menu", uiRoot);
@@ -188,7 +190,6 @@ namespace Host
 			// The boss battle: names, the boss's health, the fill buttons, the cutlasses and the slider.
 			hud.guiBossBattle = Hidden("Boss Battle", uiRoot);
 			HudBossBattle battle = Add<HudBossBattle>(hud.guiBossBattle);
-			battle.m_PlayerHealthBar = healthBar;
 			battle.m_BossHealthBar = HealthBar("Boss Health Bar", hud.guiBossBattle);
 			SRC_HUDBossUpdateNames names = Add<SRC_HUDBossUpdateNames>(hud.guiBossBattle);
 			names.bossName = Loc("Boss Name", hud.guiBossBattle);
