@@ -342,6 +342,11 @@ public class BootMenuJobsTests : EngineTest
 		Tap("UI Root/Configuration/Cheat Panel/DeleteProfile");
 		Assert.False(SaveGameManager.Instance.DoesRangerExist());
 		Assert.Equal("", Go("Main Menu/Ranger Card/Nickname").GetComponent<UILabel>().text);
+		// The new profile has today's challenge, with its value to beat.
+		Tap("UI Root/Configuration/Back");
+		Frames(1);
+		EDailyChallengeType eType = DailyChallengesManager.Instance.TodayChallengeType;
+		Assert.Equal(string.Format(Localization.Localize("DailyChallenges_0" + (int)eType), DailyChallengesManager.Instance.m_afStartValues[(int)eType]), Go("Main Menu/Notifications/Daily Challenge").GetComponent<UILabel>().text);
 	}
 
 	[Fact]
@@ -430,9 +435,5 @@ public class BootMenuJobsTests : EngineTest
 		Frames(1);
 		Assert.False(Go("Configuration").activeSelf);
 		Assert.True(Go("Main Menu").activeSelf);
-
-		Tap("UI Root/Main Menu/Tutorial Button");
-		Assert.Equal(Scenes.StoryLevels[0], PlayerPrefs.GetString("CurrentScene"));
-		Assert.Equal("loading", Application.loadedLevelName);
 	}
 }

@@ -144,6 +144,10 @@ public class StoryJobsTests : EngineTest
 		// ClickButtonDelayed: eChapter1Level1 names "02 Button Lvl", which is open, so it is selected and briefed.
 		Assert.True(HostApp.Find(MISSIONS + "02 Button Lvl/Selected").activeSelf);
 		Assert.Equal(Localization.Localize("LevelSelection_Box_Briefing_12"), Text("UI Root/Story Mode/Briefing"));
+		// Each briefing names the mission of its button.
+		Assert.StartsWith(Localization.Localize("LevelSelection_But_Mission1"), Text("UI Root/Story Mode/Briefing"));
+		Tap(MISSIONS + "05 Button Lvl/Normal");
+		Assert.StartsWith(Localization.Localize("LevelSelection_But_Tutorial"), Text("UI Root/Story Mode/Briefing"));
 	}
 
 	[Fact]
@@ -171,6 +175,14 @@ public class StoryJobsTests : EngineTest
 		Wait(2f);
 		Assert.InRange(Angle(4), 314f, 316f);
 		Assert.Equal(Localization.Localize("LevelSelection_Unlock_Ch4"), Text("UI Root/Story Mode/Unlock Text"));
+		Assert.Equal(Localization.Localize("LevelSelection_Unlock_Title"), Text("UI Root/Story Mode/Unlock Title"));
+
+		// Turned back, the button that reaches the 0 degree slot from above has the centre look.
+		Tap("UI Root/Story Mode/Swipe Area/Wheel/Chapter 1");
+		Wait(2f);
+		Assert.InRange(Angle(1), 314f, 316f);
+		Assert.True(HostApp.Find("UI Root/Story Mode/Swipe Area/Wheel/Chapter 2/States/Centre").activeSelf);
+		Assert.False(HostApp.Find("UI Root/Story Mode/Swipe Area/Wheel/Chapter 2/States/Side").activeSelf);
 	}
 
 	[Fact]

@@ -51,13 +51,14 @@ public class CheatsManager : MonoSingleton<CheatsManager>
 	}
 
 	/// <summary>
-	/// Clears every saved value and starts a new profile.
+	/// Clears every saved value and starts a new profile, with today's challenge.
 	/// </summary>
 	public void DeleteProfile()
 	{
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.Save();
 		SaveGameManager.Instance.Load();
+		DailyChallengesManager.Instance.InitializeDailyChallenge(false);
 	}
 
 	public void LanguageSpanish()

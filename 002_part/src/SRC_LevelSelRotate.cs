@@ -418,8 +418,8 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
 
             SetLevelButtons(level);
         }
-        else if(buttons.transform.rotation.eulerAngles.z > -0.1 &&
-            buttons.transform.rotation.eulerAngles.z < 0.1)
+        else if(buttons.transform.rotation.eulerAngles.z < 0.1 ||
+            buttons.transform.rotation.eulerAngles.z > 359.9)
         {
             buttons.transform.GetComponentInChildren<SRC_EnableChild>().EnableChild(1);
         }

@@ -95,7 +95,6 @@ namespace Host
 				Add<UIButton>(panel);
 			}
 			mm.exitGameBtn = Click("Exit Button", main, EUIButtonFunctions.Quit, "");
-			Click("Tutorial Button", main, EUIButtonFunctions.LoadLevel, StoryLevels[0]);
 			ShowHide(Button("Configuration Button", main), mm.configuration, main);
 
 			SRC_MoreGames moreGames = Add<SRC_MoreGames>(Button("More Games Button", main));

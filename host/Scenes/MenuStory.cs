@@ -21,7 +21,7 @@ namespace Host
 			wheel.turnTime = 0.3f;
 			wheel.levelTitle = Loc("Chapter Title", story);
 			wheel.levelBrief = Loc("Briefing", story);
-			wheel.unlockLevel_Title = Loc("Unlock Title", story);
+			wheel.unlockLevel_Title = Loc("Unlock Title", story, "LevelSelection_Unlock_Title");
 			wheel.unlockLevel = Loc("Unlock Text", story);
 			wheel.unlockLevel_Boss = Loc("Unlock Boss", story);
 			GameObject swipeArea = Button("Swipe Area", story);
