@@ -22,8 +22,7 @@ public class PlayerHealth : MonoSingleton<PlayerHealth>
 	/// </summary>
 	public void Hurt()
 	{
-		m_iHealth--;
-		m_HealthBar.ResetHP(m_iHealth);
+		Health--;
 		if (m_iHealth == 0)
 		{
 			MonoSingleton<GameLogic>.Instance.OnHealthOut();
