@@ -75,6 +75,15 @@ public class RunJobsTests : EngineTest
 		Load("NovaPrime_Ranger_LBonus1", ELevels.eChapter1Level4);
 		Run(7);
 		Assert.Single(Object.FindObjectsOfType(typeof(BonusItem)) as BonusItem[], b => b.m_eType == BonusItem.BonusItemType.kBonusItemGem);
+
+		// Pieces destroyed while still pooled leave no preset behind to copy.
+		Load("NovaPrime_Ranger_L1", ELevels.eChapter1Level1);
+		Frames(1);
+		LevelGenerator.Instance.enabled = false;
+		TerrainPool.Instance.DestroyPreloadedPieces();
+		Frames(1);
+		TerrainPool.Instance.DeSpawn(TerrainPool.Instance.CurrentUsedPiece);
+		Assert.Null(TerrainPool.Instance.Spawn(PathType.End));
 	}
 
 	[Fact]

@@ -183,6 +183,13 @@ public class StoryJobsTests : EngineTest
 		Assert.InRange(Angle(1), 314f, 316f);
 		Assert.True(HostApp.Find("UI Root/Story Mode/Swipe Area/Wheel/Chapter 2/States/Centre").activeSelf);
 		Assert.False(HostApp.Find("UI Root/Story Mode/Swipe Area/Wheel/Chapter 2/States/Side").activeSelf);
+
+		// A tap while the wheel turns is ignored: it stops at the first chapter tapped.
+		Tap("UI Root/Story Mode/Swipe Area/Wheel/Chapter 5");
+		Tap("UI Root/Story Mode/Swipe Area/Wheel/Chapter 2");
+		Wait(3f);
+		Assert.InRange(Angle(5), 314f, 316f);
+		Assert.Equal(5, SRC_LevelSectionLoadLevel.selectedChapter);
 	}
 
 	[Fact]

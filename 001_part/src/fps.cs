@@ -54,9 +54,9 @@ public class fps : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        // Each scroll step changes game speed by 0.3 of the axis value, with no lower or upper
-        // bound.
-        Time.timeScale = Time.timeScale + Input.GetAxis("Mouse ScrollWheel") * 0.3f;
+        // Each scroll step changes game speed by 0.3 of the axis value, never below 0.1, so the
+        // fixed steps that read the wheel keep running.
+        Time.timeScale = Mathf.Max(0.1f, Time.timeScale + Input.GetAxis("Mouse ScrollWheel") * 0.3f);
         // A fresh 32-entry array is set each step, one per layer; zero means the far clip plane
         // applies, so coinsLayer and smallObjsLayer must stay within 0 to 31.
         float[] numArray = new float[32];

@@ -139,9 +139,13 @@ public class FetchFacebookData : MonoSingleton<FetchFacebookData>
         }
         StringBuilder dataToSend = new StringBuilder();
         dataToSend.Append("{");
-        dataToSend.AppendFormat("\"GameId\":{0},\"FacebookId\":\"{1}\",\"FirstName\":\"{2}\",\"LastName\":\"{3}\",\"PicUrl\":\"{4}\",\"Email\":\"{5}\",\"UniqueId\":\"{6}\",\"VendorId\":\"{7}\"", GAME_ID, mySelf.id, mySelf.first_name, mySelf.last_name, mySelf.picURL, mySelf.email, DeviceUtilityManager.GetDeviceUniqueIdentifier(), SystemInfo.graphicsDeviceVendorID);
+        dataToSend.AppendFormat("\"GameId\":{0},\"FacebookId\":\"{1}\",\"FirstName\":\"{2}\",\"LastName\":\"{3}\",\"PicUrl\":\"{4}\",\"Email\":\"{5}\",\"UniqueId\":\"{6}\",\"VendorId\":\"{7}\"", GAME_ID, mySelf.id, EscapeJson(mySelf.first_name), EscapeJson(mySelf.last_name), EscapeJson(mySelf.picURL), EscapeJson(mySelf.email), DeviceUtilityManager.GetDeviceUniqueIdentifier(), SystemInfo.graphicsDeviceVendorID);
         dataToSend.Append("}");
         StartCoroutine(_submitWebRequest(POST_USER_INFO_URL, dataToSend.ToString()));
+    }
+    private static string EscapeJson(string value)
+    {
+        return value.Replace("\\", "\\\\").Replace("\"", "\\\"");
     }
     public void LoadHighScore(eRalletecLeaderboardItemType type, GameObject Tabel, GameObject friend_prefab, Action callback)
     {
@@ -340,10 +344,10 @@ public class FetchFacebookData : MonoSingleton<FetchFacebookData>
                 var dict = obj as Dictionary<string, object>;
                 lstIdBasedScore.Clear();
                 lstRankBasedScore.Clear();
+                int i = 0;
                 if (dict["Status"].GetType() == typeof(List<object>))
                 {
                     List<object> lst = dict["Status"] as List<object>;
-                    int i = 0;
                     for (i = 0; i < lst.Count; i++)
                     {
                         if (lst[i] != null)
@@ -359,20 +363,21 @@ public class FetchFacebookData : MonoSingleton<FetchFacebookData>
                             lstRankBasedScore.Add(score.rank, score);
                         }
                     }
-                    if (!lstIdBasedScore.ContainsKey(facebookId))
-                    {
-                        Score score = new Score();
-                        score.id = facebookId;
-                        score.score = "0";
-                        score.rank = i + 1;
-                        Debug.Log("==in the lese part score.id  : " + score.id + "  score.score : " + score.score + " score.rank: " + score.rank);
-                        lstIdBasedScore.Add(score.id, score);
-                        lstRankBasedScore.Add(score.rank, score);
-                    }
                 }
                 else
                 {
                     Debug.Log("==Status " + dict["Status"]);
+                }
+                // With no score of the player's, or no scores at all, the player ranks last with 0.
+                if (!lstIdBasedScore.ContainsKey(facebookId))
+                {
+                    Score score = new Score();
+                    score.id = facebookId;
+                    score.score = "0";
+                    score.rank = i + 1;
+                    Debug.Log("==in the lese part score.id  : " + score.id + "  score.score : " + score.score + " score.rank: " + score.rank);
+                    lstIdBasedScore.Add(score.id, score);
+                    lstRankBasedScore.Add(score.rank, score);
                 }
                 isScoreFatched = true;
             }
@@ -404,7 +409,7 @@ public class FetchFacebookData : MonoSingleton<FetchFacebookData>
         }
         else
         {
-            Debug.Log("Error sending data to server. _submitWebRequest : " + wwwRequest.text);
+            Debug.Log("Error sending data to server. _submitWebRequest : " + wwwRequest.error);
         }
     }
     private void submitResponse(string response)
@@ -441,7 +446,7 @@ public class FetchFacebookData : MonoSingleton<FetchFacebookData>
         }
         else
         {
-            Debug.Log("Error sending data to server. _getFBPlayingFriendWebRequest : " + wwwRequest.text);
+            Debug.Log("Error sending data to server. _getFBPlayingFriendWebRequest : " + wwwRequest.error);
         }
     }
     private void getFBPlayingFriendResponse(string response)
@@ -541,7 +546,7 @@ public class FetchFacebookData : MonoSingleton<FetchFacebookData>
         }
         StringBuilder dataToSend = new StringBuilder();
         dataToSend.Append("{");
-        dataToSend.AppendFormat("\"GameId\":{0},\"FacebookId\":\"{1}\",\"AccessToken\":\"{2}\",\"FirstName\":\"{3}\",\"LastName\":\"{4}\",\"PicUrl\":\"{5}\",\"Email\":\"{6}\",\"UniqueId\":\"{7}\",\"VendorId\":\"{8}\"", GAME_ID, mySelf.id, Facebook.instance.accessToken, mySelf.first_name, mySelf.last_name, mySelf.picURL, mySelf.email, DeviceUtilityManager.GetDeviceUniqueIdentifier(), SystemInfo.graphicsDeviceVendorID);
+        dataToSend.AppendFormat("\"GameId\":{0},\"FacebookId\":\"{1}\",\"AccessToken\":\"{2}\",\"FirstName\":\"{3}\",\"LastName\":\"{4}\",\"PicUrl\":\"{5}\",\"Email\":\"{6}\",\"UniqueId\":\"{7}\",\"VendorId\":\"{8}\"", GAME_ID, mySelf.id, Facebook.instance.accessToken, EscapeJson(mySelf.first_name), EscapeJson(mySelf.last_name), EscapeJson(mySelf.picURL), EscapeJson(mySelf.email), DeviceUtilityManager.GetDeviceUniqueIdentifier(), SystemInfo.graphicsDeviceVendorID);
         dataToSend.Append("}");
         Debug.Log("CreateUserProfileEx");
         StartCoroutine(_createUserProfileExWebRequest(POST_USER_INFO_EX_URL, dataToSend.ToString()));
@@ -563,7 +568,7 @@ public class FetchFacebookData : MonoSingleton<FetchFacebookData>
         }
         else
         {
-            Debug.Log("Error sending data to server. _createUserProfileExWebRequest : " + wwwRequest.text);
+            Debug.Log("Error sending data to server. _createUserProfileExWebRequest : " + wwwRequest.error);
         }
     }
     private void createUserProfileExResponse(string response)

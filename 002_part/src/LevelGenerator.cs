@@ -58,6 +58,8 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
     public int splitPathPercent = 1;
     public int wallRunPercent = 1;
     private int m_consecutiveTurns = 0;
+    // One generator for every pick, so picks made in the same frame are not drawn from the same seed.
+    private System.Random m_random = new System.Random();
 
     public int MinSideViewLength = 5;
     public int MaxSideViewLength = 10;
@@ -555,7 +557,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
         }
 
         Array U = null;
-        System.Random R = new System.Random();
+        System.Random R = m_random;
         if (m_iZipLineLength > 0)
         {
             U = Enum.GetValues(typeof(EPathZipline));
@@ -578,7 +580,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
     private PathType GetSideViewRandomPiece()
     {
         Array U = null;
-        System.Random R = new System.Random();
+        System.Random R = m_random;
         // Each call uses up one piece of the chosen length, and the call after reaching 0 returns
         // the end piece and leaves side-view mode. A length of 5 yields 5 random pieces and then
         // SideViewEnd.
@@ -608,7 +610,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
         }
 
         Array U = null;
-        System.Random R = new System.Random();
+        System.Random R = m_random;
         if (m_iChosenFreeFallLength > 0)
         {
             U = Enum.GetValues(typeof(EPathFreeFall));
@@ -672,7 +674,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
     private PathType GetActionSequenceRandomPiece()
     {
         Array U = null;
-        System.Random R = new System.Random();
+        System.Random R = m_random;
         if (m_iChosenActionSequenceLength > 0)
         {
 
@@ -693,7 +695,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
 
     private PathType GetRandomPiece()
     {
-        System.Random R = new System.Random();
+        System.Random R = m_random;
         Dictionary<EPathCategory, int> dict = new Dictionary<EPathCategory, int>()
         {
             {EPathCategory.Plain, plainPercent},
@@ -739,7 +741,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
 
     private PathType GetRandomPieceDuringDropZone()
     {
-        System.Random R = new System.Random();
+        System.Random R = m_random;
         Dictionary<EPathCategory, int> dict = new Dictionary<EPathCategory, int>()
         {
             {EPathCategory.Plain, plainPercent},
@@ -784,7 +786,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
     {
         m_eSelectedCategory = cat;
         Array U = null;
-        System.Random R = new System.Random();
+        System.Random R = m_random;
 
         PathType type = PathType.None;
         switch (cat)

@@ -90,8 +90,7 @@ public class SRC_FlipItemStore : MonoBehaviour {
 	/// reset the flip animation state
 	/// </summary>
 	public void ResetRotation(){
-		// Resets localRotation to an all-zero quaternion, not Quaternion.identity.
-		item.transform.localRotation = new Quaternion (0,0,0,0);
+		item.transform.localRotation = Quaternion.identity;
 		NGUITools.SetActive(itemHide, true);
         NGUITools.SetActive(itemShow, false);
 

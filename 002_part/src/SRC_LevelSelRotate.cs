@@ -736,7 +736,8 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
     public void OnChapterButtonClick(int iChapter)
     {
         int selectedChapter = SRC_LevelSectionLoadLevel.selectedChapter;
-        if (selectedChapter != iChapter)
+        // As with a swipe, a tap while the wheel is still turning is ignored.
+        if (selectedChapter != iChapter && !imTurning && this.m_iRotNumber == 0)
         {
             // This local hides the field of the same name. The result reaches the field only
             // through the this. assignment below.

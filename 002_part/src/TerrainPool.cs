@@ -39,6 +39,8 @@ public class TerrainPool
 
 	private LaneGroup m_currentPath;
 
+	private System.Random m_random = new System.Random();
+
 	public GameObject CurrentUsedPiece
 	{
 		get {
@@ -169,6 +171,7 @@ public class TerrainPool
 				}
 			
 			}catch{
+				Object.Destroy(mesh);
 				Debug.LogError("type "+type+" doesnt exist");
 			}
 		}
@@ -199,8 +202,7 @@ public class TerrainPool
 					if (typeList.Count > 0)
 					{
 
-						System.Random random = new System.Random();
-						int rdmIndex = random.Next(typeList.Count);
+						int rdmIndex = m_random.Next(typeList.Count);
 
 						returnObject = typeList[rdmIndex];
 						// Removing it keeps an active piece from being handed out twice.
@@ -357,6 +359,7 @@ public class TerrainPool
 		// Active pieces are untouched. Destroy is deferred to the end of the frame, so the loop
 		// can still walk the children.
 		m_poolNonActive.Clear();
+		m_presets.Clear();
 		
 		if(preloadFolder != null)
 		{

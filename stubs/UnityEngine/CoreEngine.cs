@@ -105,7 +105,9 @@ namespace UnityEngine
 				}
 			CallEnabled(mbs, "Update");
 			ResumeCoroutines();
-			CallEnabled(mbs, "FixedUpdate");
+			// As in Unity, no fixed step runs while time stands still.
+			if (Time.timeScale > 0f)
+				CallEnabled(mbs, "FixedUpdate");
 			CallEnabled(mbs, "LateUpdate");
 			CallEnabled(mbs, "OnGUI");
 			Object[] doomed = s_destroyQueue.ToArray();
