@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -12,13 +11,13 @@ public class AndroidDisplayInfo : MonoBehaviour
         {
             AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaClass displayMetricsClass = new AndroidJavaClass("android.util.DisplayMetrics");
-            AndroidJavaObject metrics = new AndroidJavaObject("android.util.DisplayMetrics", new object[0]);
+            AndroidJavaObject metrics = new AndroidJavaObject("android.util.DisplayMetrics");
             AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaObject windowManager = activity.Call<AndroidJavaObject>("getWindowManager", new object[0]);
-            AndroidJavaObject display = windowManager.Call<AndroidJavaObject>("getDefaultDisplay", new object[0]);
+            AndroidJavaObject windowManager = activity.Call<AndroidJavaObject>("getWindowManager");
+            AndroidJavaObject display = windowManager.Call<AndroidJavaObject>("getDefaultDisplay");
             // getMetrics fills the passed DisplayMetrics object in place; its fields are only read
             // after this call.
-            display.Call("getMetrics", new object[1] { metrics });
+            display.Call("getMetrics", metrics);
             float density = metrics.Get<float>("density");
             int densityDpi = metrics.Get<int>("densityDpi");
             int heightPixels = metrics.Get<int>("heightPixels");
@@ -28,7 +27,7 @@ public class AndroidDisplayInfo : MonoBehaviour
             float ydpi = metrics.Get<float>("ydpi");
             // Builds one line per metric under a header, ending with a line holding a single dot;
             // this needs a GUIText on the same object.
-            this.guiText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("android.util.DisplayMetrics", "\nDensity: "), (object) density), "\nDensityDPI: "), (object) densityDpi), "\nHeightPixels: "), (object) heightPixels), "\nWidthPixels: "), (object) widthPixels), "\nScaledDensity: "), (object) scaledDensity), "\nXDPI: "), (object) xdpi), "\nYDPI: "), (object) ydpi), "\n.");
+            this.guiText.text = "android.util.DisplayMetrics" + "\nDensity: " + density + "\nDensityDPI: " + densityDpi + "\nHeightPixels: " + heightPixels + "\nWidthPixels: " + widthPixels + "\nScaledDensity: " + scaledDensity + "\nXDPI: " + xdpi + "\nYDPI: " + ydpi + "\n.";
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -7,15 +6,11 @@ public class CameraRotationSync : MonoBehaviour
 {
     public Transform mainCamera;
 
-    public CameraRotationSync()
-    {
-    }
-
     /// <summary>
     /// mainCamera must be assigned, and only rotation is copied, never position.
     /// </summary>
     public virtual void Update()
     {
-        ((Component) this).transform.rotation = this.mainCamera.rotation;
+        this.transform.rotation = this.mainCamera.rotation;
     }
 }

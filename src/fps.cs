@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -26,7 +25,7 @@ public class fps : MonoBehaviour
     public virtual void Start()
     {
         Camera.main.farClipPlane = 190f;
-        if (!(bool) this.guiText)
+        if (!this.guiText)
         {
             print("FramesPerSecond needs a GUIText component!");
             base.enabled = false;
@@ -44,9 +43,9 @@ public class fps : MonoBehaviour
         ++this.frames;
         // Text only refreshes once updateInterval has run out; with 0.5 it shows the mean of about
         // half a second of frames.
-        if ((double) this.timeleft > 0.0)
+        if (this.timeleft > 0f)
             return;
-        this.guiText.text = RuntimeServices.op_Addition(string.Empty, (this.accum / (float) this.frames).ToString("f2"));
+        this.guiText.text = (this.accum / this.frames).ToString("f2");
         this.timeleft = this.updateInterval;
         this.accum = 0.0f;
         this.frames = 0;
@@ -60,8 +59,8 @@ public class fps : MonoBehaviour
         // A fresh 32-entry array is set each step, one per layer; zero means the far clip plane
         // applies, so coinsLayer and smallObjsLayer must stay within 0 to 31.
         float[] numArray = new float[32];
-        numArray[this.coinsLayer] = (float) this.drawDistanceCoins;
-        numArray[this.smallObjsLayer] = (float) this.drawDistanceSmallObjs;
+        numArray[this.coinsLayer] = this.drawDistanceCoins;
+        numArray[this.smallObjsLayer] = this.drawDistanceSmallObjs;
         Camera.main.layerCullDistances = numArray;
     }
 }
