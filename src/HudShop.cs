@@ -84,9 +84,9 @@ public class HudShop : MonoSingleton<HudShop>
         }
 
         // The tutorial stage is read on every Initialize call, even when the one-time setup above
-        // is skipped. The default 99 is the same value CompleteFTUE writes back, so a missing key
-        // and a finished tutorial are treated alike as long as 99 maps to eNoFTUE.
-        m_eFTUEStore = (EFTUEStoreType)PlayerPrefs.GetInt("FTUEStore", 99);
+        // is skipped. The default eNoFTUE is the same value CompleteFTUE writes back, so a missing
+        // key and a finished tutorial are treated alike.
+        m_eFTUEStore = (EFTUEStoreType)PlayerPrefs.GetInt("FTUEStore", (int)EFTUEStoreType.eNoFTUE);
         // Check if we have to play the FTUE in the shop
         if (m_eFTUEStore == EFTUEStoreType.eNoFTUE)
         {
@@ -1407,9 +1407,9 @@ public class HudShop : MonoSingleton<HudShop>
                 break;
         }
 
-        // The key is reset to 99 before the save, so the next Initialize reads the tutorial as
+        // The key is reset to eNoFTUE before the save, so the next Initialize reads the tutorial as
         // finished. The profile flags above are persisted by Save and Flush.
-        PlayerPrefs.SetInt("FTUEStore", 99);
+        PlayerPrefs.SetInt("FTUEStore", (int)EFTUEStoreType.eNoFTUE);
         SaveGameManager.Instance.Save();
         SaveGameManager.Instance.Flush();
     }
