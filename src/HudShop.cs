@@ -594,8 +594,7 @@ public class HudShop : MonoSingleton<HudShop>
     {
         PlayerProfile playerProfile = SaveGameManager.Instance.PlayerSlot;
 
-        int iAmountOwned = 0;
-        iAmountOwned = playerProfile.GetUpgradeLevel(element.m_UpgradeType);
+        int iAmountOwned = playerProfile.GetUpgradeLevel(element.m_UpgradeType);
 
         Upgrade.EType eUpgradeType = element.m_UpgradeType;
         
@@ -816,8 +815,7 @@ public class HudShop : MonoSingleton<HudShop>
     {
         PlayerProfile playerProfile = SaveGameManager.Instance.PlayerSlot;
 
-        int iAmountOwned = 0;
-        iAmountOwned = playerProfile.GetUnlockAmount(element.m_UnlockType);
+        int iAmountOwned = playerProfile.GetUnlockAmount(element.m_UnlockType);
         element.m_Quantity.text = iAmountOwned.ToString();
 
         element.SetCreditsPriceLabel(0.0f);
@@ -931,8 +929,7 @@ public class HudShop : MonoSingleton<HudShop>
     {
         PlayerProfile playerProfile = SaveGameManager.Instance.PlayerSlot;
 
-        int iAmountOwned = 0;
-        iAmountOwned = playerProfile.GetPremiumAmount(element.m_PremiumType);
+        int iAmountOwned = playerProfile.GetPremiumAmount(element.m_PremiumType);
         element.m_Quantity.text = iAmountOwned.ToString();
 
         element.SetCreditsPriceLabel(0.0f);
