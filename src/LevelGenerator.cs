@@ -556,15 +556,13 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
             SpawnPiece(PathType.Zip_Straight);
         }
 
-        Array U = null;
-        System.Random R = m_random;
         if (m_iZipLineLength > 0)
         {
-            U = Enum.GetValues(typeof(EPathZipline));
+            Array types = Enum.GetValues(typeof(EPathZipline));
             // The value is taken from a category enum and cast through int to PathType. This only
             // works while each category enum's numbers match the PathType values of the same
             // names.
-            m_eSelectedType = (PathType)(int)U.GetValue(R.Next(U.Length));
+            m_eSelectedType = (PathType)(int)types.GetValue(m_random.Next(types.Length));
             m_iZipLineLength--;
             Debug.Log("m_eSelectedType:" + m_eSelectedType + " - length:" + m_iZipLineLength);
         }
@@ -579,16 +577,14 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
 
     private PathType GetSideViewRandomPiece()
     {
-        Array U = null;
-        System.Random R = m_random;
         // Each call uses up one piece of the chosen length, and the call after reaching 0 returns
         // the end piece and leaves side-view mode. A length of 5 yields 5 random pieces and then
         // SideViewEnd.
         if (m_iChosenSideViewLength > 0)
         {
 
-            U = Enum.GetValues(typeof(EPathSideView));
-            m_eSelectedType = (PathType)(int)U.GetValue(R.Next(U.Length));
+            Array types = Enum.GetValues(typeof(EPathSideView));
+            m_eSelectedType = (PathType)(int)types.GetValue(m_random.Next(types.Length));
             m_iChosenSideViewLength--;
         }
         else
@@ -609,12 +605,10 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
             SpawnPiece(PathType.FreeFallRockFree);
         }
 
-        Array U = null;
-        System.Random R = m_random;
         if (m_iChosenFreeFallLength > 0)
         {
-            U = Enum.GetValues(typeof(EPathFreeFall));
-            m_eSelectedType = (PathType)(int)U.GetValue(R.Next(U.Length));
+            Array types = Enum.GetValues(typeof(EPathFreeFall));
+            m_eSelectedType = (PathType)(int)types.GetValue(m_random.Next(types.Length));
             m_iChosenFreeFallLength--;
             Debug.Log("m_eSelectedType:" + m_eSelectedType + " - m_iChosenFreeFallLength:" + m_iChosenFreeFallLength);
         }
@@ -673,13 +667,11 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
 
     private PathType GetActionSequenceRandomPiece()
     {
-        Array U = null;
-        System.Random R = m_random;
         if (m_iChosenActionSequenceLength > 0)
         {
 
-            U = Enum.GetValues(typeof(EPathActionSequence));
-            m_eSelectedType = (PathType)(int)U.GetValue(R.Next(U.Length));
+            Array types = Enum.GetValues(typeof(EPathActionSequence));
+            m_eSelectedType = (PathType)(int)types.GetValue(m_random.Next(types.Length));
             m_iChosenActionSequenceLength--;
 
             Debug.Log("m_eSelectedType:" + m_eSelectedType + " - m_iChosenActionSequenceLength:" + m_iChosenActionSequenceLength);
@@ -695,7 +687,6 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
 
     private PathType GetRandomPiece()
     {
-        System.Random R = m_random;
         Dictionary<EPathCategory, int> dict = new Dictionary<EPathCategory, int>()
         {
             {EPathCategory.Plain, plainPercent},
@@ -707,24 +698,24 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
             {EPathCategory.SplitPath, splitPathPercent}
         };
 
-        // R2 falls in 0..sum inclusive, and the first category whose running total reaches R2
-        // wins. With all seven weights at 1, R2 is 0..7; both 0 and 1 give Plain, and 7 gives
+        // roll falls in 0..sum inclusive, and the first category whose running total reaches roll
+        // wins. With all seven weights at 1, roll is 0..7; both 0 and 1 give Plain, and 7 gives
         // SplitPath. If every weight is 0, no category is picked, the category stays None, and
         // GetRandomFromCategory logs an error.
-        int R2 = R.Next(dict.Values.Sum() + 1);
+        int roll = m_random.Next(dict.Values.Sum() + 1);
         int total = 0;
         m_eSelectedCategory = EPathCategory.None;
 
         foreach (KeyValuePair<EPathCategory, int> item in dict)
         {
-            // A zero weight skips its category, so it can never win, even when R2 is 0.
+            // A zero weight skips its category, so it can never win, even when roll is 0.
             if (item.Value == 0) continue;
 
             total = total + item.Value;
 
-            if (total >= R2)
+            if (total >= roll)
             {
-                m_eSelectedCategory = (EPathCategory)item.Key;
+                m_eSelectedCategory = item.Key;
                 break;
             }
         }
@@ -741,7 +732,6 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
 
     private PathType GetRandomPieceDuringDropZone()
     {
-        System.Random R = m_random;
         Dictionary<EPathCategory, int> dict = new Dictionary<EPathCategory, int>()
         {
             {EPathCategory.Plain, plainPercent},
@@ -754,7 +744,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
 
         // Same weighted pick as GetRandomPiece, but Turn and SplitPath are replaced by WallRun
         // while a drop zone is active.
-        int R2 = R.Next(dict.Values.Sum() + 1);
+        int roll = m_random.Next(dict.Values.Sum() + 1);
         int total = 0;
         m_eSelectedCategory = EPathCategory.None;
 
@@ -764,9 +754,9 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
 
             total = total + item.Value;
 
-            if (total >= R2)
+            if (total >= roll)
             {
-                m_eSelectedCategory = (EPathCategory)item.Key;
+                m_eSelectedCategory = item.Key;
                 break;
             }
         }
@@ -785,31 +775,30 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
     public PathType GetRandomFromCategory(EPathCategory cat)
     {
         m_eSelectedCategory = cat;
-        Array U = null;
-        System.Random R = m_random;
+        Array types;
 
         PathType type = PathType.None;
         switch (cat)
         {
             case EPathCategory.Plain:
-                U = Enum.GetValues(typeof(EPathPlain));
-                type = (PathType)(int)U.GetValue(R.Next(U.Length));
+                types = Enum.GetValues(typeof(EPathPlain));
+                type = (PathType)(int)types.GetValue(m_random.Next(types.Length));
                 break;
             case EPathCategory.Obstacle:
-                U = Enum.GetValues(typeof(EPathObstacle));
-                type = (PathType)(int)U.GetValue(R.Next(U.Length));
+                types = Enum.GetValues(typeof(EPathObstacle));
+                type = (PathType)(int)types.GetValue(m_random.Next(types.Length));
                 break;
             case EPathCategory.Turn:
-                U = Enum.GetValues(typeof(EPathTurn));
-                type = (PathType)(int)U.GetValue(R.Next(U.Length));
+                types = Enum.GetValues(typeof(EPathTurn));
+                type = (PathType)(int)types.GetValue(m_random.Next(types.Length));
                 break;
             case EPathCategory.PlainRamp:
-                U = Enum.GetValues(typeof(EPathPlainRamp));
-                type = (PathType)(int)U.GetValue(R.Next(U.Length));
+                types = Enum.GetValues(typeof(EPathPlainRamp));
+                type = (PathType)(int)types.GetValue(m_random.Next(types.Length));
                 break;
             case EPathCategory.ObstacleKill:
-                U = Enum.GetValues(typeof(EPathObstacleKill));
-                type = (PathType)(int)U.GetValue(R.Next(U.Length));
+                types = Enum.GetValues(typeof(EPathObstacleKill));
+                type = (PathType)(int)types.GetValue(m_random.Next(types.Length));
                 break;
             case EPathCategory.Sideview:
                 type = PathType.SideViewStart;
@@ -848,8 +837,8 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
                 m_bZipLine = true;
                 break;
             case EPathCategory.WallRun:
-                U = Enum.GetValues(typeof(EPathWallRun));
-                type = (PathType)(int)U.GetValue(R.Next(U.Length));
+                types = Enum.GetValues(typeof(EPathWallRun));
+                type = (PathType)(int)types.GetValue(m_random.Next(types.Length));
                 break;
             default:
                 type = PathType.None;
