@@ -179,7 +179,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
         //fill up list
         foreach (EChunkType type in chunkTypeSequenceForMarathonMode)
         {
-            TextAsset marathonChunkList = null;
+            TextAsset marathonChunkList;
             if (DeviceInfo.IsLowEnd())
             {
                 marathonChunkList = Resources.Load("LD_MarathonChunks/" + type.ToString(), typeof(TextAsset)) as TextAsset;
@@ -284,12 +284,12 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
 
         for (int i = 1; i < chunkTypeSequenceForMarathonMode.Count; i++)
         {
-            // The int Range excludes the upper bound, so num is 1..Count and num-1 is a valid
-            // index into the shrinking list.
-            int num = UnityEngine.Random.Range(1, eChunkList.Count);
-            Debug.Log("env = " + i + "env = " + eChunkList[num - 1]);
-            chunkTypeSequenceForMarathonMode[i] = eChunkList[num - 1];
-            eChunkList.RemoveAt(num - 1);
+            // The int Range excludes the upper bound (and gives 1 when Count is 1), so pick is
+            // 1..Count-1 and pick-1 is a valid index into the shrinking list.
+            int pick = UnityEngine.Random.Range(1, eChunkList.Count);
+            Debug.Log("env = " + i + "env = " + eChunkList[pick - 1]);
+            chunkTypeSequenceForMarathonMode[i] = eChunkList[pick - 1];
+            eChunkList.RemoveAt(pick - 1);
         }
     }
 
@@ -517,8 +517,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
 
     public static Transform FindTransform(Transform parent, string name)
     {
-        Transform result = FindTransformRec(parent, name);
-        return result;
+        return FindTransformRec(parent, name);
     }
 
     static Transform FindTransformRec(Transform parent, string name)
@@ -967,8 +966,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
 
             if (obsList.Count > 0)
             {
-                int count = obsList.Count;
-                int randomObsIdx = UnityEngine.Random.Range(0, count);
+                int randomObsIdx = UnityEngine.Random.Range(0, obsList.Count);
                 obsList[randomObsIdx].SetActive(true);
             }
         }
@@ -994,7 +992,7 @@ public class LevelGenerator : MonoSingleton<LevelGenerator>
             if (!cardSpawn)
             {
 
-                bool coinspawn = element.AddCoins(previousTransform, currentSpawnedPiece.transform, m_eSelectedCategory);
+                element.AddCoins(previousTransform, currentSpawnedPiece.transform, m_eSelectedCategory);
             }
         }
 
