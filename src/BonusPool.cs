@@ -46,7 +46,7 @@ public class BonusPool
 		List<GameObject> list = GetList(eType);
 		// Items of a scene that was unloaded are gone.
 		list.RemoveAll(item => !item);
-		GameObject result = null;
+		GameObject result;
 		if (list.Count > 0)
 		{
 			result = list[list.Count - 1];

@@ -136,7 +136,7 @@ public class TerrainPool
 			m_poolNonActive.Add(envType, new Dictionary<PathType, List<GameObject>>());
 		}
 		
-        Dictionary<PathType, List<GameObject>> typeDictionary = null;
+        Dictionary<PathType, List<GameObject>> typeDictionary;
 		if (m_poolNonActive.TryGetValue(envType, out typeDictionary))
 		{
             if (!typeDictionary.ContainsKey(type))
@@ -193,7 +193,7 @@ public class TerrainPool
 
 		if (m_poolNonActive.ContainsKey(LevelGenerator.Instance.chunkType))
 		{
-			Dictionary<PathType, List<GameObject>> typeDictionary = null;
+			Dictionary<PathType, List<GameObject>> typeDictionary;
 			if (m_poolNonActive.TryGetValue(LevelGenerator.Instance.chunkType, out typeDictionary))
 			{
 				if (typeDictionary.ContainsKey(type))
@@ -280,7 +280,7 @@ public class TerrainPool
 				m_poolNonActive.Add(envType, new Dictionary<PathType, List<GameObject>>());
 			}
         
-			Dictionary<PathType, List<GameObject>> typeDictionary = null;
+			Dictionary<PathType, List<GameObject>> typeDictionary;
 			if (m_poolNonActive.TryGetValue(envType, out typeDictionary))
 			{
 	            if (!typeDictionary.ContainsKey(type))
