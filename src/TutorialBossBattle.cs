@@ -54,7 +54,7 @@ public class TutorialBossBattle : MonoSingleton<TutorialBossBattle> , com.sellar
 		// element is looked up on the parent.
 		if (gesture.Direction == FingerGestures.SwipeDirection.Right && startSwipe != null)
 		{
-			UICutlassElement uiElement = (startSwipe.transform.parent as Transform).gameObject.GetComponent<UICutlassElement>();
+			UICutlassElement uiElement = startSwipe.transform.parent.gameObject.GetComponent<UICutlassElement>();
             if (uiElement != null && uiElement.m_Type == UICutlassElement.EElementType.eSlider)
             {
 				SwipeMsg.SetActive(false);
