@@ -58,9 +58,9 @@ public class fps : MonoBehaviour
         Time.timeScale = Mathf.Max(0.1f, Time.timeScale + Input.GetAxis("Mouse ScrollWheel") * 0.3f);
         // A fresh 32-entry array is set each step, one per layer; zero means the far clip plane
         // applies, so coinsLayer and smallObjsLayer must stay within 0 to 31.
-        float[] numArray = new float[32];
-        numArray[this.coinsLayer] = this.drawDistanceCoins;
-        numArray[this.smallObjsLayer] = this.drawDistanceSmallObjs;
-        Camera.main.layerCullDistances = numArray;
+        float[] cullDistances = new float[32];
+        cullDistances[this.coinsLayer] = this.drawDistanceCoins;
+        cullDistances[this.smallObjsLayer] = this.drawDistanceSmallObjs;
+        Camera.main.layerCullDistances = cullDistances;
     }
 }
