@@ -13,10 +13,6 @@ public class SRC_FillRoundButton : MonoBehaviour {
 
 	private HudBossBattle.ESequenceType m_eType;
 
-	public SRC_FillRoundButton ()
-	{
-	}
-
 	void OnPress(){
 	}
 

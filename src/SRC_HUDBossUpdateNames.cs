@@ -7,10 +7,6 @@ public class SRC_HUDBossUpdateNames : MonoBehaviour {
 	public UILocalize bossName;
 	public UILabel playerName;
 
-	public SRC_HUDBossUpdateNames ()
-	{
-	}
-
 	// Use this for initialization
 	void Start () 
 	{

@@ -14,11 +14,6 @@ public class SRC_HUDCountdown : MonoSingleton<SRC_HUDCountdown> {
 
 	public GameObject blockCollider;
 
-	public SRC_HUDCountdown ()
-	{
-
-	}
-
 	void Awake(){
 		blockCollider.SetActive(false);
 		count1.SetActive(false);
