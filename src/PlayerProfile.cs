@@ -173,7 +173,7 @@ public class PlayerProfile
 	/// </summary>
 	public bool IsConsumableLocked(Consumable.EType eType)
 	{
-		return (int)LastLevelUnlocked < (int)MonoSingleton<StoreManager>.Instance.GetConsumableUnlockLevel(eType);
+		return LastLevelUnlocked < MonoSingleton<StoreManager>.Instance.GetConsumableUnlockLevel(eType);
 	}
 
 	public int GetUpgradeLevel(Upgrade.EType eType)

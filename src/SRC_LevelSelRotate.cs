@@ -520,7 +520,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
 
             // In chapter 1, mission 1 is always open. Mission 2 needs eChapter1Level1, and mission
             // 3 needs eChapter1Level2.
-            EnableChapter(true, (int)lastLevel >= (int)ELevels.eChapter1Level1, (int)lastLevel >= (int)ELevels.eChapter1Level2);
+            EnableChapter(true, lastLevel >= ELevels.eChapter1Level1, lastLevel >= ELevels.eChapter1Level2);
             EnableBonusLevel(Unlock.EType.NaviBandLvl1);
 
         }
@@ -534,7 +534,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
                 // When the rank is high enough, the unlock text is greyed out and hidden once the
                 // previous chapter's third level is won.
                 unlockLevel.gameObject.GetComponent<UILabel>().color = new Color(0.38f, 0.38f, 0.38f);
-                if((int)lastLevel >= (int)ELevels.eChapter1Level3)
+                if(lastLevel >= ELevels.eChapter1Level3)
                 {
                     unlockLevel.gameObject.SetActive(false);
                     unlockLevel_Boss.gameObject.SetActive(false);
@@ -549,8 +549,8 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
 
                 // As in chapter 1, mission 1 opens then, mission 2 once the chapter's level 1 is
                 // won and mission 3 once its level 2 is won.
-                EnableChapter((int)lastLevel >= (int)ELevels.eChapter1Level3, (int)lastLevel >= (int)ELevels.eChapter2Level1, 
-                              (int)lastLevel >= (int)ELevels.eChapter2Level2);
+                EnableChapter(lastLevel >= ELevels.eChapter1Level3, lastLevel >= ELevels.eChapter2Level1, 
+                              lastLevel >= ELevels.eChapter2Level2);
             }
             else
             {
@@ -573,7 +573,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
             if(profile.Rank >= ERangerRanks.eRanger1)
             {
                 unlockLevel.gameObject.GetComponent<UILabel>().color = new Color(0.38f, 0.38f, 0.38f);
-                if((int)lastLevel >= (int)ELevels.eChapter2Level3)
+                if(lastLevel >= ELevels.eChapter2Level3)
                 {
                     unlockLevel.gameObject.SetActive(false);
                     unlockLevel_Boss.gameObject.SetActive(false);
@@ -583,8 +583,8 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
                 {
                     unlockLevel.gameObject.SetActive(true);
                 }
-                EnableChapter((int)lastLevel >= (int)ELevels.eChapter2Level3, (int)lastLevel >= (int)ELevels.eChapter3Level1, 
-                              (int)lastLevel >= (int)ELevels.eChapter3Level2);
+                EnableChapter(lastLevel >= ELevels.eChapter2Level3, lastLevel >= ELevels.eChapter3Level1, 
+                              lastLevel >= ELevels.eChapter3Level2);
             }
             else
             {
@@ -607,7 +607,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
             if(profile.Rank >= ERangerRanks.eSergeant)
             {
                 unlockLevel.gameObject.GetComponent<UILabel>().color = new Color(0.38f, 0.38f, 0.38f);
-                if((int)lastLevel >= (int)ELevels.eChapter3Level3)
+                if(lastLevel >= ELevels.eChapter3Level3)
                 {
                     unlockLevel.gameObject.SetActive(false);
                     unlockLevel_Boss.gameObject.SetActive(false);
@@ -617,8 +617,8 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
                 {
                     unlockLevel.gameObject.SetActive(true);
                 }
-                EnableChapter((int)lastLevel >= (int)ELevels.eChapter3Level3, (int)lastLevel >= (int)ELevels.eChapter4Level1,
-                              (int)lastLevel >= (int)ELevels.eChapter4Level2);
+                EnableChapter(lastLevel >= ELevels.eChapter3Level3, lastLevel >= ELevels.eChapter4Level1,
+                              lastLevel >= ELevels.eChapter4Level2);
             }
             else
             {
@@ -641,7 +641,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
             if(profile.Rank >= ERangerRanks.eLieutenant)
             {
                 unlockLevel.gameObject.GetComponent<UILabel>().color = new Color(0.38f, 0.38f, 0.38f);
-                if((int)lastLevel >= (int)ELevels.eChapter4Level3)
+                if(lastLevel >= ELevels.eChapter4Level3)
                 {
                     unlockLevel.gameObject.SetActive(false);
                     unlockLevel_Boss.gameObject.SetActive(false);
@@ -651,8 +651,8 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
                 {
                     unlockLevel.gameObject.SetActive(true);
                 }
-                EnableChapter((int)lastLevel >= (int)ELevels.eChapter4Level3, (int)lastLevel >= (int)ELevels.eChapter5Level1,
-                              (int)lastLevel >= (int)ELevels.eChapter5Level2);
+                EnableChapter(lastLevel >= ELevels.eChapter4Level3, lastLevel >= ELevels.eChapter5Level1,
+                              lastLevel >= ELevels.eChapter5Level2);
             }
             else
             {
