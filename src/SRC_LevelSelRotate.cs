@@ -89,13 +89,10 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
 
     public void CheckforChangedButtonConditionFTUE()
     {
-        GameObject change02 = null;
-        GameObject change03 = null;
-
-        // GameObject.Find returns null when no object has that name, so this line throws unless
+        // GameObject.Find returns null when no object has that name, so these lines throw unless
         // "02 Button Lvl" and "03 Button Lvl" exist and are active.
-        change02 = GameObject.Find("02 Button Lvl").transform.FindChild("Normal").gameObject;
-        change03 = GameObject.Find("03 Button Lvl").transform.FindChild("Normal").gameObject;
+        GameObject change02 = GameObject.Find("02 Button Lvl").transform.FindChild("Normal").gameObject;
+        GameObject change03 = GameObject.Find("03 Button Lvl").transform.FindChild("Normal").gameObject;
 
         // In chapter 1 button "01" is hidden and "05" is shown. The titles of buttons "02" and
         // "03" then move back one mission number (Mission1 and Mission2 instead of Mission2 and
@@ -387,7 +384,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
     }
 //when rotation finish, check new button position and 
 //change status to let the right mission be selectable.
-    void ChangeButtons(GameObject buttons)
+    void ChangeButtons(GameObject button)
     {
         StartCoroutine(SRC_MainMenu.Instance.ClickButtonDelayed());
 
@@ -397,14 +394,14 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
         // The selected slot is 315 degrees. Only the button that stops there refreshes the chapter
         // labels and mission buttons. The small window allows for float error in the tween's end
         // angle.
-        if(buttons.transform.rotation.eulerAngles.z > 314 &&
-            buttons.transform.rotation.eulerAngles.z < 316)
+        if(button.transform.rotation.eulerAngles.z > 314 &&
+            button.transform.rotation.eulerAngles.z < 316)
         {
-            buttons.transform.GetComponentInChildren<SRC_EnableChild>().EnableChild(0);
+            button.transform.GetComponentInChildren<SRC_EnableChild>().EnableChild(0);
             // The chapter name is built from the button's label text. A label of "3" gives
             // "Chapter3", which must match the strings tested in SetLevelButtons and
             // CheckProgression.
-            string level = "Chapter" + buttons.transform.GetComponentInChildren<UILabel>().text;
+            string level = "Chapter" + button.transform.GetComponentInChildren<UILabel>().text;
 
             if(CheatsManager.Instance != null &&
                 CheatsManager.Instance.CheatsEnabled)
@@ -418,14 +415,14 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
 
             SetLevelButtons(level);
         }
-        else if(buttons.transform.rotation.eulerAngles.z < 0.1 ||
-            buttons.transform.rotation.eulerAngles.z > 359.9)
+        else if(button.transform.rotation.eulerAngles.z < 0.1 ||
+            button.transform.rotation.eulerAngles.z > 359.9)
         {
-            buttons.transform.GetComponentInChildren<SRC_EnableChild>().EnableChild(1);
+            button.transform.GetComponentInChildren<SRC_EnableChild>().EnableChild(1);
         }
         else
         {
-            buttons.transform.GetComponentInChildren<SRC_EnableChild>().EnableChild(2);
+            button.transform.GetComponentInChildren<SRC_EnableChild>().EnableChild(2);
         }
         // Clearing this lets Update start the next pending step and lets swipes through again.
         imTurning = false;
@@ -468,9 +465,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
             SRC_LevelSectionLoadLevel.selectedChapter = 5;
         }
 
-        string levelName = null;
-
-        levelName = buttons[0].transform.GetComponentInChildren<UILabel>().text;
+        string levelName = buttons[0].transform.GetComponentInChildren<UILabel>().text;
 
         levelTitle.key = locTitle;
         levelTitle.Localize();
@@ -739,19 +734,17 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
         // As with a swipe, a tap while the wheel is still turning is ignored.
         if (selectedChapter != iChapter && !imTurning && this.m_iRotNumber == 0)
         {
-            // This local hides the field of the same name. The result reaches the field only
-            // through the this. assignment below.
-            int m_iRotNumber = 0;
+            int iRotNumber = 0;
             if (selectedChapter > iChapter)
             {
-                m_iRotNumber = 5 - (selectedChapter - iChapter);
+                iRotNumber = 5 - (selectedChapter - iChapter);
             }
             else
             {
-                m_iRotNumber = iChapter - selectedChapter;
+                iRotNumber = iChapter - selectedChapter;
             }
 
-            this.m_iRotNumber = m_iRotNumber;
+            this.m_iRotNumber = iRotNumber;
 
             Rotate(ERotDirection.DirectionDown);
 
