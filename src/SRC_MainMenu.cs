@@ -501,13 +501,13 @@ public class SRC_MainMenu : MonoSingleton<SRC_MainMenu>
     {
         if (MonoSingleton<StoreManager>.Instance.IsStoreAvailable)
         {
-            // A missing key reads as 99, which falls to the default case and starts nothing.
-            m_eStoreFTUE = (EFTUEStoreType)PlayerPrefs.GetInt("FTUEStore", 99);
+            // A missing key reads as eNoFTUE, which falls to the default case and starts nothing.
+            m_eStoreFTUE = (EFTUEStoreType)PlayerPrefs.GetInt("FTUEStore", (int)EFTUEStoreType.eNoFTUE);
 
             switch (m_eStoreFTUE)
             {
                 // Step 1 starts only when the player can afford a credit magnet; otherwise the
-                // step is marked done, the key reset to 99 and the profile saved, so it is not
+                // step is marked done, the key reset to eNoFTUE and the profile saved, so it is not
                 // offered again. A missing consumable leaves everything unchanged.
                 case EFTUEStoreType.eFTUEStore1:
                     Consumable consumable = MonoSingleton<StoreManager>.Instance.GetConsumable(Consumable.EType.CreditMagnet);
@@ -522,7 +522,7 @@ public class SRC_MainMenu : MonoSingleton<SRC_MainMenu>
                         {
                             SaveGameManager.Instance.PlayerSlot.IsFTUEStore1Done = true;
                             m_eStoreFTUE = EFTUEStoreType.eNoFTUE;
-                            PlayerPrefs.SetInt("FTUEStore", 99);
+                            PlayerPrefs.SetInt("FTUEStore", (int)EFTUEStoreType.eNoFTUE);
                             SaveGameManager.Instance.Save();
                             SaveGameManager.Instance.Flush();
                         }
@@ -544,7 +544,7 @@ public class SRC_MainMenu : MonoSingleton<SRC_MainMenu>
                         {
                             SaveGameManager.Instance.PlayerSlot.IsFTUEStore2Done = true;
                             m_eStoreFTUE = EFTUEStoreType.eNoFTUE;
-                            PlayerPrefs.SetInt("FTUEStore", 99);
+                            PlayerPrefs.SetInt("FTUEStore", (int)EFTUEStoreType.eNoFTUE);
                             SaveGameManager.Instance.Save();
                             SaveGameManager.Instance.Flush();
                         }
