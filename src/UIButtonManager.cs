@@ -167,7 +167,7 @@ public sealed class UIButtonManager
 			NGUITools.SetActive(MonoSingleton<HudManager>.Instance.guiHud, m_bGuiHudActivated);
 		}
 		
-		Player player = GameObject.FindWithTag("Player").GetComponent<Player>() as Player;
+		Player player = GameObject.FindWithTag("Player").GetComponent<Player>();
 		if(player)
 		{
 			if(player.m_playerStates.IsInState("Run"))
