@@ -702,7 +702,7 @@ public class SRC_LevelSelRotate : MonoSingleton<SRC_LevelSelRotate>, IInputListe
         }
     }
     /// <summary>
-    /// In the code here, the fourth mission button is always enabled, whatever type is passed in.
+    /// The fourth mission button is always enabled, whatever type is passed in.
     /// </summary>
     void EnableBonusLevel(Unlock.EType eType)
     {
