@@ -15,11 +15,8 @@ public class RalletecMobileAnalyticsInitialize : MonoBehaviour
 		{
 			string bundleVersion = PlatformInformation.GetBundleVersion();
 			string currentAndroidId = DeviceUtility.DeviceUtilityManager.GetDeviceAndroidId();
-			string gameId = string.Empty;
 
-			gameId = m_GooglePlayGameId;
-
-			RalletecMobileAnalyticsManager.Initialize(bundleVersion, gameId, currentAndroidId);
+			RalletecMobileAnalyticsManager.Initialize(bundleVersion, m_GooglePlayGameId, currentAndroidId);
 
 			// The flag is not changed here.
 			if (!SaveGameManager.Instance.PlayerSlot.IsUserNotFirstTime)
