@@ -35,8 +35,8 @@ public class SCR_Loading : MonoBehaviour {
         }
         
         // Unused assets from the previous scene are released before the next one loads.
-        AsyncOperation unloading1 = Resources.UnloadUnusedAssets();
-        yield return unloading1;
+        AsyncOperation unloading = Resources.UnloadUnusedAssets();
+        yield return unloading;
        
         // "yes" sends the player to a tally scene; the flag is cleared afterwards so the next
         // loading pass goes through the else branch.
