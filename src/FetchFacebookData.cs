@@ -57,7 +57,7 @@ public class FetchFacebookData : MonoSingleton<FetchFacebookData>
     }
     public string GetPlayerName()
     {
-        return (mySelf.first_name + " " + mySelf.last_name).ToString();
+        return mySelf.first_name + " " + mySelf.last_name;
     }
     public void GetFriendList()
     {
