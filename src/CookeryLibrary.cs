@@ -69,7 +69,7 @@ public class CookeryLibrary
 	public CookeryBook GetBook(string strName)
 	{
 		Initialize();
-		CookeryBook book = null;
+		CookeryBook book;
 		m_Books.TryGetValue(strName, out book);
 		return book;
 	}

@@ -66,7 +66,7 @@ public class DateTimeManager
 		m_dateRequest = new WWW( "http://www.google.com" );
 		yield return m_dateRequest;
 		
-		string date = null;
+		string date;
 		// A missing header leaves date null, which TryParse rejects, so execution falls back to
 		// the device date.
 		m_dateRequest.responseHeaders.TryGetValue( "DATE", out date );

@@ -6,8 +6,8 @@ public class analyticsEndRetry : MonoBehaviour {
 		// Unity's object-to-bool check, false when there is no manager.
 		if ( RalletecMobileAnalyticsManager.getInstance() ) {
 
-			int Chapter = 0;
-			int Mapa = 0;
+			int Chapter;
+			int Mapa;
 			AnalyticsHelper.SetChapterAndMission(out Chapter, out Mapa);		
 
 			// -1 means the chapter or mission is unknown, and then nothing is sent.
