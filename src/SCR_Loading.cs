@@ -3,10 +3,6 @@ using System.Collections;
 
 public class SCR_Loading : MonoBehaviour {
 
-	public SCR_Loading()
-	{
-	}
-
     /// <summary>
     /// Static, so the value lasts across scene loads for the whole app session.
     /// </summary>

@@ -10,10 +10,6 @@ public class SRC_CheckProfile : MonoBehaviour {
 	public GameObject skinMale;		//the ranger(male version)
 	public GameObject skinFemale;	//the ranger(female version)
 
-	public SRC_CheckProfile ()
-	{
-	}
-
 	void Start () {
 
 	}

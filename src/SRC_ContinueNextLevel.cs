@@ -4,11 +4,6 @@ using UnityEngine;
 /// This script is used in tally screen
 /// </summary>
 public class SRC_ContinueNextLevel : MonoBehaviour {
-	public SRC_ContinueNextLevel ()
-	{
-
-	}
-
     //go to next level (back to main menu actually...)
 	void OnClick(){
 		// Saved at once so SCR_Loading in the next scene reads FromTally as 1 and goes to "menu".

@@ -4,9 +4,6 @@ public class SRC_DailyChallenges_ShowMenu : MonoBehaviour {
 	public UILabel dailyChallenge;
 	public bool mainMenu;
 
-	public SRC_DailyChallenges_ShowMenu (){
-	}
-
 	/// <summary>
 	/// OnGUI can run several times per frame; in the main menu the message-displayed flag stops the
 	/// save from repeating.

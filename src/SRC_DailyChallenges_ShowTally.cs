@@ -5,10 +5,6 @@ public class SRC_DailyChallenges_ShowTally : MonoBehaviour {
 	public Animation anim;
 	bool displayMessage;
 
-	public SRC_DailyChallenges_ShowTally ()
-	{
-	}
-
 	void Start(){
 		displayMessage = false;
 	}

@@ -6,10 +6,6 @@ public class SRC_EnableChild : MonoBehaviour{
     /// </summary>
 	public GameObject[] children; 
 
-	public SRC_EnableChild()
-	{
-	}
-
     /// <summary>
     /// enable the children item at given index, hide others
     /// </summary>

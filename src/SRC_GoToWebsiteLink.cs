@@ -8,9 +8,6 @@ public class SRC_GoToWebsiteLink : MonoBehaviour
     /// </summary>
 	public string url;
 	
-	public SRC_GoToWebsiteLink ()
-	{
-	}
 	void OnClick(){
 		Application.OpenURL(url);
 	}
