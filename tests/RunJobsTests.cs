@@ -24,11 +24,11 @@ public class RunJobsTests : EngineTest
 	}
 
 	/// <summary>
-	/// The types of the pieces spawned as the player runs a piece a frame.
+	/// The types of the pieces spawned as the player runs a piece a frame, or the given part of one.
 	/// </summary>
-	private static List<PathType> Run(int iFrames)
+	private static List<PathType> Run(int iFrames, float fPiecesPerFrame = 1.0f)
 	{
-		MonoSingleton<Player>.Instance.m_fRunSpeed = 20.0f / Engine.FrameTime;
+		MonoSingleton<Player>.Instance.m_fRunSpeed = 20.0f * fPiecesPerFrame / Engine.FrameTime;
 		SortedDictionary<int, PathType> seen = new SortedDictionary<int, PathType>();
 		for (int i = 0; i < iFrames; i++)
 		{
@@ -101,7 +101,7 @@ public class RunJobsTests : EngineTest
 		Assert.Contains(items, b => b.m_eType >= BonusItem.BonusItemType.kBonusItemMagnet && b.transform.parent.name == "PowerupSpot");
 		GameObject first = Piece(0).gameObject;
 
-		Run(30);
+		Run(60, 0.5f);
 		Assert.True(TerrainPool.Instance.PassedTracks >= 20);
 		Assert.True(TerrainPool.Instance.TotalSpawned - TerrainPool.Instance.PassedTracks >= 6);
 		// A passed piece goes back to the pool, from which a later piece may take it again.
